@@ -12,7 +12,14 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class AddConsumA : BaseForm
     {
-        private System.ComponentModel.IContainer components = null;
+        string b = "";
+        GlovalFunction d = new GlovalFunction();
+        GlovalFunction dal = new GlovalFunction();
+        GlovalFunction DateFunc = new GlovalFunction();
+        string sql = "";
+        string sql2 = "";
+        string strSql = "";
+        string strSQL = "";
         int SHOW_FLAG = 0;
         string id_ = "";
         int strFlag = 0, cMenuFlag = 0;

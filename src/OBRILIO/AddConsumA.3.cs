@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
-using TortaVo.RENRONIX.Common.Load;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
 

@@ -7,10 +7,6 @@ using Microsoft.Reporting.WinForms;
 using TortaVo.RENRONIX.Common;
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.DAL;
-using TortaVo.RENRONIX.MODEL;
-using TortaVo.RENRONIX.BLL;
-using TortaVo.RENRONIX.Common.Controls.Domain;
 using System.Data.SQLite;
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -6,12 +6,6 @@ using System.Windows.Forms;
 using TortaVo.RENRONIX.Common;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.DataAccess.DAO;
-using TortaVo.RENRONIX.Common.SQLHelper;
-using TortaVo.RENRONIX.BLL;
-using TortaVo.RENRONIX.BLL.RENRONIX;
-using TortaVo.RENRONIX.DataAccess.DAO.RENRONIX;
-using TortaVo.RENRONIX.Model;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using Microsoft.Ink;
 using System.Net.NetworkInformation;
 
 
@@ -13,6 +12,13 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
 	public partial class AddConsumB : BaseForm
 	{
+	    string b = "";
+	    string commandText = "";
+	    GlovalFunction consumBll = new GlovalFunction();
+	    GlovalFunction d = new GlovalFunction();
+	    GlovalFunction menuHelper = new GlovalFunction();
+	    string sql = "";
+	    string SQL = "";
 		private void GetMenuList(string menuId)
 		{
 			try

@@ -6,7 +6,6 @@ using System.Data.SQLite;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Common.DAL;
 namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class AddConsumB : BaseForm

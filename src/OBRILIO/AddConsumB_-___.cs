@@ -616,42 +616,5 @@ namespace TortaVo.RENRONIX.OBRILIO
 
         #endregion
 
-        #region 控件
-
-        private DataTable dtConsum;
-        private TextBox txtID;
-        private DataGridView gvConsum;
-        private Label txtTable;
-        private Button btnMemo;
-        private ComboBox cmbType;
-        private DataGridViewTextBoxColumn MenuName0;
-        private DataGridViewTextBoxColumn UnitName0;
-        private DataGridViewTextBoxColumn MenuID;
-        private DataGridViewTextBoxColumn MenuName;
-        private DataGridViewTextBoxColumn SPrice;
-        private DataGridViewTextBoxColumn Counts;
-        private DataGridViewTextBoxColumn BuyFlag;
-        private DataGridViewTextBoxColumn BuyFlagName;
-        private DataGridViewTextBoxColumn UnitName;
-        private DataGridViewTextBoxColumn InUser;
-        private DataGridViewTextBoxColumn UnitID;
-        private DataGridViewTextBoxColumn ClassID;
-        private DataGridViewTextBoxColumn CPrice;
-        private DataGridViewTextBoxColumn MPrice;
-        private DataGridViewTextBoxColumn Rate;
-        private DataGridViewTextBoxColumn PlaceID;
-        private DataGridViewTextBoxColumn InFlag;
-        private DataGridViewTextBoxColumn Memos;
-        private DataGridViewTextBoxColumn TargetID;
-        private DataGridViewTextBoxColumn OrderNo;
-        private DataGridViewTextBoxColumn IsStock;
-        private DataGridViewTextBoxColumn MenuType;
-        private DataGridView gvMain;
-        private DataGridViewTextBoxColumn IsSettle;
-        private DataGridViewTextBoxColumn InputID;
-        private DataGridViewTextBoxColumn ConsumPrice;
-        private DataGridViewTextBoxColumn ReceivedCash;
-
-        #endregion
     }
 }

@@ -15,6 +15,8 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class AddConsumM : BaseForm
     {
+        GlovalFunction _time = new GlovalFunction();
+        string strSql = "";
         /// <summary>
         /// Plays the ring sound from the end of loading until the form closes.
         /// </summary>

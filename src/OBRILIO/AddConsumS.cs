@@ -14,6 +14,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// </summary>
     public class AddConsumS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        GlovalFunction bsc = new GlovalFunction();
+        string strSql = "";
         private System.ComponentModel.IContainer components = null;
         /// <summary>
         /// Set to 1 while the form loads, so the text and tab handlers return early instead of

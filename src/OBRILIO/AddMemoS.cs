@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using TortaVo.GPCY.Library;
 using TortaVo.RENRONIX.Common.Function;
 
 namespace TortaVo.RENRONIX.OBRILIO

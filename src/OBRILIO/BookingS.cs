@@ -21,6 +21,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// </summary>
     public class BookingS : BaseForm
     {
+        GlovalFunction gDate = new GlovalFunction();
+        string sql = "";
         #region set control wb
 
         public const int GWL_STYLE = -16;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SQLite;
 using System.Windows.Forms;
-using TortaVo.RENRONIX.Common.Common;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
 
@@ -11,6 +10,8 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckInB : BaseForm
     {
+        GlovalFunction DateTimeClass = new GlovalFunction();
+        string sqlstr_ = "";
         private string id_ = "";
 
         public CheckInB(string id)

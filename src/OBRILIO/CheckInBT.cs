@@ -10,6 +10,8 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public class CheckInBT : BaseForm
     {
+        string sql_ = "";
+        GlovalFunction StringTool = new GlovalFunction();
         private string id_ = "";
         public CheckInBT(string id)
         {

@@ -30,6 +30,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// </summary>
     public partial class CheckInS : BaseForm
     {
+        GlovalFunction DateTimer = new GlovalFunction();
+        string sqlStr = "";
         /// <summary>
         /// 热键消息
         /// </summary>

@@ -7,12 +7,13 @@ using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
 using System.Net.NetworkInformation;
-using TortaVo.RENRONIX.GPRDQ;
 using System.Drawing.Imaging;
 namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckInST : Common.Controls.BaseForm
     {
+        GlovalFunction gpDate = new GlovalFunction();
+        string sql_ = "";
         private ComboItems cmbUser;
         private TextBox txt;
         private string id_="";

@@ -8,14 +8,12 @@
 #region 程序开发引用命名空间
 
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Common.Entity;
 using TortaVo.RENRONIX.Common.Function;
 using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data.SQLite;
-using TortaVo.RENRONIX.Common.CConfig;
 #endregion 程序开发引用命名空间
 
 namespace TortaVo.RENRONIX.OBRILIO

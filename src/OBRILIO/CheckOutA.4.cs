@@ -6,9 +6,6 @@ using System.Data.SQLite;
 using TortaVo.RENRONIX.Common;
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.Model;
-using TortaVo.RENRONIX.Common.Tool;
-using TortaVo.RENRONIX.UserInfo;
 using Microsoft.Reporting.WinForms;
 using ZXing;
 using ZXing.OneD;
@@ -19,6 +16,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckOutA : BaseForm
     {
+        enum EnmMsgType { MSG_INFORMATION }
         #region CheckOut
         private void GetCheckOut(string type, decimal moling)
         {
@@ -581,7 +579,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // Kitchen tickets print after the receipts. The form then closes with OK so the
                 // caller can refresh.
                 PrintCookTag();
-                DialogResult = DialogResult.OK;
+                DialogResult = System.Windows.Forms.DialogResult.OK;
                 Close();
             }
             catch (Exception ex)

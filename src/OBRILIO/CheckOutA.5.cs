@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.GPLIB.GPCommon;
 using Microsoft.Reporting.WinForms;
 using System.Data.SQLite;
 
@@ -11,6 +10,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckOutA : BaseForm
     {
+        enum MsgState { 系统 }
         /// <summary>
         /// 抹零结账，产生定价金额
         /// </summary>

@@ -18,6 +18,12 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// </summary>
     public partial class CheckOutA : BaseForm
     {
+        string b = "";
+        GlovalFunction changeData = new GlovalFunction();
+        GlovalFunction d = new GlovalFunction();
+        GlovalFunction DbHelperSQL = new GlovalFunction();
+        string sql = "";
+        string sqlText = "";
         private CustomerDisplay disliay;
         private GroupBox groupBox1;
         private Label txtInputID;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.Format;
 using TortaVo.RENRONIX.Common.Controls;
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -7,8 +7,6 @@ using System.Data.SqlTypes;
 using System.Data.SQLite;
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using GP.Common;
-using TortaVo.RENRONIX.Common.Controls.GridView;
 using Microsoft.Reporting.WinForms;
 
 namespace TortaVo.RENRONIX.OBRILIO

@@ -6,9 +6,7 @@ using System.Drawing;
 
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.SellOut;
 using TortaVo.RENRONIX.Common;
-using TortaVo.RENRONIX.Common.Report;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {

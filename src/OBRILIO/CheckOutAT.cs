@@ -7,22 +7,20 @@ using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 
-using TortaVo.RENRONIX.Common.Business;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Common.EditControl;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.Reports;
-using TortaVo.RENRONIX.Common.WorkFlow;
-using TortaVo.RENRONIX.OBRILIO.ReportForm;
 using TortaVo.RENRONIX.Properties;
-using TortaVo.RENRONIX.Common.ConstConfig;
 
-using TortaVo.GPCY.Localization;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckOutAT : BaseForm
     {
+        string b = "";
+        GlovalFunction d = new GlovalFunction();
+        GlovalFunction dMem = new GlovalFunction();
+        string strSQL = "";
+        string suf = "";
         private TextBox txt;
         private string FullCACText;
         private int strFlag = 0;

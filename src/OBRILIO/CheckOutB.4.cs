@@ -6,10 +6,8 @@ using System.Data.SQLite;
 using System.Drawing.Drawing2D;
 
 
-using TortaVo.RENRONIX.BLL;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Model.Operate;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -7,12 +7,15 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Report;
 namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckOutB : BaseForm
     {
-        private IContainer components = null;
+        string b = "";
+        GlovalFunction d = new GlovalFunction();
+        GlovalFunction dbFunc = new GlovalFunction();
+        string sql = "";
+        string strSQL = "";
         int strFlag = 0;
         private string buyType = "";
         Point mouseDownPoint = Point.Empty;

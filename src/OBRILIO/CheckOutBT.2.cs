@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.XTSZ;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -7,8 +7,6 @@ using System.Data.SQLite;
 using System.Data.Common;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Common.Entity;
-using TortaVo.RENRONIX.RTCL;
 using Microsoft.Reporting.WinForms;
 
 namespace TortaVo.RENRONIX.OBRILIO

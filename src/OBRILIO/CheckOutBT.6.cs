@@ -6,18 +6,22 @@ using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 
-using TortaVo.GPCY.Library;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.GPST;
 using System.Data.SQLite;
 using TortaVo.RENRONIX.Common.Function;
 using System.Drawing.Printing;
-using TortaVo.RENRONIX.GPPT;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckOutBT : BaseForm
     {
+        GlovalFunction _dal = new GlovalFunction();
+        string b = "";
+        GlovalFunction d = new GlovalFunction();
+        string SQL = "";
+        string sql = "";
+        string sqlStr = "";
+        GlovalFunction svrTime = new GlovalFunction();
         /// <summary>
         /// 免单结账
         /// </summary>

@@ -2,15 +2,17 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using TortaVo.RENRONIX.ControlsV2;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.COMSTR;
 using TortaVo.RENRONIX.Common.Controls;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CheckOutS : BaseForm
     {
+        string b = "";
+        GlovalFunction d = new GlovalFunction();
+        string sql = "";
+        string strSql = "";
         /// <summary>
         /// 计算找零
         /// </summary>

@@ -4,11 +4,6 @@ using System.Data;
 
 using TortaVo.RENRONIX.Common;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.BLL;
-using TortaVo.RENRONIX.Model;
-using TortaVo.RENRONIX.Interfaces;
-using TortaVo.RENRONIX.Collections;
-using TortaVo.RENRONIX.DAL;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -6,7 +6,6 @@ using System.Data;
 
 
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Menu;
 using TortaVo.RENRONIX.Common.Controls;
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.Info;
 using System.Drawing;
 using Microsoft.Reporting.WinForms;
 using TortaVo.RENRONIX.Common.Controls;

@@ -2,11 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using TortaVo.GP.Tools;
-using TortaVo.RENRONIX.Com;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.BLL.OBRILIO;
-using TortaVo.RENRONIX.Model.OBRILIO;
 
 namespace TortaVo.RENRONIX.OBRILIO
 {

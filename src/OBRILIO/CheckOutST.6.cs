@@ -1,4 +1,3 @@
-using TortaVo.RENRONIX.Common.Adapter;
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
 using Microsoft.Reporting.WinForms;
@@ -14,6 +13,14 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
 public partial class CheckOutST : BaseForm
 {
+    enum Alert { Warning }
+    enum Key { InputID, TableID, PriceA, InType, InUser, InTime, Msg }
+    GlovalFunction d = new GlovalFunction();
+    string m_id = "";
+    string sql = "";
+    GlovalFunction sqlCommon = new GlovalFunction();
+    string strSQL = "";
+    string strSql = "";
     private void btnMian_Click(object sender, EventArgs e)
         {
 string strSql = "";

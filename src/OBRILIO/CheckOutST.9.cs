@@ -5,11 +5,6 @@ using System.Xml.Serialization;
 using System.Data.SqlClient;
 
 using TortaVo.RENRONIX;
-using TortaVo.RENRONIX.GPLST;
-using TortaVo.RENRONIX.GPSMG;
-using TortaVo.GPCY;
-using TortaVo.GPCY.Entity;
-using TortaVo.GPCY.Library;
 using TortaVo.RENRONIX.Common;
 using TortaVo.RENRONIX.Common.Controls;
 

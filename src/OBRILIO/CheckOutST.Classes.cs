@@ -5,9 +5,6 @@ using System.Data;
 using System.Drawing.Drawing2D;
 using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
-using TORTAVO.GPCY.BusinessService;
-using TortaVo.RENRONIX.Common.Report;
-using GQPMS.BusinessService;
 
 
 namespace TortaVo.RENRONIX.OBRILIO

@@ -5,19 +5,12 @@ using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common;
-using TortaVo.RENRONIX.Common.Config;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Common.Controls.Messages;
-using TortaVo.RENRONIX.Common.Enum;
 using TortaVo.RENRONIX.Common.Function;
-using GpLibrary;
 using System.Data.SQLite;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using TortaVo.RENRONIX.GPCY;
 using Microsoft.Win32;
-using TortaVo.RENRONIX.RENRONIX;
-using GpLibrary.Data;
 using Microsoft.Reporting.WinForms;
 namespace TortaVo.RENRONIX.OBRILIO
 {

@@ -14,6 +14,7 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// </summary>
     public partial class ConsumListS : BaseForm
     {
+        string strSql = "";
         #region 构造函数
 
         /// <summary>

@@ -8,6 +8,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class CookNotice : Common.Controls.BaseForm
     {
+        string b = "";
         private string id_ = "";
         public CookNotice(string id)
         {

@@ -13,6 +13,7 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// </summary>
     public partial class Guqing : BaseForm
     {
+        string strSql = "";
         /// <summary>
         /// Set to 1 while the outlet combo is being bound, so the SelectedIndexChanged that binding
         /// raises does not reload the dish lists mid-load.

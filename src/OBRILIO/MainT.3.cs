@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.Constant;
 using System.Collections.Generic;
 
 
@@ -587,7 +586,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         // For a booked table, OK from CheckInB seats the booking and goes to
                         // ordering. No falls back to a normal check-in. Any other result reloads.
-                        DialogResult resCheck = new CheckInB(tableID).ShowDialog();
+                        DialogResult resCheck = new CheckInBT(tableID).ShowDialog();
                         if (resCheck == DialogResult.OK)
                         {
                             if (new AddConsumST(tableID, "1").ShowDialog() == DialogResult.No)
@@ -638,7 +637,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     // reload whatever the result.
                     if (ParamInfo.ISDIRECTLY == "0")
                     {
-                        if (new AddConsumBT(tableID).ShowDialog() == DialogResult.No)
+                        if (new AddConsumB(tableID).ShowDialog() == DialogResult.No)
                         {
                             GetTableInfo();
                         }
@@ -649,7 +648,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else
                     {
-                        if (new AddConsumAT(tableID).ShowDialog() == DialogResult.No)
+                        if (new AddConsumA(tableID).ShowDialog() == DialogResult.No)
                         {
                             GetTableInfo();
                         }
@@ -786,7 +785,7 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             try
             {
-                new PassWord().ShowDialog();
+                new IXVELIN.Systems.frmPassword().ShowDialog();
             }
             catch (Exception ex)
             {

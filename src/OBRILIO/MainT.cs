@@ -8,14 +8,11 @@ using System.Runtime.InteropServices;
 using System.Net.NetworkInformation;
 using System.IO.Ports;
 using System.Security.Cryptography;
-using TortaVo.RENRONIX.GPAFP;
 using Microsoft.Reporting.WinForms;
 using System.Data.SQLite;
 using System.Threading;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.GPYD;
 using System.Net.Sockets;
-using TortaVo.RENRONIX.OBRILIO.Detail;
 using TortaVo.RENRONIX.Common.Controls;
 namespace TortaVo.RENRONIX.OBRILIO
 {

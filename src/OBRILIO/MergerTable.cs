@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class MergerTable : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string sql = "";
         #region fields
 
         /// <summary>

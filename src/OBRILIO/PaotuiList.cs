@@ -14,6 +14,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class PaotuiList : Common.Controls.BaseForm
     {
+        string str = "";
         public PaotuiList()
         {
             InitializeComponent();

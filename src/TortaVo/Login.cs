@@ -15,6 +15,8 @@ namespace TortaVo
 {
     public class Login : BaseForm
     {
+        class Status { public const int Warning = 1, Failer = 2; }
+        GlovalFunction CCDll = new GlovalFunction();
         private ComboBox cmbLG;
         private Label lbLG;
         private TextBox txtPW;

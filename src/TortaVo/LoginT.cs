@@ -3,8 +3,6 @@ namespace TortaVo
     using TortaVo.RENRONIX;
     using TortaVo.RENRONIX.Common.Controls;
     using TortaVo.RENRONIX.Common.Function;
-    using TortaVo.RENRONIX.Common.Message;
-    using TortaVo.RENRONIX.Common.Page;
     using System;
     using System.Collections.Specialized;
     using System.ComponentModel;
@@ -18,6 +16,8 @@ namespace TortaVo
 
     public class LoginT : BaseForm
     {
+        GlovalFunction func = new GlovalFunction();
+        string str_func = "";
         private ComboItems cmbUser = null;
         private ComboBox cmbLG;
         private Label lbDP;

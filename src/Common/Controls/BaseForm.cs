@@ -10,6 +10,7 @@ using Microsoft.Reporting.WinForms;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
 using TortaVo.RENRONIX.Common.Function;
+using TortaVo.RENRONIX.OBRILIO;
 namespace TortaVo.RENRONIX.Common.Controls
 {
     public partial class BaseForm : Form

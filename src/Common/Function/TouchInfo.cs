@@ -9,11 +9,14 @@ using System.Data.SQLite;
 using System.Data.Common;
 using Microsoft.Reporting.WinForms;
 using TortaVo.RENRONIX.Common.Controls;
+using TortaVo.RENRONIX.OBRILIO;
 
 namespace TortaVo.RENRONIX.Common.Function
 {
     public class TouchInfo : BaseForm
     {
+        GlovalFunction objCheckInData = new GlovalFunction();
+        string strSql = "";
         public DataTable tbUser = new DataTable();
         #region 接受用户消息
         /// <summary>

@@ -13,6 +13,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
     /// </summary>  
     public class AddMoreS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {        
+        string strSql = "";
         private System.Windows.Forms.CheckedListBox chkMore;
         private TortaVo.RENRONIX.Common.Controls.ImageButton btnSave;
         /// <summary>  

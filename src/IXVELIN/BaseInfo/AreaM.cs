@@ -12,6 +12,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
     /// </summary>  
     public class AreaM : TortaVo.RENRONIX.Common.Controls.BaseForm
     {                         
+        string strSql = "";
         private ToolStrip tsBtn0;
         private ToolStripButton btnAdd;
 

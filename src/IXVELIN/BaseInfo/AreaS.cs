@@ -12,6 +12,8 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 
     public class AreaS : BaseForm
     {
+        string commandText = "";
+        GlovalFunction DbHelper = new GlovalFunction();
         private IContainer components = null;
         /// <summary>
         /// Empty for a new area, otherwise the AreaID being edited.

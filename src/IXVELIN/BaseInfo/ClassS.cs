@@ -7,7 +7,6 @@ using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
 
 using System.Data.SQLite;
-using TortaVo.RENRONIX.Common.Controls.ClassList.List;
 using System.Data;
 
 namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
@@ -18,6 +17,8 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
     /// </summary>
     public class ClassS : BaseForm
     {
+        class MSGTPSYSTEM { public const int 操作成功 = 1, 类别名称不能为空 = 2; }
+        string sql = "";
         #region - layout -
         private System.Windows.Forms.Label lbClassName0;
         private System.Windows.Forms.TextBox txtClassName0;

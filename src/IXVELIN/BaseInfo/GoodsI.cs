@@ -19,6 +19,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
     /// </summary>
     public class GoodsI : BaseForm
     {
+        string _strSQL = "";
         #region 菜单控件定义
         /// <summary>
         /// 商品类别容器框

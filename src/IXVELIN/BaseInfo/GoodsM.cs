@@ -8,6 +8,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public class GoodsM : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string SQLCommand = "";
         public GoodsM()
         {
             InitializeComponent();

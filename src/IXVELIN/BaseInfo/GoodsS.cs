@@ -14,6 +14,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public partial class GoodsS : BaseForm
     {
+        string sql = "";
         /// <summary>
         /// cid is the category to preselect on load. id is the item code to edit, and an empty
         /// string means a new item.
@@ -304,7 +305,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         #region 功能
         private void btnClass1_Click(object sender, EventArgs e)
         {
-            ClassM cm = new ClassM("");
+            ClassS cm = new ClassS("", "");
             DialogResult dr = cm.ShowDialog();
             // Any result other than No reloads the categories, because the dialog may have added
             // or changed them.
@@ -320,7 +321,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 
         private void btnClass2_Click(object sender, EventArgs e)
         {
-                    ClassM cm = new ClassM(cmbClass1.SelectedValue.ToString());
+                    ClassS cm = new ClassS(cmbClass1.SelectedValue.ToString(), "");
                     DialogResult dr = cm.ShowDialog();
                     if (dr != DialogResult.No)
                     {

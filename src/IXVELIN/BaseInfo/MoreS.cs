@@ -7,16 +7,14 @@ using System.Text;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.Common.ReportViewer;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.IXVELIN.OrderManage;
-using TortaVo.RENRONIX.IXVELIN.SynchroData;
 
 namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     //编辑
     public class MoreS : BaseForm
     {
+        string sqlstr = "";
         private ComboBox cmbRemarkType;
         private Label lbType;
         private TextBox txtName1;
@@ -440,6 +438,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
     }
     public class ClientS : BaseForm
     {
+        string sqlstr = "";
         private ImageButton btnSave;
         private ComboBox cmbTable;
         private TextBox txtIp;

@@ -8,6 +8,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public partial class RingM : BaseForm
     {
+        string strSql = "";
         #region 窗体加载
         public RingM()
         {

@@ -8,6 +8,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public partial class SetMenuS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string sqlCmd = "";
         /// <summary>
         /// "0" means a new set meal; any other value is the MenuID of an existing one, and
         /// btnSave_Click replaces it with the assigned id on first save.

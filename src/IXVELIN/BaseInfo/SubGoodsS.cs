@@ -8,6 +8,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public partial class SubGoodsS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string strSql = "";
         private DataTable dtGoods = new DataTable();
         /// <summary>
         /// MenuID of the item whose recipe this form edits.

@@ -5,7 +5,6 @@ using System.Data.SQLite;
 using System.Drawing.Drawing2D;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.Common.Controls;
-using TortaVo.RENRONIX.IXVELIN.POS;
 using Microsoft.Reporting.WinForms;
 
 namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
@@ -15,6 +14,8 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
     /// </summary>
     public partial class TableS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        GlovalFunction commonFunction = new GlovalFunction();
+        string sqlS = "";
         /// <summary>
         /// An empty string puts the dialog in new-table mode; any other value is the TableID of the
         /// row to edit.

@@ -8,6 +8,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public partial class UserM : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string strSql = "";
         private int idx = 0;
         public UserM()
         {

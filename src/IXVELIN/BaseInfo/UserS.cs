@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 {
     public partial class UserS : Common.Controls.BaseForm
     {
+        string sql = "";
         #region 自定义变量
         
         /// <summary>

@@ -22,6 +22,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
     /// </summary>
     public class CardMoneyS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string sqlStr = "";
         #region  --数据定义--
         /// <summary>
         /// 必须的设计器变量

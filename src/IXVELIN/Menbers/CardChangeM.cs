@@ -19,6 +19,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
     /// </summary>
     public class CardChangeM : BaseForm
     {
+        string sql = "";
         private CardChangeM.SendMsgEventHandler name;
         private GroupBox gbMenber;
         private GroupBox gbChange;

@@ -15,6 +15,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
     /// </summary>
     public partial class ChangeMoneyS : BaseForm
     { 
+        string strSql = "";
         public delegate void SendMsgEventHandler(GPCY_Library.Protocol.Message e);
         public event SendMsgEventHandler CheckMemberInfo; 
 

@@ -14,7 +14,8 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 {
     public partial class GetPointM : BaseForm
     {
-        public delegate void SendMsgEventHandler(Message e);
+        string SQL = "";
+        public delegate void SendMsgEventHandler(GPCY_Library.Protocol.Message e);
         public event SendMsgEventHandler CheckMemberInfo;
 
         #region -- Private Fields --

@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 {
     public partial class MemberConsumM : Common.Controls.BaseForm
     {
+        string strSql = "";
         public MemberConsumM()
         {
             InitializeComponent();

@@ -14,6 +14,8 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 {
     public class MenberInfoS : BaseForm
     {
+        GlovalFunction PosInfo = new GlovalFunction();
+        string strSql_ = "";
         private System.Windows.Forms.CheckBox chkEndDate;
         private System.Windows.Forms.DateTimePicker dtpEndDate;
         private System.Windows.Forms.ComboBox cmbIsUse;

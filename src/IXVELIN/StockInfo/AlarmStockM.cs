@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo {
     using System.Windows.Forms;
 
     public class AlarmStockM : BaseForm {
+        string strSQL = "";
         private Label lbPlace;
         private DataGridView gvGoods;
         private Button btnFind;

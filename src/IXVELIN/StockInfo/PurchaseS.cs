@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.Common.Class;
 using System.Data.SQLite;
 
 
@@ -11,6 +10,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
 {
     public partial class PurchaseS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string sql = "";
         //进货单JH
         string id_ = "";
         //赋值标记

@@ -10,6 +10,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
 {
     public partial class ReturnsS : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string sql = "";
         #region 初始化数据
 
 

@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
 {
     public class TotalStockM : BaseForm
     {
+        string strSql = "";
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.DataGridView gvGoods;
         private System.Windows.Forms.Button btnExcel;

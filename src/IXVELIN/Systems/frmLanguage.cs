@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Systems
 {
     public partial class frmLanguage : BaseForm
     {
+        string strSQL = "";
         /// <summary>
         /// Stays 1 while the tree is built so that AfterSelect, which fires when Load sets
         /// SelectedNode, does not reload the grid over the menu rows already bound.

@@ -2,14 +2,13 @@ using System;
 using System.Linq;
 using System.Data;
 using System.Windows.Forms;
-using TortaVo.RENRONIX.Common.Common;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.GPCY.Common;
 
 namespace TortaVo.RENRONIX.IXVELIN.Systems
 {
     public partial class frmPassword : TortaVo.RENRONIX.Common.Controls.BaseForm
     {
+        string strSql = "";
         public frmPassword()
         {
             InitializeComponent();

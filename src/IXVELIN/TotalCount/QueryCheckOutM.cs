@@ -9,6 +9,7 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
 {
     public partial class QueryCheckOutM : BaseForm
     {
+        string sql = "";
         public QueryCheckOutM()
         {
             InitializeComponent();

@@ -17,6 +17,7 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
     /// </summary>
     public class QueryMoneyM : Common.Controls.BaseForm
     {
+        string strSQL = "";
         private System.Windows.Forms.Panel pnlDate;
         private System.Windows.Forms.Label lbMonth1;
         private System.Windows.Forms.Label lbQianDay;

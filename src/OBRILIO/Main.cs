@@ -1,0 +1,241 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using TortaVo.RENRONIX.Common.Function;
+
+namespace TortaVo.RENRONIX.OBRILIO
+{
+    /// <summary>
+    /// Keyboard main window (TBSystemConfig.IsUseTouch 0 or NULL): the floor as a list, the
+    /// TBProgram menu (shared with MainT) and a 前台营业 menu that opens the keyboard forms for
+    /// the selected table. Enter or a double click opens the table, or orders for a table in use.
+    /// </summary>
+    public class Main : Form
+    {
+        private IContainer components = null;
+        private MenuStrip menuMain;
+        private ToolStripMenuItem mnuFront;
+        private ListView lvTable;
+
+        public Main()
+        {
+            InitializeComponent();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.menuMain = new System.Windows.Forms.MenuStrip();
+            this.mnuFront = new System.Windows.Forms.ToolStripMenuItem();
+            this.lvTable = new System.Windows.Forms.ListView();
+            this.menuMain.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // mnuFront
+            // 
+            this.mnuFront.Text = "前台营业(&F)";
+            ((ToolStripMenuItem)this.mnuFront.DropDownItems.Add("顾客开单", null, new System.EventHandler(this.CheckIn_Click))).ShortcutKeys = Keys.F2;
+            ((ToolStripMenuItem)this.mnuFront.DropDownItems.Add("增加消费", null, new System.EventHandler(this.AddConsum_Click))).ShortcutKeys = Keys.F5;
+            ((ToolStripMenuItem)this.mnuFront.DropDownItems.Add("顾客结账", null, new System.EventHandler(this.CheckOut_Click))).ShortcutKeys = Keys.F8;
+            this.mnuFront.DropDownItems.Add("知会后厨", null, new System.EventHandler(this.Cook_Click));
+            this.mnuFront.DropDownItems.Add("快速销售", null, new System.EventHandler(this.Sale_Click));
+            this.mnuFront.DropDownItems.Add("宴席预定", null, new System.EventHandler(this.Booking_Click));
+            this.mnuFront.DropDownItems.Add("送餐或外卖", null, new System.EventHandler(this.TakeAway_Click));
+            this.mnuFront.DropDownItems.Add("合并账单", null, new System.EventHandler(this.Merger_Click));
+            this.mnuFront.DropDownItems.Add("菜品沽清管理", null, new System.EventHandler(this.Guqing_Click));
+            this.mnuFront.DropDownItems.Add("查询帐单", null, new System.EventHandler(this.Query_Click));
+            this.mnuFront.DropDownItems.Add(new ToolStripSeparator());
+            this.mnuFront.DropDownItems.Add("退出系统", null, new System.EventHandler(this.Exit_Click));
+            // 
+            // menuMain
+            // 
+            this.menuMain.Items.Add(this.mnuFront);
+            this.menuMain.Name = "menuMain";
+            // 
+            // lvTable
+            // 
+            this.lvTable.Columns.Add("区域", 150);
+            this.lvTable.Columns.Add("餐台号", 100);
+            this.lvTable.Columns.Add("餐台名称", 150);
+            this.lvTable.Columns.Add("状态", 100);
+            this.lvTable.Columns.Add("消费金额", 120);
+            this.lvTable.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lvTable.Font = new System.Drawing.Font("SimSun", 12F);
+            this.lvTable.FullRowSelect = true;
+            this.lvTable.GridLines = true;
+            this.lvTable.HideSelection = false;
+            this.lvTable.MultiSelect = false;
+            this.lvTable.Name = "lvTable";
+            this.lvTable.View = System.Windows.Forms.View.Details;
+            this.lvTable.ItemActivate += new System.EventHandler(this.lvTable_ItemActivate);
+            // 
+            // Main
+            // 
+            this.ClientSize = new System.Drawing.Size(800, 600);
+            this.Controls.Add(this.lvTable);
+            this.Controls.Add(this.menuMain);
+            this.MainMenuStrip = this.menuMain;
+            this.Name = "Main";
+            this.Text = "超市收银系统";
+            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+            this.Load += new System.EventHandler(this.Main_Load);
+            this.menuMain.ResumeLayout(false);
+            this.menuMain.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private void Main_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                // Login ends the program itself when closed without a login.
+                if (new Login().ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                new GlovalFunction().SetSystemConfig();
+                Text += " - " + ParamInfo.USER_NAME;
+                MainT.FillMenu(menuMain);
+                LoadFloor();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Lists the tables of every area of this place (same place filter as MainT). Item Name
+        /// is the TableID, Tag the TableState.
+        /// </summary>
+        public void LoadFloor()
+        {
+            lvTable.Items.Clear();
+            DataTable da = SqlHelper.ExecuteTables(CommandType.Text, "SELECT AreaID,AreaName" + ParamInfo.LANGUAGE_FLAG + " AreaName,PlaceID FROM TBTableArea ORDER BY OrderID");
+            for (int i = 0; i < da.Rows.Count; i++)
+            {
+                if (!Array.Exists(da.Rows[i]["PlaceID"].ToString().Split(','), p => p.Trim() == ParamInfo.PLACE_ID))
+                {
+                    continue;
+                }
+                DataTable tb = MainT.GetTableList(da.Rows[i]["AreaID"].ToString());
+                for (int j = 0; j < tb.Rows.Count; j++)
+                {
+                    ListViewItem item = new ListViewItem(new string[] { da.Rows[i]["AreaName"].ToString(), tb.Rows[j]["TableID"].ToString(),
+                        tb.Rows[j]["TableName"].ToString(), tb.Rows[j]["StateName"].ToString(), tb.Rows[j]["Amount"].ToString() });
+                    item.Name = tb.Rows[j]["TableID"].ToString();
+                    item.Tag = tb.Rows[j]["TableState"].ToString();
+                    lvTable.Items.Add(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows a front-desk form and then redraws the floor.
+        /// </summary>
+        private void ShowForm(Func<Form> create)
+        {
+            try
+            {
+                create().ShowDialog();
+                LoadFloor();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// As ShowForm, for the selected table; does nothing when no table is selected.
+        /// </summary>
+        private void ShowTableForm(Func<ListViewItem, Form> create)
+        {
+            if (lvTable.SelectedItems.Count > 0)
+            {
+                ListViewItem table = lvTable.SelectedItems[0];
+                ShowForm(() => create(table));
+            }
+        }
+
+        private void lvTable_ItemActivate(object sender, EventArgs e)
+        {
+            if (lvTable.SelectedItems[0].Tag.ToString() == "2")
+            {
+                AddConsum_Click(sender, e);
+            }
+            else
+            {
+                CheckIn_Click(sender, e);
+            }
+        }
+
+        // A booked table is seated through CheckInB.
+        private void CheckIn_Click(object sender, EventArgs e)
+        {
+            ShowTableForm(t => t.Tag.ToString() == "3" ? (Form)new CheckInB(t.Name) : new CheckInS(t.Name, t.Tag.ToString()));
+        }
+
+        // ISDIRECTLY "0" orders through AddConsumB, as MainT picks AddConsumBT.
+        private void AddConsum_Click(object sender, EventArgs e)
+        {
+            ShowTableForm(t => ParamInfo.ISDIRECTLY == "0" ? (Form)new AddConsumB(t.Name) : new AddConsumA(t.Name));
+        }
+
+        private void CheckOut_Click(object sender, EventArgs e)
+        {
+            ShowTableForm(t => new CheckOutS(t.Name));
+        }
+
+        private void Cook_Click(object sender, EventArgs e)
+        {
+            ShowTableForm(t => new CookNotice(t.Name));
+        }
+
+        private void Sale_Click(object sender, EventArgs e)
+        {
+            ShowForm(() => new AddConsumS());
+        }
+
+        private void Booking_Click(object sender, EventArgs e)
+        {
+            ShowForm(() => new BookingS(""));
+        }
+
+        private void TakeAway_Click(object sender, EventArgs e)
+        {
+            ShowForm(() => new AddConsumM());
+        }
+
+        private void Merger_Click(object sender, EventArgs e)
+        {
+            ShowForm(() => new MergerTable(""));
+        }
+
+        private void Guqing_Click(object sender, EventArgs e)
+        {
+            ShowForm(() => new Guqing());
+        }
+
+        private void Query_Click(object sender, EventArgs e)
+        {
+            ShowForm(() => new ConsumListS());
+        }
+
+        private void Exit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+    }
+}

@@ -1,0 +1,428 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using TortaVo.RENRONIX.Common.Function;
+
+namespace TortaVo.RENRONIX.OBRILIO
+{
+    public partial class MainT : Form
+    {
+        /// <summary>
+        /// Window procedure type handed to SetWindowLong (MainT.cs).
+        /// </summary>
+        public delegate nint NewWndProc(nint hWnd, int msg, nint wParam, nint lParam);
+
+        private System.ComponentModel.IContainer components = null;
+        // timer1_Tick counters: m for the table reload, AD for the advert.
+        private int AD = 0;
+        private int m = 0;
+        // Table state filter used by GetTableInfo, 0 shows every state.
+        private int stateIdx = 0;
+        // What the number panel serves: 1 check-in, 2 adding items, 3 checkout, 4 kitchen note.
+        private int eventFlg = 0;
+        private string strCom = "";
+        private TouchInfo touchInfo = new TouchInfo();
+        private GlovalFunction gf = new GlovalFunction();
+
+        public MainT()
+        {
+            InitializeComponent();
+        }
+
+        #region 共用：餐台和菜单
+        /// <summary>
+        /// The tables of one area, in their order. Main uses the same list.
+        /// </summary>
+        public static DataTable GetTableList(string areaID)
+        {
+            string sql = "SELECT TableID,TableName" + ParamInfo.LANGUAGE_FLAG + " TableName,TableState,Amount,(SELECT ItemText" + ParamInfo.LANGUAGE_FLAG
+                + " FROM TBComboList WHERE ListName='TableState' AND ItemValue=TableState) StateName FROM TBTableList WHERE AreaID=@AreaID ORDER BY OrderID";
+            return SqlHelper.ExecuteTables(CommandType.Text, sql, new SQLiteParameter("@AreaID", areaID));
+        }
+
+        /// <summary>
+        /// Fills the menu from TBProgram. A MenuTire ending in "0000" is a group, any other row an
+        /// item of the group before it (rows come in MenuTire order). Items are kept only when
+        /// TBUserPower gives them to the logged-in user.
+        /// </summary>
+        public static void FillMenu(MenuStrip menu)
+        {
+            string sql = "SELECT MenuTire,MenuTitle" + ParamInfo.LANGUAGE_FLAG + " MenuTitle,MenuPath,Keys FROM TBProgram WHERE SystemFlag=0 AND UseYn=0"
+                + " AND (SUBSTR(MenuTire,3,4)='0000' OR MenuTire IN (SELECT MenuTire FROM TBUserPower WHERE UserID=@UserID)) ORDER BY MenuTire";
+            DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, sql, new SQLiteParameter("@UserID", ParamInfo.USER_ID));
+            // Items before the first group go to this node, which is never added.
+            ToolStripMenuItem group = new ToolStripMenuItem();
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                if (dt.Rows[i]["MenuTire"].ToString().Substring(2, 4) == "0000")
+                {
+                    group = new ToolStripMenuItem(dt.Rows[i]["MenuTitle"].ToString());
+                    menu.Items.Add(group);
+                }
+                else
+                {
+                    ToolStripMenuItem item = new ToolStripMenuItem(dt.Rows[i]["MenuTitle"].ToString() + dt.Rows[i]["Keys"].ToString());
+                    item.Tag = dt.Rows[i]["MenuPath"].ToString();
+                    item.Click += new EventHandler(MenuItem_Click);
+                    group.DropDownItems.Add(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates the back-office form a MenuPath names, e.g. "StockInfo.TotalStockM" gives
+        /// TortaVo.RENRONIX.IXVELIN.StockInfo.TotalStockM. A missing class throws TypeLoadException.
+        /// </summary>
+        public static Form CreateMenuForm(string menuPath)
+        {
+            return (Form)Activator.CreateInstance(Type.GetType("TortaVo.RENRONIX.IXVELIN." + menuPath, true));
+        }
+
+        private static void MenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                CreateMenuForm(((ToolStripItem)sender).Tag.ToString()).ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Draws the floor: area strip, table buttons and counters (GetTableInfo).
+        /// </summary>
+        public void LoadFloor()
+        {
+            ParamInfo.ADMIN_CHANGE = "1";
+            GetTableInfo();
+        }
+
+        // 餐台按钮生成
+        private void CreateTableInfo()
+        {
+            lpTable.Controls.Clear();
+            // btnTime.Tag is the current AreaID. Each button is named after its TableID, which
+            // GetTableInfo looks up to colour and label it.
+            DataTable tb = GetTableList(btnTime.Tag.ToString());
+            for (int iLop = 0; iLop < tb.Rows.Count; iLop++)
+            {
+                Button cb = new Button();
+                cb.Name = tb.Rows[iLop]["TableID"].ToString();
+                cb.Text = cb.Name;
+                // The large view shows up to four lines (ID, blank, amount, guests).
+                cb.Size = cmbType1.SelectedIndex == 1 ? new Size(70, 50) : new Size(100, 90);
+                cb.Font = new Font("SimSun", 10.5F, FontStyle.Bold);
+                cb.MouseUp += new MouseEventHandler(tableButton_MouseUp);
+                lpTable.Controls.Add(cb);
+            }
+        }
+
+        /// <summary>
+        /// Left click opens the table (SelectTable); right click shows the table menu pnlConMenu.
+        /// </summary>
+        private void tableButton_MouseUp(object sender, MouseEventArgs e)
+        {
+            selectButton = (Button)sender;
+            pnlConMenu.Visible = false;
+            if (e.Button == MouseButtons.Right)
+            {
+                pnlConMenu.Location = PointToClient(Cursor.Position);
+                pnlConMenu.Visible = true;
+                pnlConMenu.BringToFront();
+            }
+            else
+            {
+                SelectTable(selectButton.Name);
+            }
+        }
+
+        /// <summary>
+        /// LoginT, then menu and floor for the user. LoginT ends the program itself when closed
+        /// without a login, and refuses while LOGIN_GUBUM is 0.
+        /// </summary>
+        private void ShowLogin()
+        {
+            try
+            {
+                if (new LoginT().ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                Enabled = true;
+                // A trial start (LOGIN_GUBUM 1) uses up one of the remaining runs.
+                gf.setSystemImag();
+                MainMenu.Items.Clear();
+                FillMenu(MainMenu);
+                LoadFloor();
+                timer1.Enabled = true;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void MainT_Load(object sender, EventArgs e)
+        {
+            pnlConMenu.Visible = false;
+            // The advert page is shown once it has loaded; until then panel2 shows its image.
+            webBrowser1.Visible = false;
+            dgvList.DataSource = EmptyTable();
+            // The login opens once the window is up; until then the window takes no input.
+            Enabled = false;
+            timerLogin1.Enabled = true;
+        }
+
+        private void timerLogin1_Tick(object sender, EventArgs e)
+        {
+            timerLogin1.Enabled = false;
+            try
+            {
+                // SysImage holds SYS_IMG followed by the trial count as two digits, as
+                // setSystemImag writes it.
+                object img = SqlHelper.ExecuteScalar(CommandType.Text, "SELECT SysImage FROM TBSystemConfig");
+                if (img is byte[])
+                {
+                    string s = Encoding.UTF8.GetString((byte[])img);
+                    ParamInfo.SYS_IMG = s.Substring(0, s.Length - 2);
+                    ParamInfo.LOGIN_CNT = Convert.ToInt32(s.Substring(s.Length - 2));
+                }
+                gf.SetSystemConfig();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            // Key check: sets LOGIN_GUBUM/LOGIN_MSG, which LoginT shows and obeys.
+            gf.CheckJiamigou1();
+            ShowLogin();
+        }
+
+        private void timReLogin_Tick(object sender, EventArgs e)
+        {
+            timReLogin.Enabled = false;
+            ShowLogin();
+        }
+
+        private void btnClass_Click(object sender, EventArgs e)
+        {
+            // 交班: the next operator logs in.
+            ShowLogin();
+        }
+
+        private void MainT_Activated(object sender, EventArgs e)
+        {
+            if (pnlShow.Visible)
+            {
+                txtKey2.Focus();
+            }
+            else
+            {
+                txtKey1.Focus();
+            }
+        }
+
+        private void MainT_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            timer1.Enabled = false;
+        }
+
+        private void MainT_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            Application.Exit();
+        }
+
+        private void toolStripButton1_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void MainT_MouseClick(object sender, MouseEventArgs e)
+        {
+            toolStrip1_MouseClick(sender, e);
+        }
+
+        private void MainMenu_MouseClick(object sender, MouseEventArgs e)
+        {
+            toolStrip1_MouseClick(sender, e);
+        }
+
+        private void lpTable_MouseClick(object sender, MouseEventArgs e)
+        {
+            toolStrip1_MouseClick(sender, e);
+        }
+
+        private void btnCheckOut_Click(object sender, EventArgs e)
+        {
+            eventFlg = 3;
+            pnlNum.Visible = true;
+        }
+
+        private void btnCook_Click(object sender, EventArgs e)
+        {
+            eventFlg = 4;
+            pnlNum.Visible = true;
+        }
+
+        private void btnGuqing_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                new Guqing().ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Number panel: digits, 清除, ←, 取消, and 确定 which runs the action eventFlg names for
+        /// the table number typed.
+        /// </summary>
+        private void tableNum_Click(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                if (sender == btnCancel)
+                {
+                    txtNumP.Text = "";
+                    pnlNum.Visible = false;
+                }
+                else if (sender == btnClear)
+                {
+                    txtNumP.Text = "";
+                }
+                else if (sender == btnBak)
+                {
+                    if (txtNumP.Text.Length > 0)
+                    {
+                        txtNumP.Text = txtNumP.Text.Substring(0, txtNumP.Text.Length - 1);
+                    }
+                }
+                else if (sender == button1)
+                {
+                    string tableID = txtNumP.Text.Trim();
+                    txtNumP.Text = "";
+                    pnlNum.Visible = false;
+                    if (eventFlg == 3)
+                    {
+                        if (new CheckOutST(tableID).ShowDialog() != DialogResult.No)
+                        {
+                            GetTableInfo();
+                        }
+                    }
+                    else if (eventFlg == 4)
+                    {
+                        new CookNotice(tableID).ShowDialog();
+                    }
+                    else
+                    {
+                        SelectTable(tableID);
+                    }
+                }
+                else
+                {
+                    txtNumP.Text += ((Button)sender).Text;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Table menu (pnlConMenu) for selectButton: 顾客结账, 顾客开单, 增加消费, 餐台更换, 合并账单,
+        /// 状态设置. 餐台清台 (lb7) has no code.
+        /// </summary>
+        private void lb_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                pnlConMenu.Visible = false;
+                if (sender == lb1)
+                {
+                    if (new CheckOutST(selectButton.Name).ShowDialog() != DialogResult.No)
+                    {
+                        GetTableInfo();
+                    }
+                }
+                else if (sender == lb2 || sender == lb3)
+                {
+                    SelectTable(selectButton.Name);
+                }
+                else if (sender == lb4)
+                {
+                    CantaiGenghuan();
+                }
+                else if (sender == lb5)
+                {
+                    if (new MergerTable(selectButton.Name).ShowDialog().ToString() != "ABC")
+                    {
+                        GetTableInfo();
+                    }
+                }
+                else if (sender == lb6)
+                {
+                    ZhuangtaiShezhi();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void lbColse_Click(object sender, EventArgs e)
+        {
+            pnlConMenu.Visible = false;
+        }
+
+        // 快速通道: Enter opens the table typed.
+        private void txtKey2_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+            {
+                string tableID = ((TextBox)sender).Text.Trim();
+                txtKey1.Text = "";
+                SelectTable(tableID);
+            }
+        }
+
+        private void txtTable_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+            {
+                string tableID = txtTable.Text.Trim();
+                txtTable.Text = "";
+                pnlTable.Visible = false;
+                SelectTable(tableID);
+            }
+        }
+
+        // 申请网络服务: the shop login of the platform (WebLogin).
+        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            try
+            {
+                new WebLogin().ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void webBrowser1_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            webBrowser1.Visible = true;
+        }
+    }
+}
