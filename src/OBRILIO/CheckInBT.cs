@@ -514,7 +514,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                         //Update TBBookingMain
                         SQLiteParameter[] parm2 = {
-                                                      new SQLiteParameter("@BookingID",btnOK.Tag.ToString()),
+                                                      new SQLiteParameter("@bookingID",btnOK.Tag.ToString()),
                                                       new SQLiteParameter("@EndTime", now.ToString("yyyy-MM-dd HH:mm:ss")),
                                                       new SQLiteParameter("@BookingFlag", "2")
                                                   };

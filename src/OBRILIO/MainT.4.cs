@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data;
 using System.Data.SQLite;
 using System.Drawing;
@@ -78,7 +79,10 @@ namespace TortaVo.RENRONIX.OBRILIO
         /// </summary>
         public static Form CreateMenuForm(string menuPath)
         {
-            return (Form)Activator.CreateInstance(Type.GetType("TortaVo.RENRONIX.IXVELIN." + menuPath, true));
+            Type type = Type.GetType("TortaVo.RENRONIX.IXVELIN." + menuPath, true);
+            // An editor that takes an id opens in its new-record mode: "" for a text id, 0 for a number.
+            System.Reflection.ParameterInfo[] ps = type.GetConstructors().OrderBy(c => c.GetParameters().Length).First().GetParameters();
+            return (Form)Activator.CreateInstance(type, ps.Select(p => p.ParameterType == typeof(string) ? "" : Activator.CreateInstance(p.ParameterType)).ToArray());
         }
 
         private static void MenuItem_Click(object sender, EventArgs e)
