@@ -1,8 +1,9 @@
 // Stands in for Microsoft.Reporting.WinForms (the ReportViewer LocalReport), which is not available
 // here, and neither are the .rdlc layouts. LocalReport.Render("Image", ...) lays out the report name,
 // the parameters and the data source rows as plain text lines, and writes each page as an EMF into a
-// stream that createStream returns. The text is stored as filled glyph outlines (one EMR_POLYGON16),
-// because libgdiplus plays back the path and polygon records of an EMF but not its text or bitmaps.
+// stream that createStream returns. The text is stored as filled glyph outlines (EMR_POLYGON16
+// records), because libgdiplus plays back the path and polygon records of an EMF but not its text or
+// bitmaps.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -63,6 +64,12 @@ namespace Microsoft.Reporting.WinForms
         private List<ReportParameter> parameters = new List<ReportParameter>();
         private ReportDataSourceCollection dataSources = new ReportDataSourceCollection();
 
+        /// <summary>
+        /// Raised by every Render with the lines it lays out, so a caller can see what reaches
+        /// the pages.
+        /// </summary>
+        public static event Action<string[]> Rendered;
+
         public string ReportEmbeddedResource { get; set; }
 
         public bool EnableExternalImages { get; set; }
@@ -98,6 +105,11 @@ namespace Microsoft.Reporting.WinForms
                 {
                     lines.Add(string.Join("  ", row.ItemArray));
                 }
+            }
+
+            if (Rendered != null)
+            {
+                Rendered(lines.ToArray());
             }
 
             XmlDocument info = new XmlDocument();
@@ -152,28 +164,62 @@ namespace Microsoft.Reporting.WinForms
         /// </summary>
         private static void WriteEmf(Stream stream, GraphicsPath path, int width, int height)
         {
-            // All figures go into one polygon, so the fill rule keeps the holes of the glyphs
-            // (libgdiplus fills each polygon of a polypolygon on its own). Each figure is closed and
-            // entered from the start of the figure before it, and the way back over those starts is
-            // walked at the end: every joining edge runs once in each direction and encloses nothing.
-            List<PointF> polygon = new List<PointF>();
-            List<PointF> starts = new List<PointF>();
+            // Figures whose boxes overlap (a glyph and its holes) go into one polygon, so the fill
+            // rule keeps the holes (libgdiplus fills each polygon record, and each polygon of a
+            // polypolygon, on its own). Glyphs that stand apart get polygons of their own, so no
+            // joining edge runs between them.
+            List<List<PointF[]>> groups = new List<List<PointF[]>>();
+            List<RectangleF> boxes = new List<RectangleF>();
             PointF[] points = path.PointCount > 0 ? path.PathPoints : new PointF[0];
             byte[] types = path.PointCount > 0 ? path.PathTypes : new byte[0];
-            for (int i = 0; i < points.Length; i++)
+            for (int first = 0, next; first < points.Length; first = next)
             {
-                if ((types[i] & (byte)PathPointType.PathTypeMask) == (byte)PathPointType.Start)
+                next = first + 1;
+                while (next < points.Length && (types[next] & (byte)PathPointType.PathTypeMask) != (byte)PathPointType.Start)
+                {
+                    next++;
+                }
+                PointF[] figure = new PointF[next - first];
+                Array.Copy(points, first, figure, 0, figure.Length);
+                List<PointF[]> group = new List<PointF[]>();
+                group.Add(figure);
+                RectangleF box = Box(figure);
+                for (int j = groups.Count - 1; j >= 0; j--)
+                {
+                    if (boxes[j].IntersectsWith(box))
+                    {
+                        group.InsertRange(0, groups[j]);
+                        box = RectangleF.Union(box, boxes[j]);
+                        groups.RemoveAt(j);
+                        boxes.RemoveAt(j);
+                    }
+                }
+                groups.Add(group);
+                boxes.Add(box);
+            }
+
+            // Within a group each figure is closed and entered from the start of the figure before
+            // it, and the way back over those starts is walked at the end: every joining edge runs
+            // once in each direction and encloses nothing.
+            List<List<PointF>> polygons = new List<List<PointF>>();
+            int polygonsSize = 0;
+            foreach (List<PointF[]> group in groups)
+            {
+                List<PointF> polygon = new List<PointF>();
+                List<PointF> starts = new List<PointF>();
+                foreach (PointF[] figure in group)
                 {
                     if (starts.Count > 0)
                     {
                         polygon.Add(starts[0]);
                     }
-                    starts.Insert(0, points[i]);
+                    starts.Insert(0, figure[0]);
+                    polygon.AddRange(figure);
                 }
-                polygon.Add(points[i]);
+                polygon.AddRange(starts);
+                polygons.Add(polygon);
+                polygonsSize += 28 + 4 * polygon.Count;
             }
-            polygon.AddRange(starts);
-            int polygonSize = 28 + 4 * polygon.Count;
             BinaryWriter w = new BinaryWriter(stream);
 
             // EMR_HEADER: the reference device has 10 pixels per mm, so one pixel is one unit.
@@ -183,8 +229,8 @@ namespace Microsoft.Reporting.WinForms
             WriteRect(w, 0, 0, width * 10 - 1, height * 10 - 1);
             w.Write(0x464D4520);
             w.Write(0x10000);
-            w.Write(88 + 12 + 12 + 12 + polygonSize + 20);
-            w.Write(6);
+            w.Write(88 + 12 + 12 + 12 + polygonsSize + 20);
+            w.Write(5 + polygons.Count);
             w.Write((short)1);
             w.Write((short)0);
             w.Write(0);
@@ -207,14 +253,17 @@ namespace Microsoft.Reporting.WinForms
             w.Write(2);
 
             // EMR_POLYGON16
-            w.Write(86);
-            w.Write(polygonSize);
-            WriteRect(w, 0, 0, width - 1, height - 1);
-            w.Write(polygon.Count);
-            foreach (PointF point in polygon)
+            foreach (List<PointF> polygon in polygons)
             {
-                w.Write((short)Math.Round(point.X));
-                w.Write((short)Math.Round(point.Y));
+                w.Write(86);
+                w.Write(28 + 4 * polygon.Count);
+                WriteRect(w, 0, 0, width - 1, height - 1);
+                w.Write(polygon.Count);
+                foreach (PointF point in polygon)
+                {
+                    w.Write((short)Math.Round(point.X));
+                    w.Write((short)Math.Round(point.Y));
+                }
             }
 
             // EMR_EOF
@@ -224,6 +273,19 @@ namespace Microsoft.Reporting.WinForms
             w.Write(16);
             w.Write(20);
             w.Flush();
+        }
+
+        private static RectangleF Box(PointF[] figure)
+        {
+            float left = figure[0].X, top = figure[0].Y, right = left, bottom = top;
+            foreach (PointF point in figure)
+            {
+                left = Math.Min(left, point.X);
+                top = Math.Min(top, point.Y);
+                right = Math.Max(right, point.X);
+                bottom = Math.Max(bottom, point.Y);
+            }
+            return RectangleF.FromLTRB(left, top, right, bottom);
         }
 
         private static void WriteRect(BinaryWriter w, int left, int top, int right, int bottom)

@@ -6,7 +6,7 @@ set -u
 out=/var/spool/cups-pdf/ANONYMOUS
 sed -i "s|^Out .*|Out $out|" /etc/cups/cups-pdf.conf
 mkdir -p "$out"
-pgrep -x cupsd >/dev/null || cupsd
+lpstat -r 2>/dev/null | grep -q "is running" || cupsd
 for i in $(seq 50); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.1; done
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd
 lpadmin -d PDF

@@ -451,6 +451,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.txtMan.Name = "txtMan";
             this.txtMan.Size = new System.Drawing.Size(50, 21);
             this.txtMan.TabIndex = 4;
+            this.txtMan.Text = "1";
             // 
             // lbYajin
             // 

@@ -129,6 +129,14 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             try
             {
+                dtNew = new DataTable();
+                dtNew.Columns.Add("MenuID");
+                dtNew.Columns.Add("菜品");
+                dtNew.Columns.Add("单价");
+                dtNew.Columns.Add("数量", typeof(decimal));
+                gvNew.DataSource = dtNew;
+                gvNew.Columns["MenuID"].Visible = false;
+
                 sql_ = "SELECT InputID,Amount FROM TBTableList WHERE TableID=@TableID";
                 DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@TableID", id_) });
                 if (dt.Rows.Count == 0)
@@ -145,14 +153,6 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // Lines already on the bill, shown for reference only.
                 sql_ = "SELECT (SELECT MenuName" + ParamInfo.LANGUAGE_FLAG + " FROM TBMenuList WHERE MenuID=TBConsumList.MenuID) 菜品,SPrice 单价,Counts*CountFlag 数量 FROM TBConsumList WHERE InputID=@InputID ORDER BY OrderNo";
                 gvOld.DataSource = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@InputID", inputID_) });
-
-                dtNew = new DataTable();
-                dtNew.Columns.Add("MenuID");
-                dtNew.Columns.Add("菜品");
-                dtNew.Columns.Add("单价");
-                dtNew.Columns.Add("数量", typeof(decimal));
-                gvNew.DataSource = dtNew;
-                gvNew.Columns["MenuID"].Visible = false;
 
                 // Consumables (class 1) are not ordered at the table.
                 sql_ = "SELECT ClassID,ClassName" + ParamInfo.LANGUAGE_FLAG + " ClassName FROM TBMenuClass WHERE ClassID<>1 AND UseYn=0 ORDER BY OrderID";

@@ -463,7 +463,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         }
 
                         SQLiteParameter[] par = new SQLiteParameter[3];
-                        par[0] = new SQLiteParameter("@BookingID", btnOK.Tag.ToString());
+                        par[0] = new SQLiteParameter("@bookingID", btnOK.Tag.ToString());
                         par[1] = new SQLiteParameter("@EndTime", dt.ToString("yyyy-MM-dd HH:mm:ss"));
                         par[2] = new SQLiteParameter("@BookingFlag", "2");
                         // The booking is marked with flag 2 and given an end time. This runs once

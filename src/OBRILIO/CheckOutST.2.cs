@@ -29,7 +29,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 FomartControl();
 
                 //台位推荐进来时，执行这段脚本
-                strSQL = "SELECT InputID,Amount,(SELECT BaseConsume FROM TBTableType WHERE TypeID=TableType) BaseConsume,(SELECT Service FROM TBTableType WHERE TypeID=TableType) Service,(SELECT GroupID FROM TBCheckIn WHERE InputID=TBTableList.InputID) GroupID,(SELECT GuestCount FROM TBCheckIn WHERE InputID=TBTableList.InputID) GuestCount FROM TBTableList WHERE TableID='" + m_id.Replace("'", "''") + "'"; //1.9.0.0 增加计入人数 //1.9.0.0 增加临时转结账模式
+                strSQL = "SELECT InputID,Amount,(SELECT BaseConsume FROM TBTableType WHERE TypeID=TableType) BaseConsume,(SELECT Service FROM TBTableType WHERE TypeID=TableType) Service,(SELECT GroupID FROM TBCheckIn WHERE InputID=TBTableList.InputID) GroupID,(SELECT GuestCount FROM TBCheckIn WHERE InputID=TBTableList.InputID) GuestCount FROM TBTableList WHERE TableID='" + id_.Replace("'", "''") + "'"; //1.9.0.0 增加计入人数 //1.9.0.0 增加临时转结账模式
                 DataTable tb = SqlHelper.ExecuteTables(CommandType.Text, strSQL);
                 // With no row for this table there is nothing to bill, so confirm, find and print
                 // are disabled and the rest of the load is skipped.
@@ -432,13 +432,13 @@ namespace TortaVo.RENRONIX.OBRILIO
 		#region 初始化
 		/// <summary>
 		/// This resets every amount to "0.0" so that the later Convert.ToDecimal calls parse. It
-		/// also fills txtTable from m_id, which the deposit query reads, so it must run before the
+		/// also fills txtTable from id_, which the deposit query reads, so it must run before the
 		/// queries.
 		/// </summary>
 		private void FomartControl()
 		{
 			txtInputID.Text = "";//消费号
-			txtTable.Text = m_id;//台号
+			txtTable.Text = id_;//台号
 			txtPrice.Text = "0.0"; // 消费金额
             txtDisCount.Text = "";// 担保卡号
             // The guarantee card number can be typed in only when WRITECARDID is "1".

@@ -16,7 +16,6 @@ public partial class CheckOutST : BaseForm
     enum Alert { Warning }
     enum Key { InputID, TableID, PriceA, InType, InUser, InTime, Msg }
     GlovalFunction d = new GlovalFunction();
-    string m_id = "";
     string sql = "";
     GlovalFunction sqlCommon = new GlovalFunction();
     string strSQL = "";

@@ -679,6 +679,10 @@ namespace TortaVo.RENRONIX.Common.Controls
             // An empty name keeps the system's default printer.
             if (printerName.Trim() != "")
             {
+                // Mono throws on a name the print system does not know, where Windows leaves the
+                // settings invalid and the check below drops the job.
+                if (!new System.Collections.ArrayList(PrinterSettings.InstalledPrinters).Contains(printerName))
+                    return;
                 printDoc.PrinterSettings.PrinterName = printerName;
             }
 
@@ -829,7 +833,7 @@ namespace TortaVo.RENRONIX.Common.Controls
                     }
                     else
                     {
-                        report.ReportEmbeddedResource = "TortaVo.RENRONIX.OBRILIO.EndWork58.rdlc";
+                        report.ReportEmbeddedResource = "TortaVo.RENRONIX.OBRILIO.EndWork78.rdlc";
                     }
 
 

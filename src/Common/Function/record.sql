@@ -693,6 +693,7 @@ INSERT INTO TBProgram (SystemFlag,MenuTire,MenuTitle0,MenuTitle1,MenuPath,Keys,U
  (0,'011000','点/退单备注集','주문/반품비고','BaseInfo.MoreS','【&M】',0),
  (0,'011100','服务铃管理','호출벨관리','BaseInfo.RingM','【&R】',0),
  (0,'011200','导入导出商品','상품가져오기','BaseInfo.GoodsI','【&I】',0),
+ (0,'011300','终端信息管理','단말기정보관리','BaseInfo.ClientS','【&P】',0),
  (0,'020000','会员管理','회원관리','','【&M】',0),
  (0,'020100','会员类型管理','회원유형관리','Menbers.MenberTypeS','【&T】',0),
  (0,'020200','会员信息管理','회원정보관리','Menbers.MenberInfoS','【&I】',0),

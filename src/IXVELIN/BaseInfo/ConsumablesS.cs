@@ -119,7 +119,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                         txtName1.Text = dtMenu.Rows[0]["MenuName1"].ToString();
 
                         //计量单位
-                        cmbUnitID.SelectedValue = dtMenu.Rows[0]["UnitID"].ToString();
+                        cmbUnitID.SelectedValue = dtMenu.Rows[0]["UnitID"];
                         
                         //采购价
                         txtCPrice.Text = dtMenu.Rows[0]["CPrice"].ToString();

@@ -536,6 +536,12 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                 // Jet 4.0 with Excel 8.0 reads only the .xls format. The sheet must be named 模板,
                 // or the query below fails.
                 string strConn = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fileName + ";Extended Properties=Excel 8.0;";
+                // Mono has no OleDb: its OleDbConnection throws this when built, and again from its
+                // finalizer, which ends the program.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    throw new NotImplementedException("OleDb is not implemented.");
+                }
                 OleDbConnection conn = new OleDbConnection(strConn);
                 conn.Open();
                 OleDbCommand cmd = conn.CreateCommand();
@@ -642,7 +648,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             _strSQL += "(MenuID,MenuName0,MenuName1,QueryID,MenuImage,ClassID,UnitID,SPrice,CPrice,MPrice,Rate,OrderID,RemarkName0,RemarkName1,IsSale,PlaceID,IsCompo,IsStock,AlarmStock,IsDiscount,IsStop,IsSeason,IsService,IsMCount,IsShowClient,useYn,Stock,IsHotMenu)";
             _strSQL += "VALUES";
             _strSQL += "(@MenuID,@MenuName0,@MenuName1,@QueryID,@MenuImage,@ClassID,@UnitID,@SPrice,@CPrice,@MPrice,@Rate,@OrderID,@RemarkName0,@RemarkName1,@IsSale,@PlaceID,@IsCompo,@IsStock,@AlarmStock,@IsDiscount,@IsStop,@IsSeason,@IsService,@IsMCount,@IsShowClient,@useYn,@Stock,@IsHotMenu)";
-            using (System.Data.SQLite.SQLiteConnection cn = new System.Data.SQLite.SQLiteConnection(@"data source=" + Application.StartupPath + @"\record.db"))
+            using (System.Data.SQLite.SQLiteConnection cn = new System.Data.SQLite.SQLiteConnection(@"data source=" + SqlHelper.DBPath))
             {
                 cn.Open();
                 using (System.Data.Common.DbTransaction myTrans = cn.BeginTransaction())
@@ -657,27 +663,27 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                             // UnitName, SPrice, CPrice, IsStock, IsDiscount, colAuto). Reordering
                             // or inserting grid columns changes which value lands in each
                             // parameter.
-                            if (gvMenu.Rows[i].Cells[1].Value.ToString() == "True")
+                            if (gvMenu.Rows[i].Cells[0].Value.ToString() == "True")
                             {
                                 try
                                 {
                                     parms = new System.Data.SQLite.SQLiteParameter[28];
-                                    parms[0] = new System.Data.SQLite.SQLiteParameter("@MenuID", gvMenu.Rows[i].Cells[2].Value);
-                                    parms[1] = new System.Data.SQLite.SQLiteParameter("@MenuName0", gvMenu.Rows[i].Cells[3].Value);
+                                    parms[0] = new System.Data.SQLite.SQLiteParameter("@MenuID", gvMenu.Rows[i].Cells[1].Value);
+                                    parms[1] = new System.Data.SQLite.SQLiteParameter("@MenuName0", gvMenu.Rows[i].Cells[2].Value);
                                     // MenuName1 gets the same cell value as MenuName0, and MPrice
                                     // below gets the same value as SPrice.
-                                    parms[2] = new System.Data.SQLite.SQLiteParameter("@MenuName1", gvMenu.Rows[i].Cells[3].Value);
-                                    parms[3] = new System.Data.SQLite.SQLiteParameter("@QueryID", gvMenu.Rows[i].Cells[4].Value);
+                                    parms[2] = new System.Data.SQLite.SQLiteParameter("@MenuName1", gvMenu.Rows[i].Cells[2].Value);
+                                    parms[3] = new System.Data.SQLite.SQLiteParameter("@QueryID", gvMenu.Rows[i].Cells[3].Value);
                                     // Each insert builds a new thumbnail from the resource image,
                                     // and MakeThumbnailImage disposes the image it is given.
                                     parms[4] = new System.Data.SQLite.SQLiteParameter("@MenuImage", MakeThumbnailImage(Resources.NoPic));
                                     // ClassID comes from lbType.Tag, which holds the ClassID
                                     // string stored on the selected tree node.
                                     parms[5] = new System.Data.SQLite.SQLiteParameter("@ClassID", lbType.Tag);
-                                    parms[6] = new System.Data.SQLite.SQLiteParameter("@UnitID", gvMenu.Rows[i].Cells[5].Value);
-                                    parms[7] = new System.Data.SQLite.SQLiteParameter("@SPrice", gvMenu.Rows[i].Cells[6].Value);
-                                    parms[8] = new System.Data.SQLite.SQLiteParameter("@CPrice", gvMenu.Rows[i].Cells[7].Value);
-                                    parms[9] = new System.Data.SQLite.SQLiteParameter("@MPrice", gvMenu.Rows[i].Cells[6].Value);
+                                    parms[6] = new System.Data.SQLite.SQLiteParameter("@UnitID", gvMenu.Rows[i].Cells[4].Value);
+                                    parms[7] = new System.Data.SQLite.SQLiteParameter("@SPrice", gvMenu.Rows[i].Cells[5].Value);
+                                    parms[8] = new System.Data.SQLite.SQLiteParameter("@CPrice", gvMenu.Rows[i].Cells[6].Value);
+                                    parms[9] = new System.Data.SQLite.SQLiteParameter("@MPrice", gvMenu.Rows[i].Cells[5].Value);
                                     parms[10] = new System.Data.SQLite.SQLiteParameter("@Rate", "0");
                                     parms[11] = new System.Data.SQLite.SQLiteParameter("@OrderID", "1");
                                     parms[12] = new System.Data.SQLite.SQLiteParameter("@RemarkName0", "");
@@ -685,7 +691,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                     parms[14] = new System.Data.SQLite.SQLiteParameter("@IsSale", "1");
                                     parms[15] = new System.Data.SQLite.SQLiteParameter("@PlaceID", "");
                                     parms[16] = new System.Data.SQLite.SQLiteParameter("@IsCompo", "0");
-                                    if (gvMenu.Rows[i].Cells[8].Value.ToString() == "True")
+                                    if (gvMenu.Rows[i].Cells[7].Value.ToString() == "True")
                                     {
                                         parms[17] = new System.Data.SQLite.SQLiteParameter("@IsStock", "1");
                                     }
@@ -694,7 +700,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                         parms[17] = new System.Data.SQLite.SQLiteParameter("@IsStock", "0");
                                     }
                                     parms[18] = new System.Data.SQLite.SQLiteParameter("@AlarmStock", "0");
-                                    if (gvMenu.Rows[i].Cells[9].Value.ToString() == "True")
+                                    if (gvMenu.Rows[i].Cells[8].Value.ToString() == "True")
                                     {
                                         parms[19] = new System.Data.SQLite.SQLiteParameter("@IsDiscount", "1");
                                     }
@@ -718,11 +724,14 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                 }
                                 catch (Exception ex)
                                 {
+                                    // System.Data.SQLite leaves the failed statement unusable; a new text
+                                    // makes the next row prepare it again.
+                                    Cmd.CommandText = "";
                                     // On a primary-key clash the row is updated only when
                                     // "覆盖重复的商品信息" is checked. Otherwise the duplicate is left as
                                     // it is, and so is any row that fails for another reason.
                                     // Neither case is reported to the user.
-                                    if (ex.Message.IndexOf("PRIMARY KEY must be unique") > 0)
+                                    if (ex.Message.IndexOf("UNIQUE constraint failed") > 0)
                                     {
                                         if (this.chkCF.Checked)
                                         {
@@ -730,16 +739,16 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                             // shorter UPDATE statement built below. MenuID is used
                                             // only in the WHERE clause.
                                             parms = new System.Data.SQLite.SQLiteParameter[11];
-                                            parms[0] = new System.Data.SQLite.SQLiteParameter("@MenuID", gvMenu.Rows[i].Cells[2].Value);
-                                            parms[1] = new System.Data.SQLite.SQLiteParameter("@MenuName0", gvMenu.Rows[i].Cells[3].Value);
-                                            parms[2] = new System.Data.SQLite.SQLiteParameter("@MenuName1", gvMenu.Rows[i].Cells[3].Value);
-                                            parms[3] = new System.Data.SQLite.SQLiteParameter("@QueryID", gvMenu.Rows[i].Cells[4].Value);
+                                            parms[0] = new System.Data.SQLite.SQLiteParameter("@MenuID", gvMenu.Rows[i].Cells[1].Value);
+                                            parms[1] = new System.Data.SQLite.SQLiteParameter("@MenuName0", gvMenu.Rows[i].Cells[2].Value);
+                                            parms[2] = new System.Data.SQLite.SQLiteParameter("@MenuName1", gvMenu.Rows[i].Cells[2].Value);
+                                            parms[3] = new System.Data.SQLite.SQLiteParameter("@QueryID", gvMenu.Rows[i].Cells[3].Value);
                                             parms[4] = new System.Data.SQLite.SQLiteParameter("@ClassID", lbType.Tag);
-                                            parms[5] = new System.Data.SQLite.SQLiteParameter("@UnitID", gvMenu.Rows[i].Cells[5].Value);
-                                            parms[6] = new System.Data.SQLite.SQLiteParameter("@SPrice", gvMenu.Rows[i].Cells[6].Value);
-                                            parms[7] = new System.Data.SQLite.SQLiteParameter("@CPrice", gvMenu.Rows[i].Cells[7].Value);
-                                            parms[8] = new System.Data.SQLite.SQLiteParameter("@MPrice", gvMenu.Rows[i].Cells[6].Value);
-                                            if (gvMenu.Rows[i].Cells[8].Value.ToString() == "True")
+                                            parms[5] = new System.Data.SQLite.SQLiteParameter("@UnitID", gvMenu.Rows[i].Cells[4].Value);
+                                            parms[6] = new System.Data.SQLite.SQLiteParameter("@SPrice", gvMenu.Rows[i].Cells[5].Value);
+                                            parms[7] = new System.Data.SQLite.SQLiteParameter("@CPrice", gvMenu.Rows[i].Cells[6].Value);
+                                            parms[8] = new System.Data.SQLite.SQLiteParameter("@MPrice", gvMenu.Rows[i].Cells[5].Value);
+                                            if (gvMenu.Rows[i].Cells[7].Value.ToString() == "True")
                                             {
                                                 parms[9] = new System.Data.SQLite.SQLiteParameter("@IsStock", "1");
                                             }
@@ -747,7 +756,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                             {
                                                 parms[9] = new System.Data.SQLite.SQLiteParameter("@IsStock", "0");
                                             }
-                                            if (gvMenu.Rows[i].Cells[9].Value.ToString() == "True")
+                                            if (gvMenu.Rows[i].Cells[8].Value.ToString() == "True")
                                             {
                                                 parms[10] = new System.Data.SQLite.SQLiteParameter("@IsDiscount", "1");
                                             }
@@ -756,8 +765,8 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                                 parms[10] = new System.Data.SQLite.SQLiteParameter("@IsDiscount", "0");
                                             }
                                             //执行修改
-                                            _strSQL = "UPDATE TBMenuList SET MenuName0=@MenuName0,MenuName1=@MenuName1,QueryID=@QueryID,ClassID=@ClassID,UnitID=@UnitID,SPrice=@SPrice,CPrice=@CPrice,MPrice=@MPrice,IsDiscount=@IsDiscount WHERE MenuID=@MenuID";
-                                            Cmd.CommandText = _strSQL;
+                                            // Not through _strSQL, which the next rows' INSERT still needs.
+                                            Cmd.CommandText = "UPDATE TBMenuList SET MenuName0=@MenuName0,MenuName1=@MenuName1,QueryID=@QueryID,ClassID=@ClassID,UnitID=@UnitID,SPrice=@SPrice,CPrice=@CPrice,MPrice=@MPrice,IsDiscount=@IsDiscount WHERE MenuID=@MenuID";
                                             Cmd.Parameters.Clear();
                                             foreach (System.Data.SQLite.SQLiteParameter parm in parms)
                                                 Cmd.Parameters.Add(parm);

@@ -412,6 +412,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             this.txtID.Name = "txtID";
             this.txtID.Size = new System.Drawing.Size(174, 21);
             this.txtID.TabIndex = 122;
+            this.txtID.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtID_KeyPress);
             // 
             // GoodsS
             // 

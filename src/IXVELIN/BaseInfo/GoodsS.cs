@@ -115,7 +115,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     DataTable dt1 = SqlHelper.ExecuteTables(CommandType.Text, sql);
                     if (dt1.Rows.Count > 0)
                     {
-                        cmbClass1.SelectedValue = dt1.Rows[0]["ClassID"].ToString();
+                        cmbClass1.SelectedValue = dt1.Rows[0]["ClassID"];
                     }
                     else
                     {
@@ -152,7 +152,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     txtOrderID.Text = dt.Rows[0]["OrderID"].ToString();
                     btnClass2.Enabled = true;
                     cmbClass2.Enabled = true;
-                    cmbClass2.SelectedValue = dt.Rows[0]["ClassID"].ToString();
+                    cmbClass2.SelectedValue = dt.Rows[0]["ClassID"];
                     txtSPrice.Text = dt.Rows[0]["SPrice"].ToString();
                     if (dt.Rows[0]["IsSale"].ToString() == "1")
                     {
@@ -180,9 +180,8 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     }
                     if (cmbUnitID.Items.Count > 0)
                     {
-                        // Unit is matched by the combo text, because the save writes
-                        // cmbUnitID.Text and not SelectedValue.
-                        cmbUnitID.Text = dt.Rows[0]["UnitID"].ToString();
+                        // UnitID holds the TBUnit id, as the rest of the program joins it.
+                        cmbUnitID.SelectedValue = dt.Rows[0]["UnitID"];
                     }
                     if (dt.Rows[0]["MenuImage"] is DBNull)
                     {
@@ -242,7 +241,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                         DataTable dt1 = SqlHelper.ExecuteTables(CommandType.Text, sql, new SQLiteParameter("@ClassID", cid_));
                         if (dt1.Rows.Count > 0)
                         {
-                            cmbClass1.SelectedValue = dt1.Rows[0]["ParentID"].ToString();
+                            cmbClass1.SelectedValue = dt1.Rows[0]["ParentID"];
                         }
                     }
                     sql = "SELECT ClassID,ClassName" + ParamInfo.LANGUAGE_FLAG + " ClassName FROM TBMenuClass WHERE ParentID=" + cmbClass1.SelectedValue.ToString() + " AND UseYn=0 AND ClassID<>1 AND  ClassID<>2 ORDER BY OrderID";
@@ -258,7 +257,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                             DataTable dt1 = SqlHelper.ExecuteTables(CommandType.Text, sql, new SQLiteParameter("@ClassID", cid_));
                             if (dt1.Rows.Count > 0)
                             {
-                                cmbClass2.SelectedValue = dt1.Rows[0]["ClassID"].ToString();
+                                cmbClass2.SelectedValue = dt1.Rows[0]["ClassID"];
                             }
                         }
                     }
@@ -435,7 +434,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     // per save. The insert then shows NoPic again.
                     param[4] = new SQLiteParameter("@MenuImage", MakeThumbnailImage(pbMenuPic.Image));
                     param[5] = new SQLiteParameter("@ClassID", cmbClass2.SelectedValue.ToString());
-                    param[6] = new SQLiteParameter("@UnitID", cmbUnitID.Text);
+                    param[6] = new SQLiteParameter("@UnitID", cmbUnitID.SelectedValue);
                     param[7] = new SQLiteParameter("@SPrice", txtSPrice.Text);
                     param[8] = new SQLiteParameter("@CPrice", txtCPrice.Text);
                     // MPrice is written with the cost price. Name1 repeats Name0, and the
@@ -481,7 +480,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     param[3] = new SQLiteParameter("@QueryID", txtQueryID.Text);
                     param[4] = new SQLiteParameter("@MenuImage", MakeThumbnailImage(pbMenuPic.Image));
                     param[5] = new SQLiteParameter("@ClassID", cmbClass2.SelectedValue.ToString());
-                    param[6] = new SQLiteParameter("@UnitID", cmbUnitID.Text);
+                    param[6] = new SQLiteParameter("@UnitID", cmbUnitID.SelectedValue);
                     param[7] = new SQLiteParameter("@SPrice", txtSPrice.Text);
                     param[8] = new SQLiteParameter("@CPrice", txtCPrice.Text);
                     param[9] = new SQLiteParameter("@MPrice", txtCPrice.Text);

@@ -75,6 +75,9 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                 this.GetListInfo();
                 this.GetPlaceInfo();
                 this.GetPrintInfo();
+                // Once more, so that the stored printer and delivery are picked in the lists
+                // GetPrintInfo has just built.
+                this.GetPlaceInfo();
                 isF = 1;
             }
             catch (Exception ee)

@@ -90,8 +90,8 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, sqlS);
                     if (dt.Rows.Count > 0)
                     {
-                        cmbArea.SelectedValue = dt.Rows[0]["AreaID"].ToString();
-                        cmbType.SelectedValue = dt.Rows[0]["TableType"].ToString();
+                        cmbArea.SelectedValue = dt.Rows[0]["AreaID"];
+                        cmbType.SelectedValue = dt.Rows[0]["TableType"];
                         // The ID must be set before the names: its TextChanged copies the ID into
                         // both name boxes, and lines 90-91 then overwrite those copies.
                         txtID.Text = dt.Rows[0]["TableID"].ToString();

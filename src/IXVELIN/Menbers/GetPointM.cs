@@ -119,6 +119,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                 {
                     return;
                 }
+                GetPointGoodsInfo();
 
             }
             catch (Exception ex)

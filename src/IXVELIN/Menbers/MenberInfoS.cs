@@ -121,7 +121,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             this.cmbIsUse.Name = "cmbIsUse";
             this.cmbIsUse.Size = new System.Drawing.Size(172, 20);
             this.cmbIsUse.TabIndex = 8;
-            this.cmbIsUse.KeyPress += new KeyPressEventHandler(this.chkEndDate_KeyPress);
+            this.cmbIsUse.KeyPress += new KeyPressEventHandler(this.cmbIsUse_KeyPress);
             // 
             // txtphone
             // 
@@ -315,7 +315,6 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             this.Name = "MenberInfoS";
             this.Text = "会员信息管理";
             this.Load += new System.EventHandler(this.MenberInfoS_Load);
-            this.Click += new System.EventHandler(this.MenberInfoS_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -415,6 +414,9 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             //"有效期至"
             chkEndDate.Checked = false;
             dtpEndDate.Enabled = false;
+            //下一个会员重新进行网络验证
+            webCheck = 0;
+            PassWord = "000000";
             txtName0.Select();
         }
 
@@ -702,7 +704,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                     parameter[2] = new SQLiteParameter("@MenberName1", txtName0.Text);
                     parameter[3] = new SQLiteParameter("@CardID", txtCardID.Text);
                     parameter[4] = new SQLiteParameter("@MenberTypeID", cmbMenberType.SelectedValue.ToString());
-                    parameter[5] = new SQLiteParameter("@PassWord", "000000");
+                    parameter[5] = new SQLiteParameter("@PassWord", PassWord);
                     parameter[6] = new SQLiteParameter("@Sex", cmbSex.SelectedValue.ToString());
                     parameter[7] = new SQLiteParameter("@Birthday", dtpBirthday.Value.ToString("yyyy-MM-dd"));
                     parameter[8] = new SQLiteParameter("@phone", txtphone.Text);

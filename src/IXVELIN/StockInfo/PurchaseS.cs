@@ -892,7 +892,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
 
                     // Index 1 and index 2 are CPrice0 and Amount in the column order set in
                     // InitializeComponent.
-                    if (this.gvGoods1.CurrentCell.ColumnIndex == 1 || this.gvGoods1.CurrentCell.ColumnIndex == 2)
+                    if (e.ColumnIndex == 1 || e.ColumnIndex == 2)
                     {
                         this.gvGoods1.CurrentRow.Cells["Price"].Value = Convert.ToDecimal(Convert.ToDecimal(this.gvGoods1.CurrentRow.Cells["CPrice0"].Value) * Convert.ToDecimal(this.gvGoods1.CurrentRow.Cells["Amount"].Value)).ToString("0");
 

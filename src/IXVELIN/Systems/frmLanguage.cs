@@ -78,7 +78,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Systems
 
                     // Collects the items of this group: same two-character prefix but not the
                     // group row itself.
-                    mRID1 = ttb.Select("SUBSTRING(MenuTire,1,2)='" + mRID[i]["MenuTire"].ToString().Substring(0, 2) + "' AND SUBSTR(MenuTire,3,4)<>'0000'");
+                    mRID1 = ttb.Select("SUBSTRING(MenuTire,1,2)='" + mRID[i]["MenuTire"].ToString().Substring(0, 2) + "' AND SUBSTRING(MenuTire,3,4)<>'0000'");
                     for (int j = 0; j < mRID1.Length; j++)
                     {
                         mEndNode = new TreeNode(mRID1[j]["MenuTitle" + ParamInfo.LANGUAGE_FLAG].ToString(), 2, 2);
