@@ -31,6 +31,12 @@ namespace TortaVo.RENRONIX.OBRILIO
             id_ = id;
         }
 
+        // The touch twin AddConsumAT opens CheckOutAT here instead.
+        protected virtual Form CreateCheckOut(string id)
+        {
+            return new CheckOutA(id);
+        }
+
         //激活窗口即注册热键 
         private void AddConsumA_Activated(object sender, EventArgs e)
         {
@@ -130,7 +136,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                 // After checkout returns OK, the bill list, the empty dish grid and the deposit
                 // are all reloaded, because checkout can change each of them.
-                CheckOutA checkOutA = new CheckOutA(this.gvMain.Rows[e.RowIndex].Cells["InputID"].Value.ToString());
+                Form checkOutA = CreateCheckOut(this.gvMain.Rows[e.RowIndex].Cells["InputID"].Value.ToString());
                 if (checkOutA.ShowDialog() == DialogResult.OK)
                 {
                     b = "SELECT CASE IsSettle WHEN 0 THEN '进行收银' ELSE '已结账' END IsSettle "

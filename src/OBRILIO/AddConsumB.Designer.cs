@@ -10,6 +10,12 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     public partial class AddConsumB : BaseForm
     {
+        // The touch twin AddConsumBT opens CheckOutBT here instead.
+        protected virtual Form CreateCheckOut(DataSet ds, string buyType)
+        {
+            return new CheckOutB(ds, buyType);
+        }
+
         //点单插入函数
         private int InsertNewMenu1(string inputID, int orderNum, DateTime inTime)
         {
@@ -476,7 +482,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                 myDS.Tables.Add(dtConsumSave2);
                 myDS.Tables.Add(dtConsumSave);
-                if(new CheckOutB(myDS,cmbType.SelectedValue.ToString()).ShowDialog() == DialogResult.OK)
+                if(CreateCheckOut(myDS,cmbType.SelectedValue.ToString()).ShowDialog() == DialogResult.OK)
                 {
                     sql = "SELECT CASE IsSettle WHEN 0 THEN '进行收银' ELSE '已结账' END IsSettle ,InputID,StrTime,'删除' DelMenu,GuestCount,ConsumPrice,ReceivedCash FROM TBCheckIn  WHERE TableID='" + txtTable.Text.Replace("'", "''") + "' AND IsSettle<>1 ORDER BY InputID DESC";
                     DataTable dtSave = SqlHelper.ExecuteTables(CommandType.Text, sql);

@@ -1016,7 +1016,8 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             DataTable dtTemp;
             DataRow[] dr;
-            if (ParamInfo.MEM_ID == "0")
+            // Default prices are worked out for every row first and a member's rate goes on top,
+            // so a changed count is repriced and the rate is never applied twice.
             {
                 this.lbMember.Text = "会员：";
 
@@ -1055,7 +1056,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     this.txtPriceY.Text = (Convert.ToDecimal(this.txtPriceY.Text) + Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"]))).ToString("0.0");
                 }
             }
-            else
+            if (ParamInfo.MEM_ID != "0")
             {
                 DataTable dtMember = SqlHelper.ExecuteTables(CommandType.Text, "select *,(select IsDiscount from TBMenberType where TBMenberType.MenberTypeID=TBMenberInfo.MenberTypeID) DiscountID from TBMenberInfo where MenberID='" + EscapeSql(ParamInfo.MEM_ID) + "'");
                 if (dtMember.Rows.Count > 0)

@@ -208,14 +208,16 @@ namespace TortaVo.RENRONIX.OBRILIO
             ShowForm(() => new AddConsumS());
         }
 
+        // The booking list, as MainT opens it; new and edited bookings go through BookingS.
         private void Booking_Click(object sender, EventArgs e)
         {
-            ShowForm(() => new BookingS(""));
+            ShowForm(() => new Booking());
         }
 
+        // A counter takeaway without a caller number, as MainT opens it.
         private void TakeAway_Click(object sender, EventArgs e)
         {
-            ShowForm(() => new AddConsumM());
+            ShowForm(() => new TakeAwayT(""));
         }
 
         private void Merger_Click(object sender, EventArgs e)

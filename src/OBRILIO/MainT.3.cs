@@ -637,7 +637,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     // reload whatever the result.
                     if (ParamInfo.ISDIRECTLY == "0")
                     {
-                        if (new AddConsumB(tableID).ShowDialog() == DialogResult.No)
+                        if (new AddConsumBT(tableID).ShowDialog() == DialogResult.No)
                         {
                             GetTableInfo();
                         }
@@ -648,7 +648,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else
                     {
-                        if (new AddConsumA(tableID).ShowDialog() == DialogResult.No)
+                        if (new AddConsumAT(tableID).ShowDialog() == DialogResult.No)
                         {
                             GetTableInfo();
                         }

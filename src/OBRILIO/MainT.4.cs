@@ -89,7 +89,7 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             try
             {
-                CreateMenuForm(((ToolStripItem)sender).Tag.ToString()).ShowDialog();
+                using (Form form = CreateMenuForm(((ToolStripItem)sender).Tag.ToString())) form.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -278,6 +278,7 @@ namespace RENRONIX.Tests
                 SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBCardBusiness (MenberID,OrderID,CardID,ShopName,Flag,InputID,AmountConsum,AmountMoney,AmountPoint,InDate) values ('1','1',@c,'本店',@f,@i,@a,@m,@p,@d)",
                     new SQLiteParameter("@c", v[0]), new SQLiteParameter("@f", v[1]), new SQLiteParameter("@i", v[2]), new SQLiteParameter("@a", v[3]), new SQLiteParameter("@m", v[4]), new SQLiteParameter("@p", v[5]), new SQLiteParameter("@d", v[6]));
             }
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBEndConsumList (InputID,OrderNo,ZPrice,Counts,CountFlag,BuyFlag) values ('IN1',1,10,3,1,1),('IN1',2,10,1,-1,2)");
             Form f = Open(MainT.CreateMenuForm("Menbers.MemberConsumM"));
             GridViewSummary grid = Ui.Get<GridViewSummary>(f, "gvMain");
             Assert.Equal(3, grid.Rows.Count);
@@ -287,6 +288,12 @@ namespace RENRONIX.Tests
             DataGridView sum = null;
             foreach (Control c in grid.Parent.Controls) if (c is DataGridView && c != grid && c.Bottom <= grid.Bottom + 40 && c.Top >= grid.Bottom) sum = (DataGridView)c;
             Assert.Equal("108.5|88.5|20", string.Join("|", sum.Rows[0].Cells["AmountConsum"].Value, sum.Rows[0].Cells["AmountMoney"].Value, sum.Rows[0].Cells["AmountPoint"].Value));
+
+            // Clicking a bill lists its lines: price x count, a returned line counts negative.
+            foreach (DataGridViewRow r in grid.Rows) if (r.Cells["InputID"].Value.ToString() == "IN1") grid.CurrentCell = r.Cells["CardID"];
+            Ui.Call(f, "gvMain_CellMouseClick", grid, new DataGridViewCellMouseEventArgs(0, grid.CurrentRow.Index, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)));
+            DataGridView lines = Ui.Get<DataGridView>(f, "gvConsum");
+            Assert.Equal("30 点单|-10 退单", lines.Rows[0].Cells["Price"].Value + " " + lines.Rows[0].Cells["BuyFlagName"].Value + "|" + lines.Rows[1].Cells["Price"].Value + " " + lines.Rows[1].Cells["BuyFlagName"].Value);
             f.Close();
         }
 
@@ -298,6 +305,12 @@ namespace RENRONIX.Tests
             }
         }
 
+        static bool Listening()
+        {
+            try { using (new TcpClient("127.0.0.1", 8090)) return true; }
+            catch (SocketException) { return false; }
+        }
+
         static string ServerScript([CallerFilePath] string here = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "stubs", "member_server.py"));
 
         [Fact]
@@ -305,14 +318,13 @@ namespace RENRONIX.Tests
         {
             Ui.NewDb();
             string data = Path.Combine(Path.GetTempPath(), "members-" + Guid.NewGuid().ToString("N") + ".json");
+            // MSW_IP is 127.0.0.1:8090: wait for a server left by another run to go, start ours there.
+            for (int i = 0; i < 100 && Listening(); i++) System.Threading.Thread.Sleep(100);
             Process server = Process.Start(new ProcessStartInfo("python3", "\"" + ServerScript() + "\" 8090 \"" + data + "\"") { UseShellExecute = false });
             try
             {
-                for (int i = 0; i < 50; i++)
-                {
-                    try { using (new TcpClient("127.0.0.1", 8090)) break; }
-                    catch (SocketException) { System.Threading.Thread.Sleep(100); }
-                }
+                for (int i = 0; i < 50 && !Listening(); i++) System.Threading.Thread.Sleep(100);
+                Assert.False(server.WaitForExit(300), "port 8090 is taken");
                 Members();
                 ParamInfo.PING_YN = "1";
 
@@ -356,7 +368,7 @@ namespace RENRONIX.Tests
             finally
             {
                 ParamInfo.PING_YN = "0";
-                server.Kill();
+                if (!server.HasExited) server.Kill();
                 server.WaitForExit(5000);
                 File.Delete(data);
             }

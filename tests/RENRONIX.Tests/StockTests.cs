@@ -20,8 +20,9 @@ namespace RENRONIX.Tests
         static decimal PlaceStock(int menu) => Dec("select Stock from TBPlaceGoods where PlaceID='01' and MenuID=@m", new SQLiteParameter("@m", menu));
         static string Today => DateTime.Now.ToString("yyyyMMdd");
 
-        /// <summary>A supplier, a class and two stock goods made in place 01 (the columns GoodsS.btnSave writes), with their
-        /// TBPlaceGoods rows (no screen of the program creates these; the stock code only updates them).</summary>
+        /// <summary>The login's system settings, a supplier, a dining area, a class and two stock goods made in place 01 (the
+        /// columns GoodsS.btnSave writes), with their TBPlaceGoods rows (no screen of the program creates these; the stock
+        /// code only updates them).</summary>
         static void Setup()
         {
             Ui.NewDb();
@@ -29,6 +30,7 @@ namespace RENRONIX.Tests
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBSupplier (SupplierID,SupplierName0,SupplierName1) values (@id,@n,@n)",
                 new SQLiteParameter("@id", "01"), new SQLiteParameter("@n", "供货商"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) values (3,@n,@n,3,1,3,0)", new SQLiteParameter("@n", "酒水"));
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBTableArea (AreaName0,AreaName1,OrderID,PlaceID) values (@n,@n,1,'01')", new SQLiteParameter("@n", "大厅"));
             foreach (int id in new[] { 1001, 1002 })
             {
                 SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuList (MenuID,MenuName0,MenuName1,QueryID,ClassID,UnitID,SPrice,CPrice,MPrice,Rate,OrderID,RemarkName0,RemarkName1,IsSale,PlaceID,IsCompo,IsStock,AlarmStock,IsDiscount,IsStop,IsSeason,IsService,IsMCount,IsShowClient,useYn,Stock,IsHotMenu) " +
@@ -38,7 +40,8 @@ namespace RENRONIX.Tests
             }
         }
 
-        /// <summary>Picks a goods row in the candidate grid as a click does.</summary>
+        /// <summary>Picks a goods row in the candidate grid as a click does. (Under Mono, removing a bound grid row after
+        /// 添加 drops the grid's last row rather than the picked one, so the tests pick the last candidate first.)</summary>
         static void Pick(Form f, int menu)
         {
             DataGridView grid = Ui.Get<DataGridView>(f, "gvGoods0");
@@ -83,11 +86,9 @@ namespace RENRONIX.Tests
             return seen;
         }
 
-        /// <summary>Orders dishes on a table through TouchInfo.AddConsum (the terminal order: opens the free table, writes
-        /// TBConsumList, takes the stock), then settles the bill with the statements and values CheckOutST.GetCheckOut
-        /// (src/OBRILIO/CheckOutST.4.cs) writes for one table: the lines archived to TBEndConsumList with ZPrice = SPrice,
-        /// TBConsumList cleared, TBCheckIn updated, the table freed. Money figures not given are 0.</summary>
-        static string OrderAndSettle(string table, string items, int counter, int settleType, decimal cash, decimal ticket = 0, decimal card = 0, decimal ic = 0, decimal sale = 0, decimal suiyi = 0, decimal dj = 0, string group = "")
+        /// <summary>Orders dishes on a table (made free if new) through TouchInfo.AddConsum, the terminal order: it opens
+        /// the table, writes TBConsumList and takes the stock. Items are MenuID↓count↓0↓ joined by ↕. Returns the bill number.</summary>
+        static string Order(string table, string items)
         {
             if (Scalar("select count(*) from TBTableList where TableID=@t", new SQLiteParameter("@t", table)).ToString() == "0")
             {
@@ -95,32 +96,27 @@ namespace RENRONIX.Tests
                     new SQLiteParameter("@t", table));
             }
             Assert.Equal(1, new TouchInfo().AddConsum(table + "↕" + items));
-            GlovalFunction gf = new GlovalFunction();
-            string id = Scalar("select InputID from TBTableList where TableID=@t", new SQLiteParameter("@t", table)).ToString();
-            decimal price = Dec("select Amount from TBTableList where TableID=@t", new SQLiteParameter("@t", table));
-            DataTable lines = SqlHelper.ExecuteTables(CommandType.Text, "select * from TBConsumList where InputID=@id", new SQLiteParameter("@id", id));
-            foreach (DataRow r in lines.Rows)
+            return Scalar("select InputID from TBTableList where TableID=@t", new SQLiteParameter("@t", table)).ToString();
+        }
+
+        static void Set(Form f, string box, string text) => Ui.Get<Control>(f, box).Text = text;
+        static void Click(Form f, string handler) => Ui.Call(f, handler, null, EventArgs.Empty);
+
+        /// <summary>Settles a table in the touch checkout CheckOutST; pay enters the payment as the cashier does.</summary>
+        static void Checkout(string table, Action<Form> pay)
+        {
+            using (Form f = new TortaVo.RENRONIX.OBRILIO.CheckOutST(table))
             {
-                var p = new List<SQLiteParameter>();
-                foreach (string c in new[] { "InputID", "OrderNo", "MenuID", "SPrice", "CPrice", "MPrice", "Rate", "BuyFlag", "TargetID", "BuyType", "Counts", "CountFlag", "InUser", "TerminalID", "Memos", "PlaceID", "MenuType", "UnitID", "ClassID" })
-                    p.Add(new SQLiteParameter("@" + c, r[c].ToString()));
-                p.Add(new SQLiteParameter("@ZPrice", r["SPrice"].ToString()));
-                p.Add(new SQLiteParameter("@BuyTime", Convert.ToDateTime(r["BuyTime"]).ToString("yyyy-MM-dd HH:mm:ss")));
-                p.Add(new SQLiteParameter("@SettleType", settleType));
-                SqlHelper.ExecuteNonQuery(CommandType.Text, gf.GetInsertTBEndConsumList(), p.ToArray());
+                Assert.Empty(Ui.Answering(() => f.Show()));
+                Ui.Answering(() => pay(f));
             }
-            SqlHelper.ExecuteNonQuery(CommandType.Text, "delete from TBConsumList where InputID=@id", new SQLiteParameter("@id", id));
-            var v = new Dictionary<string, object> {
-                { "ConsumPrice", price }, { "BaseConsume", 0 }, { "Service", 0 }, { "SumShould", price }, { "CardDisCount", sale }, { "DisCountType", "" },
-                { "DisCountCard", "" }, { "PointCard", "" }, { "PointNum", 0 }, { "SuiyiDisCount", suiyi }, { "DJDisCount", dj }, { "ReceivedCard", card },
-                { "MenberID", "" }, { "CardID", "" }, { "ReceivedTicket", ticket }, { "ReceivedIC", ic }, { "ICCardNO", "" }, { "ReceivedCredit", 0 },
-                { "CompanyID", "" }, { "IsSettle", 1 }, { "SettleType", settleType }, { "ReceivedCash", cash }, { "SumCost", 0 }, { "MPrice", 0 }, { "Memos", "" },
-                { "EndTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "EndWorkTime", Today }, { "EndUserID", ParamInfo.USER_ID },
-                { "EndPlaceID", ParamInfo.PLACE_ID }, { "EndCounterID", counter }, { "EndOrderID", 1 }, { "Invoice", 0 }, { "InputID", id } };
-            SqlHelper.ExecuteNonQuery(CommandType.Text, gf.GetUpdateTBCheckInQuery(), v.Select(kv => new SQLiteParameter("@" + kv.Key, kv.Value)).ToArray());
-            SqlHelper.ExecuteNonQuery(CommandType.Text, "update TBCheckIn set GroupID=@g where InputID=@id", new SQLiteParameter("@g", group), new SQLiteParameter("@id", id));
-            SqlHelper.ExecuteNonQuery(CommandType.Text, "update TBTableList set TableState=1,InputID='',Amount=0 where TableID=@t", new SQLiteParameter("@t", table));
-            return id;
+            Assert.Equal("1", Scalar("select TableState from TBTableList where TableID=@t", new SQLiteParameter("@t", table)).ToString());
+        }
+
+        static void Cash(Form f, string tendered)
+        {
+            Set(f, "txtPriceF", tendered);
+            Click(f, "btnOK_Click");
         }
 
         static DataTable Rows(DataGridView grid) => (DataTable)grid.DataSource;
@@ -138,7 +134,7 @@ namespace RENRONIX.Tests
             Assert.Equal(3m, PlaceStock(1001));
             Assert.Equal(0m, Dec("select Stock from TBMenuList where MenuID=1002"));
 
-            // The main warehouse keeps its stock in TBMenuList; 更新成本 also stores the new cost price. The next number follows.
+            // The main warehouse keeps its stock in TBMenuList; 调整成本价 also stores the new cost price. The next number follows.
             Assert.Equal(new[] { "提示 OK" }, Purchase("00", true, (1002, "4", "3")));
             Assert.Equal((4m, 3m), (Dec("select Stock from TBMenuList where MenuID=1002"), Dec("select CPrice from TBMenuList where MenuID=1002")));
             Assert.Equal(10m, PlaceStock(1002));
@@ -171,7 +167,7 @@ namespace RENRONIX.Tests
                 DataGridView lines = Ui.Get<DataGridView>(f, "gvGoods1");
                 DataGridViewRow r1002 = lines.Rows.Cast<DataGridViewRow>().First(r => r.Cells["GoodsID"].Value.ToString() == "1002");
                 lines.CurrentCell = r1002.Cells["Amount"];
-                r1002.Cells["Amount"].Value = "15";
+                Assert.Empty(Ui.Answering(() => r1002.Cells["Amount"].Value = "15"));
                 Assert.Equal("38", r1002.Cells["Price"].Value);
                 lines.CurrentCell = lines.Rows.Cast<DataGridViewRow>().First(r => r.Cells["GoodsID"].Value.ToString() == "1001").Cells["GoodsName"];
                 Ui.Call(f, "btnDel_Click", null, EventArgs.Empty);
@@ -189,7 +185,8 @@ namespace RENRONIX.Tests
             Setup();
             Purchase("01", false, (1002, "10", "2.5"), (1001, "2.5", "2"));
             Return("01", 1002, "4");
-            OrderAndSettle("01", "1002↓2↓0↓", 1, 0, 16);
+            Order("01", "1002↓2↓0↓");
+            Checkout("01", f => Cash(f, "16"));
             Assert.Equal(4m, PlaceStock(1002));
 
             using (TotalStockM f = new TotalStockM())
@@ -201,7 +198,7 @@ namespace RENRONIX.Tests
                 Assert.Equal(("10", "-4", "-2", "16", "4", "0"), (r["Caigou"].ToString(), r["Tuihuo"].ToString(), r["shuliang"].ToString(), r["jine"].ToString(), r["Stock"].ToString(), r["Stock0"].ToString()));
                 // A part quantity (2.5 bought today) is worked back as well.
                 r = Rows(Ui.Get<DataGridView>(f, "gvGoods")).Select("MenuID=1001")[0];
-                Assert.Equal(("2.5", "0"), (r["Stock"].ToString(), r["Stock0"].ToString()));
+                Assert.Equal((2.5m, 0m), (Convert.ToDecimal(r["Stock"]), Convert.ToDecimal(r["Stock0"])));
             }
         }
 
@@ -227,11 +224,16 @@ namespace RENRONIX.Tests
         public void SettledBillReportListsTheCountersSettledBillsWithTheirSum()
         {
             Setup();
-            Purchase("01", false, (1001, "20", "2"), (1002, "20", "2"));
-            string a = OrderAndSettle("01", "1001↓2↓0↓↕1002↓1↓0↓", 1, 0, 24);
-            string b = OrderAndSettle("02", "1002↓3↓0↓", 1, 0, 24);
-            OrderAndSettle("03", "1002↓1↓0↓", 2, 0, 8);
-            new TouchInfo().AddConsum("04↕1001↓1↓0↓");   // still open: no settled bill
+            Purchase("01", false, (1002, "20", "2"), (1001, "20", "2"));
+            string a = Order("01", "1001↓2↓0↓↕1002↓1↓0↓");
+            Checkout("01", f => Cash(f, "50"));
+            string b = Order("02", "1002↓3↓0↓");
+            Checkout("02", f => Cash(f, "24"));
+            Order("03", "1002↓1↓0↓");
+            ParamInfo.COUNTER_ID = "02";                  // settled at another counter
+            Checkout("03", f => Cash(f, "8"));
+            ParamInfo.COUNTER_ID = "01";
+            Order("04", "1001↓1↓0↓");                     // still open: no settled bill
             using (QueryCheckOutM f = new QueryCheckOutM())
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
@@ -260,8 +262,18 @@ namespace RENRONIX.Tests
         public void MergedBillShowsTheLinesOfEveryTableInItsGroup()
         {
             Setup();
-            string a = OrderAndSettle("01", "1001↓1↓0↓", 1, 0, 8, group: "G1");
-            string b = OrderAndSettle("02", "1002↓2↓0↓", 1, 0, 16, group: "G1");
+            string a = Order("01", "1001↓1↓0↓");
+            Order("02", "1002↓2↓0↓");
+            // 合并账单: table 02 joins table 01 in MergerTable, then one checkout settles the group.
+            using (var m = new TortaVo.RENRONIX.OBRILIO.MergerTable("01"))
+            {
+                Assert.Empty(Ui.Answering(() => m.Show()));
+                TreeView free = Ui.Get<TreeView>(m, "tvTable1");
+                free.SelectedNode = free.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Text == "02");
+                Click(m, "btnTable1_Click");
+                Assert.Single(Ui.Answering(() => Click(m, "btnOK_Click")));
+            }
+            Checkout("01", f => Cash(f, "24"));
             using (QueryCheckOutM f = new QueryCheckOutM())
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
@@ -276,16 +288,29 @@ namespace RENRONIX.Tests
         public void TakingsTotalPaymentsByKindAndLeaveFreeBillsOutOfCash()
         {
             Setup();
-            OrderAndSettle("01", "1001↓5↓0↓", 1, 0, 25, ticket: 10, card: 5, sale: 2, suiyi: 1.5m);   // 40 due
-            OrderAndSettle("02", "1002↓2↓0↓", 1, 1, 12, ic: 3, dj: 1);                               // 16 due, priced freely
-            OrderAndSettle("03", "1002↓1↓0↓", 1, 2, 0);                                               // 8 due, free of charge
-            string old = OrderAndSettle("04", "1002↓1↓0↓", 1, 0, 8);
+            // 40 due: a 10 coupon, 5 by bank card, 30 cash tendered (5 change).
+            Order("01", "1001↓5↓0↓");
+            Checkout("01", f =>
+            {
+                Set(f, "txtZFDJJ", "10"); Click(f, "btnOKDJJ_Click");
+                Set(f, "txtZFYH", "5"); Set(f, "txtNunYH", "6222"); Click(f, "btnOKYH_Click");
+                Cash(f, "30");
+            });
+            // 16 due, priced freely (抹零) at 15.
+            Order("02", "1002↓2↓0↓");
+            Checkout("02", f => { Click(f, "btnPrice_Click"); Set(f, "txtJEDJ", "15"); Click(f, "btnOKDJ_Click"); });
+            // 8 due, free of charge (免单).
+            Order("03", "1002↓1↓0↓");
+            Checkout("03", f => { Set(f, "txtMemo", "店长请客"); Click(f, "btnMian_Click"); });
+            // A bill opened yesterday at noon.
+            string old = Order("04", "1002↓1↓0↓");
+            Checkout("04", f => Cash(f, "8"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "update TBCheckIn set StrTime=@t where InputID=@id",
                 new SQLiteParameter("@t", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd 12:00:00")), new SQLiteParameter("@id", old));
             using (QueryMoneyM f = new QueryMoneyM())
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
-                Assert.Equal("消费金额：64.0  现金：37.0  优惠券：10.0  会员卡：5.0  IC卡：3.0  挂账：0.0  折扣：4.5  免单：0.0  发票：0.0", Ui.Get<Label>(f, "lbMsg").Text);
+                Assert.Equal("消费金额：64.0  现金：40.0  优惠券：10.0  会员卡：0.0  IC卡：5.0  挂账：0.0  折扣：1.0  免单：0.0  发票：0.0", Ui.Get<Label>(f, "lbMsg").Text);
                 DataTable bills = Rows(Ui.Get<DataGridView>(f, "gvManifest"));
                 Assert.Equal(3, bills.Rows.Count);
                 Assert.Equal("0", bills.Select("SettleType1='免单'")[0]["ReceivedCash"].ToString());
@@ -301,7 +326,8 @@ namespace RENRONIX.Tests
         public void ReportsExportTheirGridToAFileExcelOpens()
         {
             Setup();
-            string a = OrderAndSettle("01", "1001↓2↓0↓", 1, 0, 16);
+            string a = Order("01", "1001↓2↓0↓");
+            Checkout("01", f => Cash(f, "20"));
             string path = Path.Combine(Path.GetTempPath(), "renronix-" + Guid.NewGuid().ToString("N") + ".csv");
             DataGridViewToExcel.ExportPath = path;
             try

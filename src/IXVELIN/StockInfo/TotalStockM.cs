@@ -494,7 +494,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
                 }
                 #endregion
                 DataTable UasTemp = SqlHelper.ExecuteTables(CommandType.Text, strSql);
-                int m_Stock;
+                decimal m_Stock;
                 int i;
                 for (i = 0; i < UasTemp.Rows.Count; i++)
                 {
@@ -503,37 +503,36 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
                     // because ToString of DBNull gives an empty string.
                     if (UasTemp.Rows[i]["Stock"].ToString().Trim() != "")
                     {
-                        // Convert.ToInt32 on the text of a value throws on a fractional string.
-                        // shuliang is cast to decimal(18, 1), so it always has one decimal place,
-                        // and any other column holding a fraction would also stop the whole load.
-                        m_Stock = m_Stock + Convert.ToInt32(UasTemp.Rows[i]["Stock"].ToString().Trim());
+                        // Stock and the movements can hold fractions (a purchase of 2.5, an
+                        // ingredient taken at Nums × count), so they are added up as decimals.
+                        m_Stock = m_Stock + Convert.ToDecimal(UasTemp.Rows[i]["Stock"].ToString().Trim());
                     }
                     // The lookup is "caigou" while the column is aliased Caigou; DataTable column
                     // names are matched without regard to case here, so renaming the alias still
                     // needs the same letters.
                     if (UasTemp.Rows[i]["caigou"].ToString().Trim() != "")
                     {
-                        m_Stock = m_Stock - Convert.ToInt32(UasTemp.Rows[i]["caigou"].ToString().Trim());
+                        m_Stock = m_Stock - Convert.ToDecimal(UasTemp.Rows[i]["caigou"].ToString().Trim());
                     }
                     if (UasTemp.Rows[i]["Tuihuo"].ToString().Trim() != "")
                     {
-                        m_Stock = m_Stock - Convert.ToInt32(UasTemp.Rows[i]["Tuihuo"].ToString().Trim());
+                        m_Stock = m_Stock - Convert.ToDecimal(UasTemp.Rows[i]["Tuihuo"].ToString().Trim());
                     }
                     if (UasTemp.Rows[i]["diaoru"].ToString().Trim() != "")
                     {
-                        m_Stock = m_Stock - Convert.ToInt32(UasTemp.Rows[i]["diaoru"].ToString().Trim());
+                        m_Stock = m_Stock - Convert.ToDecimal(UasTemp.Rows[i]["diaoru"].ToString().Trim());
                     }
                     if (UasTemp.Rows[i]["diaochu"].ToString().Trim() != "")
                     {
-                        m_Stock = m_Stock - Convert.ToInt32(UasTemp.Rows[i]["diaochu"].ToString().Trim());
+                        m_Stock = m_Stock - Convert.ToDecimal(UasTemp.Rows[i]["diaochu"].ToString().Trim());
                     }
                     if (UasTemp.Rows[i]["pandian"].ToString().Trim() != "")
                     {
-                        m_Stock = m_Stock - Convert.ToInt32(UasTemp.Rows[i]["pandian"].ToString().Trim());
+                        m_Stock = m_Stock - Convert.ToDecimal(UasTemp.Rows[i]["pandian"].ToString().Trim());
                     }
                     if (UasTemp.Rows[i]["shuliang"].ToString().Trim() != "")
                     {
-                        m_Stock = m_Stock - Convert.ToInt32(UasTemp.Rows[i]["shuliang"].ToString().Trim());
+                        m_Stock = m_Stock - Convert.ToDecimal(UasTemp.Rows[i]["shuliang"].ToString().Trim());
                     }
                     // Stock0 (yesterday's stock) is worked back from Stock by subtracting today's
                     // figures. Caigou and diaoru come from the query as positive numbers, while
