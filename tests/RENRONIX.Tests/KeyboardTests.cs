@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.OBRILIO;
@@ -76,6 +77,31 @@ namespace RENRONIX.Tests
             finally { timer.Stop(); timer.Dispose(); }
             if (failed != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failed).Throw();
             Assert.NotEmpty(done);
+        }
+
+        /// <summary>As Ui.Answering, but returns each box's message (Mono keeps it in a field, not a control).</summary>
+        static List<string> Boxes(Action action)
+        {
+            List<string> seen = new List<string>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (f.Modal && f.GetType().Namespace.StartsWith("System.Windows.Forms"))
+                    {
+                        foreach (System.Reflection.FieldInfo fi in f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                        {
+                            if (fi.FieldType == typeof(string) && fi.GetValue(f) != null) { seen.Add((string)fi.GetValue(f)); break; }
+                        }
+                        f.DialogResult = DialogResult.OK;
+                    }
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return seen;
         }
 
         /// <summary>Types a dish code and a quantity in an ordering form and presses Enter in the quantity box.</summary>
@@ -170,6 +196,60 @@ namespace RENRONIX.Tests
             foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBEndConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
             foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBMenberInfo").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
             foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCardBusiness").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+        }
+
+        [Fact]
+        public void BookingFromMainReservesTheTableWithItsDishes()
+        {
+            Setup();
+            Main main = new Main();
+            List<string> boxes = Ui.Answering(() => When<BookingS>(f =>
+            {
+                Set(f, "txtName", "李四");
+                Set(f, "txtTel", "13900000002");
+                Set(f, "txtCounts", "6");
+                Set(f, "txtYajin", "100");
+                Ui.Get<DateTimePicker>(f, "dates").Value = DateTime.Today.AddDays(1);
+                TreeView tables = Ui.Get<TreeView>(f, "tvTable1");
+                tables.SelectedNode = tables.Nodes[0].Nodes[0];
+                Click(f, "btnTable1_Click");
+                TreeView menu = Ui.Get<TreeView>(f, "tvMenu");
+                menu.SelectedNode = menu.Nodes.Cast<TreeNode>().First(n => n.Text == "热菜").Nodes[0];
+                Click(f, "btnMenu1_Click");
+                Click(f, "btnMenu1_Click");
+                Click(f, "btnOK_Click");
+            }, () => When<Booking>(f =>
+            {
+                Click(f, "btnNew_Click");
+                Console.WriteLine("rows=" + Ui.Get<DataGridView>(f, "gvBooking").Rows.Count);
+                f.Close();
+            }, () => Click(main, "Booking_Click"))));
+            Console.WriteLine(string.Join("|", boxes));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBBookingMain").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBBookingList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTableList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+        }
+
+        [Fact]
+        public void TakeawayFromMainIsSaved()
+        {
+            Setup();
+            Main main = new Main();
+            AppDomain.CurrentDomain.FirstChanceException += (o, ev) => { if (ev.Exception is NullReferenceException) Console.WriteLine("FCE " + new System.Diagnostics.StackTrace(1, true)); };
+            List<string> boxes = Boxes(() => When<TakeAwayT>(f =>
+            {
+                Set(f, "txtTel", "13900000003");
+                Set(f, "txtAdd", "人民路1号");
+                Order(f, "101", "1");
+                Click(f, "btnAddConsum_Click");
+                f.Close();
+            }, () => Click(main, "TakeAway_Click")));
+            Console.WriteLine(string.Join("|", boxes));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCheckIn").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBEndConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBWaimaiList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTakeAway").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
             foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
         }
     }

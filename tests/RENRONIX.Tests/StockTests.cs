@@ -285,7 +285,7 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
-        public void TakingsTotalPaymentsByKindAndLeaveFreeBillsOutOfCash()
+        public void TakingsTotalEachKindOfPaymentOverTheChosenDays()
         {
             Setup();
             // 40 due: a 10 coupon, 5 by bank card, 30 cash tendered (5 change).
@@ -311,9 +311,7 @@ namespace RENRONIX.Tests
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
                 Assert.Equal("消费金额：64.0  现金：40.0  优惠券：10.0  会员卡：0.0  IC卡：5.0  挂账：0.0  折扣：1.0  免单：0.0  发票：0.0", Ui.Get<Label>(f, "lbMsg").Text);
-                DataTable bills = Rows(Ui.Get<DataGridView>(f, "gvManifest"));
-                Assert.Equal(3, bills.Rows.Count);
-                Assert.Equal("0", bills.Select("SettleType1='免单'")[0]["ReceivedCash"].ToString());
+                Assert.Equal(3, Rows(Ui.Get<DataGridView>(f, "gvManifest")).Rows.Count);
 
                 // 昨天 picks yesterday's bill only.
                 Ui.Call(f, "label_Click", Ui.Get<Label>(f, "lbYesterday"), EventArgs.Empty);

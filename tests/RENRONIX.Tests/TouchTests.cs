@@ -56,6 +56,7 @@ namespace RENRONIX.Tests
         static List<string> Steps(Action action, params Action<Form>[] users)
         {
             List<Form> done = new List<Form>();
+            List<Exception> errors = new List<Exception>();
             Queue<Action<Form>> queue = new Queue<Action<Form>>(users);
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -65,21 +66,24 @@ namespace RENRONIX.Tests
                     if (f.Visible && f.Modal && !done.Contains(f) && !f.GetType().Namespace.StartsWith("System.Windows.Forms"))
                     {
                         done.Add(f);
-                        if (queue.Count > 0)
+                        Action<Form> user = queue.Count > 0 ? queue.Dequeue() : (g => g.Close());
+                        // Run outside the tick, so a window the step opens gets its own turn.
+                        f.BeginInvoke(new Action(() =>
                         {
-                            try { queue.Dequeue()(f); } catch (Exception ex) { Console.WriteLine("EXC " + ex); throw; }
-                        }
-                        else
-                        {
-                            f.Close();
-                        }
+                            try { user(f); }
+                            catch (Exception ex) { errors.Add(ex); f.Close(); }
+                        }));
                         return;
                     }
                 }
             };
             timer.Start();
-            try { return Ui.Answering(action); }
-            finally { timer.Stop(); timer.Dispose(); Assert.Empty(queue); }
+            List<string> seen;
+            try { seen = Ui.Answering(action); }
+            finally { timer.Stop(); timer.Dispose(); }
+            if (errors.Count > 0) throw errors[0];
+            Assert.Empty(queue);
+            return seen;
         }
 
         /// <summary>Left click on a table button of the floor.</summary>
@@ -102,24 +106,11 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
-        public void Dbg()
-        {
-            Setup();
-            var ti = new TouchInfo();
-            string sql = "SELECT CAST('101' AS NUMERIC) MenuID,CAST('2' AS NUMERIC) Counts,CAST('0' AS NUMERIC) BuyType,'' Memos,B.MenuName0 MenuName,B.ClassID ClassID,B.PlaceID PlaceID,B.UnitID UnitID,B.IsCompo MenuType,B.SPrice SPrice,B.CPrice CPrice,B.Rate Rate,B.MPrice MPrice,B.IsStock IsStock,C.UnitName0 UnitName from TBMenuList B LEFT JOIN TBUnit C ON B.UnitID=C.UnitID WHERE B.MenuID=101";
-            DataTable dtMenu = SqlHelper.ExecuteTables(CommandType.Text, sql);
-            Ui.Call(ti, "CheckIn", "A1", "1");
-            string iid = Scalar("select InputID from TBTableList where TableID='A1'").ToString();
-            try { Console.WriteLine("EXC res " + ti.AddConsum("A1↕101↓2↓0↓")); }
-            catch (Exception e) { Console.WriteLine("EXC " + e); }
-        }
-
-        [Fact]
         public void OpeningAFreeTableOrdersOntoItsNewBill()
         {
             Setup();
             MainT main = Floor();
-            var seen = (Steps(() => Touch(main, "A1"),
+            Assert.Empty(Steps(() => Touch(main, "A1"),
                 f =>
                 {
                     Assert.IsType<CheckInST>(f);
@@ -133,10 +124,6 @@ namespace RENRONIX.Tests
                     Pick(f, 0, 0, 1);
                     Click(f, "btnOK_Click");
                 }));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTableList").Rows) Console.WriteLine("ROW " + string.Join("|", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBConsumList").Rows) Console.WriteLine("CONS " + string.Join("|", r.ItemArray));
-            Console.WriteLine("EXC seen " + string.Join(";", seen));
-            Assert.Empty(seen);
             DataRow table = Row("select * from TBTableList where TableID='A1'");
             Assert.Equal(2L, table["TableState"]);
             Assert.Equal(100m, Convert.ToDecimal(table["Deposit"]));
@@ -144,6 +131,56 @@ namespace RENRONIX.Tests
             Assert.Equal(4L, Row("select GuestCount from TBCheckIn where InputID='" + table["InputID"] + "'")[0]);
             Assert.Equal(2m, Dec("select sum(Counts) from TBConsumList where MenuID=101 and InputID='" + table["InputID"] + "'"));
             Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+    
+        [Fact]
+        public void BookingATableThenSeatingItOpensTheBookedBill()
+        {
+            Setup();
+            MainT main = Floor();
+            Assert.Equal(new[] { " 预订成功！ OK" }, Steps(() => Click(main, "btnBooking_Click"),
+                f => Click(f, "btnNew_Click"),
+                f =>
+                {
+                    Assert.IsType<BookingS>(f);
+                    Set(f, "txtName", "王先生");
+                    Set(f, "txtTel", "13800000000");
+                    Set(f, "txtCounts", "6");
+                    Set(f, "txtYajin", "200");
+                    Ui.Get<DateTimePicker>(f, "dates").Value = DateTime.Now.AddDays(1);
+                    TreeView tables = Ui.Get<TreeView>(f, "tvTable1");
+                    tables.SelectedNode = tables.Nodes[0].Nodes[0];
+                    Click(f, "btnTable1_Click");
+                    TreeView menu = Ui.Get<TreeView>(f, "tvMenu");
+                    menu.SelectedNode = menu.Nodes[1].Nodes[0];
+                    Click(f, "btnMenu1_Click");
+                    Click(f, "btnMenu1_Click");
+                    Click(f, "btnOK_Click");
+                },
+                f => f.Close()).ToArray());
+            DataRow booking = Row("select * from TBBookingMain");
+            Assert.Equal("A1", booking["Tables"]);
+            Assert.Equal(1L, booking["BookingFlag"]);
+            Assert.Equal(3L, Scalar("select TableState from TBTableList where TableID='A1'"));
+
+            Assert.Empty(Steps(() => Touch(main, "A1"),
+                f =>
+                {
+                    Assert.IsType<CheckInBT>(f);
+                    Click(f, "btnOK_Click");
+                },
+                f =>
+                {
+                    Assert.IsType<AddConsumST>(f);
+                    Pick(f, 1);
+                    Click(f, "btnOK_Click");
+                }));
+            DataRow table = Row("select * from TBTableList where TableID='A1'");
+            Assert.Equal(2L, table["TableState"]);
+            Assert.Equal(200m, Convert.ToDecimal(table["Deposit"]));
+            Assert.Equal(58m, Convert.ToDecimal(table["Amount"]));
+            Assert.Equal(6L, Scalar("select GuestCount from TBCheckIn where InputID='" + table["InputID"] + "'"));
+            Assert.Equal(2L, Scalar("select BookingFlag from TBBookingMain"));
         }
     }
 }
