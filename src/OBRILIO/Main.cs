@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Data.SQLite;
 using System.Drawing;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
@@ -10,7 +11,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// <summary>
     /// Keyboard main window (TBSystemConfig.IsUseTouch 0 or NULL): the floor as a list, the
     /// TBProgram menu (shared with MainT) and a 前台营业 menu that opens the keyboard forms for
-    /// the selected table. Enter or a double click opens the table, or orders for a table in use.
+    /// the selected table. Enter or a double click opens the table, or orders for a table in use
+    /// or one whose type takes several bills.
     /// </summary>
     public class Main : Form
     {
@@ -142,13 +144,17 @@ namespace TortaVo.RENRONIX.OBRILIO
         }
 
         /// <summary>
-        /// Shows a front-desk form and then redraws the floor.
+        /// Shows a front-desk form (none when create gives null) and then redraws the floor.
         /// </summary>
         private void ShowForm(Func<Form> create)
         {
             try
             {
-                create().ShowDialog();
+                Form form = create();
+                if (form != null)
+                {
+                    form.ShowDialog();
+                }
                 LoadFloor();
             }
             catch (Exception ex)
@@ -169,9 +175,13 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
         }
 
+        // As a touch on a table in MainT: a table whose type takes several bills (OpenType not 0)
+        // or one in use goes to ordering, any other to opening.
         private void lvTable_ItemActivate(object sender, EventArgs e)
         {
-            if (lvTable.SelectedItems[0].Tag.ToString() == "2")
+            object openType = SqlHelper.ExecuteScalar(CommandType.Text, "SELECT OpenType FROM TBTableType WHERE TypeID=(SELECT TableType FROM TBTableList WHERE TableID=@TableID)",
+                new SQLiteParameter("@TableID", lvTable.SelectedItems[0].Name));
+            if (lvTable.SelectedItems[0].Tag.ToString() == "2" || Convert.ToString(openType) != "0")
             {
                 AddConsum_Click(sender, e);
             }
@@ -181,10 +191,18 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
         }
 
-        // A booked table is seated through CheckInB.
+        // As MainT.SelectTable: only a free table is opened, and a booked one is seated through
+        // CheckInB, which falls back to opening it when no table was ticked there (No).
         private void CheckIn_Click(object sender, EventArgs e)
         {
-            ShowTableForm(t => t.Tag.ToString() == "3" ? (Form)new CheckInB(t.Name) : new CheckInS(t.Name, t.Tag.ToString()));
+            ShowTableForm(t =>
+            {
+                if (t.Tag.ToString() == "3" && new CheckInB(t.Name).ShowDialog() != DialogResult.No)
+                {
+                    return null;
+                }
+                return t.Tag.ToString() == "1" || t.Tag.ToString() == "3" ? new CheckInS(t.Name, "1") : null;
+            });
         }
 
         // ISDIRECTLY "0" orders through AddConsumB, as MainT picks AddConsumBT.

@@ -252,5 +252,22 @@ namespace RENRONIX.Tests
             foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTakeAway").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
             foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
         }
+
+        [Fact]
+        public void SeatingABookingFromMain()
+        {
+            Setup();
+            Sql("insert into TBBookingMain (BookingID,CheckInFlag,GuestName,GuestCount,Tel,StrTime,BookingFlag,Deposit,Tables) values ('B1',1,'张三',4,'13800000001','2026-01-01 18:00:00',1,100,'A1')");
+            Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
+            Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
+            Main main = Floor("A1");
+            List<string> boxes = Boxes(() => When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "CheckIn_Click")));
+            Console.WriteLine(string.Join("|", boxes));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCheckIn").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTableList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBBookingMain").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+        }
     }
 }

@@ -620,7 +620,7 @@ VALUES ('0000','管理员','관리자','0000','0','','','','GLY','','01',0,3,0,'
 
 -- Front place named by App.config PlaceID; Print0 '0' = local printer, DeliveryID '0' = none.
 INSERT INTO TBPlace (PlaceID,PlaceName0,PlaceName1,IsFront,IsStock,IsConsume,Print0,DeliveryID,OrderID)
-VALUES ('01','前台','카운터',1,1,1,'0','0',1);
+VALUES ('01','前台','카운터',1,1,1,'本地打印','0',1);
 
 -- Built-in dish classes: 1 consumables, 2 set meals (Flag 0 = built-in, top level ParentID = ClassID).
 INSERT INTO TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) VALUES
