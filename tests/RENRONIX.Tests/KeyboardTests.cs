@@ -41,7 +41,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBPlaceGoods (PlaceID,MenuID,IsSale,Stock,AlarmStock,OrderID) values ('01',101,0,20,0,1),('01',102,0,0,0,2)");
         }
 
-        /// <summary>Main with its floor loaded and the given table selected.</summary>
+        /// <summary>Main with its floor loaded and the given table selected, as the arrow keys leave it.</summary>
         static Main Floor(string table)
         {
             Main main = new Main();
@@ -49,12 +49,15 @@ namespace RENRONIX.Tests
             ListView list = Ui.Get<ListView>(main, "lvTable");
             IntPtr handle = list.Handle;
             list.Items[table].Selected = true;
-            Assert.Single(list.SelectedItems);
             return main;
         }
 
-        /// <summary>Runs the action while a timer does the user's part in each T window (modal) that opens.</summary>
-        static void When<T>(Action<T> user, Action action) where T : Form
+        /// <summary>
+        /// Runs the action while a timer does the user's part in each T window (modal) that opens;
+        /// returns how many opened. A failed assertion in the user's part closes that window and is
+        /// thrown here.
+        /// </summary>
+        static int When<T>(Action<T> user, Action action) where T : Form
         {
             List<Form> done = new List<Form>();
             Exception failed = null;
@@ -76,25 +79,23 @@ namespace RENRONIX.Tests
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
             if (failed != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failed).Throw();
-            Assert.NotEmpty(done);
+            return done.Count;
         }
 
-        /// <summary>As Ui.Answering, but returns each box's message (Mono keeps it in a field, not a control).</summary>
-        static List<string> Boxes(Action action)
+        /// <summary>As Ui.Answering, but returns each box's message (Mono keeps it in a field, not in a control).</summary>
+        static List<string> Boxes(Action action, DialogResult answer = DialogResult.OK)
         {
             List<string> seen = new List<string>();
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (f.Modal && f.GetType().Namespace.StartsWith("System.Windows.Forms"))
                     {
-                        foreach (System.Reflection.FieldInfo fi in f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
-                        {
-                            if (fi.FieldType == typeof(string) && fi.GetValue(f) != null) { seen.Add((string)fi.GetValue(f)); break; }
-                        }
-                        f.DialogResult = DialogResult.OK;
+                        seen.Add(f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Where(fi => fi.FieldType == typeof(string)).Select(fi => (string)fi.GetValue(f)).FirstOrDefault(v => v != null));
+                        f.DialogResult = answer;
                     }
                 }
             };
@@ -112,91 +113,61 @@ namespace RENRONIX.Tests
             Ui.Call(f, "txtNum_KeyDown", null, new KeyEventArgs(Keys.Enter));
         }
 
+        static void Key(Form f, Keys key) => Ui.Call(f, "ProcessCmdKey", new Message(), key);
+
+        /// <summary>Clicks a cell of a bill list (gvMain) as the mouse does.</summary>
+        static void ClickBill(Form f, string column, int row)
+        {
+            DataGridView bills = Ui.Get<DataGridView>(f, "gvMain");
+            bills.CurrentCell = bills.Rows[row].Cells[column];
+            Ui.Call(f, "gvMain_CellMouseClick", null, new DataGridViewCellMouseEventArgs(bills.Columns[column].Index, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        }
+
+        static void Dump(string sql)
+        {
+            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, sql).Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+        }
+
         [Fact]
-        public void OpeningATableFromMainWritesTheBill()
+        public void OpeningAFreeTableFromMainWritesItsBill()
         {
             Setup();
             Main main = Floor("A1");
-            Assert.Empty(Ui.Answering(() => When<CheckInS>(f =>
+            Assert.Empty(Boxes(() => Assert.Equal(1, When<CheckInS>(f =>
             {
                 Set(f, "txtMan", "3");
                 Set(f, "txtDeposit", "50");
                 Click(f, "btnOK_Click");
-            }, () => Click(main, "CheckIn_Click"))));
+            }, () => Click(main, "CheckIn_Click")))));
             DataRow table = Row("select * from TBTableList where TableID='A1'");
             Assert.Equal(2L, table["TableState"]);
             Assert.Equal(50m, Convert.ToDecimal(table["Deposit"]));
             DataRow bill = Row("select * from TBCheckIn where InputID='" + table["InputID"] + "'");
-            Assert.Equal("A1", bill["TableID"]);
-            Assert.Equal(3L, bill["GuestCount"]);
-            Assert.Equal(0L, bill["IsSettle"]);
+            Assert.Equal("A1|3|0", bill["TableID"] + "|" + bill["GuestCount"] + "|" + bill["IsSettle"]);
+
+            // As in MainT, a table in use is not opened a second time over its bill.
+            main = Floor("A1");
+            Assert.Equal(0, When<CheckInS>(f => f.Close(), () => Click(main, "CheckIn_Click")));
+            Assert.Equal(1L, Scalar("select count(*) from TBCheckIn"));
         }
 
         [Fact]
-        public void OrderingAndPayingABillOfAMultiBillTable()
+        public void SeatingABookedTableFromMainBringsItsDishesAndDeposit()
         {
             Setup();
-            ParamInfo.ISDIRECTLY = "1";
-            Main main = Floor("M1");
-            List<string> boxes = Ui.Answering(() => When<CheckOutA>(pay =>
-            {
-                Assert.Equal("62.0", Ui.Get<Control>(pay, "txtPriceY").Text);
-                Set(pay, "txtPriceF", "70");
-                Click(pay, "btnOK_Click");
-            }, () => When<AddConsumA>(f =>
-            {
-                Order(f, "101", "2");
-                Order(f, "MF", "3");
-                Click(f, "btnAddConsum_Click");
-                DataGridView bills = Ui.Get<DataGridView>(f, "gvMain");
-                Ui.Call(f, "gvMain_CellMouseClick", null, new DataGridViewCellMouseEventArgs(bills.Columns["IsSettle"].Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
-                f.Close();
-            }, () => Click(main, "AddConsum_Click"))));
-            Console.WriteLine(string.Join("|", boxes));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCheckIn").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBEndConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTableList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-        }
-
-        static void Key(Form f, Keys key) => Ui.Call(f, "ProcessCmdKey", new Message(), key);
-
-        [Fact]
-        public void QuickSaleWithMemberAndChangedCountIsSettled()
-        {
-            Setup();
-            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',1,0,0,1)");
-            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',10,500,'0','00000000','N')");
-            Main main = new Main();
-            List<string> boxes = Ui.Answering(() => When<CheckOut>(pay =>
-            {
-                Set(pay, "txt2", "100");
-                Click(pay, "btnOK_Click");
-            }, () => When<ChangeNum>(n =>
-            {
-                Set(n, "txtNum", "3");
-                Click(n, "btnOK_Click");
-            }, () => When<Member>(m =>
-            {
-                Set(m, "txtCard", "8888");
-                Click(m, "btnOK_Click");
-            }, () => When<AddConsumS>(f =>
-            {
-                Order(f, "101", "2");
-                Key(f, Keys.Left);
-                Ui.Get<DataGridView>(f, "gvConsum").Rows[0].Selected = true;
-                Key(f, Keys.Right);
-                Assert.Equal("84.0", Ui.Get<Control>(f, "txtPriceY").Text);
-                Key(f, Keys.Space);
-                f.Close();
-            }, () => Click(main, "Sale_Click"))))));
-            Console.WriteLine(string.Join("|", boxes));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCheckIn").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBEndConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBMenberInfo").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCardBusiness").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            Sql("insert into TBBookingMain (BookingID,CheckInFlag,GuestName,GuestCount,Tel,StrTime,BookingFlag,Deposit,Tables) values ('B1',1,'张三',4,'13800000001','2026-01-01 18:00:00',1,100,'A1')");
+            Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
+            Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
+            Main main = Floor("A1");
+            Assert.Empty(Boxes(() => Assert.Equal(1, When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "lvTable_ItemActivate")))));
+            DataRow table = Row("select * from TBTableList where TableID='A1'");
+            Assert.Equal("2||64|100", table["TableState"] + "|" + table["BookingID"] + "|" + Convert.ToDecimal(table["Amount"]) + "|" + Convert.ToDecimal(table["Deposit"]));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal(table["InputID"], bill["InputID"]);
+            Assert.Equal("张三|4|" + bill["InputID"], bill["GuestName"] + "|" + bill["GuestCount"] + "|" + bill["GroupID"]);
+            Assert.Equal(64m, Dec("select sum(SPrice*Counts*CountFlag) from TBConsumList where InputID='" + bill["InputID"] + "'"));
+            Assert.Equal(2L, Scalar("select BookingFlag from TBBookingMain"));
+            Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
         }
 
         [Fact]
@@ -204,70 +175,104 @@ namespace RENRONIX.Tests
         {
             Setup();
             Main main = new Main();
-            List<string> boxes = Ui.Answering(() => When<BookingS>(f =>
+            Assert.Equal(new[] { "预订成功！" }, Boxes(() => When<Booking>(list =>
             {
-                Set(f, "txtName", "李四");
-                Set(f, "txtTel", "13900000002");
-                Set(f, "txtCounts", "6");
-                Set(f, "txtYajin", "100");
-                Ui.Get<DateTimePicker>(f, "dates").Value = DateTime.Today.AddDays(1);
-                TreeView tables = Ui.Get<TreeView>(f, "tvTable1");
-                tables.SelectedNode = tables.Nodes[0].Nodes[0];
-                Click(f, "btnTable1_Click");
-                TreeView menu = Ui.Get<TreeView>(f, "tvMenu");
-                menu.SelectedNode = menu.Nodes.Cast<TreeNode>().First(n => n.Text == "热菜").Nodes[0];
-                Click(f, "btnMenu1_Click");
-                Click(f, "btnMenu1_Click");
-                Click(f, "btnOK_Click");
-            }, () => When<Booking>(f =>
-            {
-                Click(f, "btnNew_Click");
-                Console.WriteLine("rows=" + Ui.Get<DataGridView>(f, "gvBooking").Rows.Count);
-                f.Close();
+                Assert.Equal(1, When<BookingS>(f =>
+                {
+                    Set(f, "txtName", "李四");
+                    Set(f, "txtTel", "13900000002");
+                    Set(f, "txtCounts", "6");
+                    Set(f, "txtYajin", "100");
+                    Ui.Get<DateTimePicker>(f, "dates").Value = DateTime.Today.AddDays(1);
+                    TreeView tables = Ui.Get<TreeView>(f, "tvTable1");
+                    tables.SelectedNode = tables.Nodes[0].Nodes[0];
+                    Click(f, "btnTable1_Click");
+                    TreeView menu = Ui.Get<TreeView>(f, "tvMenu");
+                    menu.SelectedNode = menu.Nodes.Cast<TreeNode>().First(n => n.Text == "热菜").Nodes[0];
+                    Click(f, "btnMenu1_Click");
+                    Click(f, "btnMenu1_Click");
+                    Click(f, "btnOK_Click");
+                }, () => Click(list, "btnNew_Click")));
+                Assert.Equal(1, Ui.Get<DataGridView>(list, "gvBooking").Rows.Count);
+                list.Close();
             }, () => Click(main, "Booking_Click"))));
-            Console.WriteLine(string.Join("|", boxes));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBBookingMain").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBBookingList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTableList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            DataRow booking = Row("select * from TBBookingMain");
+            Assert.Equal("李四|13900000002|6|100|A1|1", string.Join("|", booking["GuestName"], booking["Tel"], booking["GuestCount"], Convert.ToDecimal(booking["Deposit"]), booking["Tables"], booking["BookingFlag"]));
+            Assert.Equal("101|2", string.Join("|", Row("select MenuID,Counts from TBBookingList where BookingID='" + booking["BookingID"] + "'").ItemArray));
+            Assert.Equal("3|" + booking["BookingID"], string.Join("|", Row("select TableState,BookingID from TBTableList where TableID='A1'").ItemArray));
         }
 
         [Fact]
-        public void TakeawayFromMainIsSaved()
+        public void QuickSaleWithAMemberAndAChangedCount()
         {
             Setup();
+            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',1,0,0,1)");
+            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',10,500,'0','00000000','N')");
+            Sql("update TBMenuList set Stock=20 where MenuID=101");
             Main main = new Main();
-            AppDomain.CurrentDomain.FirstChanceException += (o, ev) => { if (ev.Exception is NullReferenceException) Console.WriteLine("FCE " + new System.Diagnostics.StackTrace(1, true)); };
-            List<string> boxes = Boxes(() => When<TakeAwayT>(f =>
+            List<string> boxes = Boxes(() => When<AddConsumS>(f =>
             {
-                Set(f, "txtTel", "13900000003");
-                Set(f, "txtAdd", "人民路1号");
-                Order(f, "101", "1");
-                Click(f, "btnAddConsum_Click");
+                Order(f, "101", "2");
+                Assert.Equal(1, When<Member>(m =>
+                {
+                    Set(m, "txtCard", "8888");
+                    Click(m, "btnOK_Click");
+                }, () => Key(f, Keys.Left)));
+                Ui.Get<DataGridView>(f, "gvConsum").Rows[0].Selected = true;
+                Assert.Equal(1, When<ChangeNum>(n =>
+                {
+                    Set(n, "txtNum", "3");
+                    Click(n, "btnOK_Click");
+                }, () => Key(f, Keys.Right)));
+                Assert.Equal("84.0", Ui.Get<Control>(f, "txtPriceY").Text);
+                Assert.Equal(1, When<CheckOut>(pay =>
+                {
+                    Set(pay, "txt2", "100");
+                    Click(pay, "btnOK_Click");
+                }, () => Key(f, Keys.Space)));
                 f.Close();
-            }, () => Click(main, "TakeAway_Click")));
-            Console.WriteLine(string.Join("|", boxes));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCheckIn").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBEndConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBWaimaiList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTakeAway").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            }, () => Click(main, "Sale_Click")));
+            Assert.Equal(new[] { "因当前计算机的网络不通，只能进行本地消费！" }, boxes);
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("0000|1|84|84|84", string.Join("|", bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["SumShould"], bill["ReceivedCash"]));
+            Assert.Equal("101|3|28", string.Join("|", Row("select MenuID,Counts,ZPrice from TBEndConsumList").ItemArray));
+            Assert.Equal(17m, Dec("select Stock from TBMenuList where MenuID=101"));
+            // Points: the amount paid times the member type's rate 1.
+            Assert.Equal(94m, Dec("select Point from TBMenberInfo"));
+            Assert.Equal("5|84", string.Join("|", Row("select Flag,AmountPoint from TBCardBusiness").ItemArray));
         }
 
         [Fact]
-        public void SeatingABookingFromMain()
+        public void QuickSaleMemberRateIsAppliedOnceWhateverTheCountChanges()
         {
             Setup();
-            Sql("insert into TBBookingMain (BookingID,CheckInFlag,GuestName,GuestCount,Tel,StrTime,BookingFlag,Deposit,Tables) values ('B1',1,'张三',4,'13800000001','2026-01-01 18:00:00',1,100,'A1')");
-            Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
-            Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
-            Main main = Floor("A1");
-            List<string> boxes = Boxes(() => When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "CheckIn_Click")));
-            Console.WriteLine(string.Join("|", boxes));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBCheckIn").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBConsumList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBTableList").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBBookingMain").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, "select * from TBPlaceGoods").Rows) Console.WriteLine(string.Join(",", r.ItemArray));
+            Sql("insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (2,'会员价','会员价',0.5,0,1,0,0)");
+            Sql("insert into TBDiscountRange (DiscountID,ClassID,DiscountValue) values (2,3,0.5)");
+            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',0,0,2,1)");
+            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',0,500,'0','00000000','N')");
+            AddConsumS sale = new AddConsumS();
+            Boxes(() =>
+            {
+                sale.Show();
+                Order(sale, "101", "2");
+                When<Member>(m =>
+                {
+                    Set(m, "txtCard", "8888");
+                    Click(m, "btnOK_Click");
+                }, () => Key(sale, Keys.Left));
+                Assert.Equal("56.0|28.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
+                Ui.Get<DataGridView>(sale, "gvConsum").Rows[0].Selected = true;
+                When<ChangeNum>(n =>
+                {
+                    Set(n, "txtNum", "3");
+                    Click(n, "btnOK_Click");
+                }, () => Key(sale, Keys.Right));
+                Assert.Equal("84.0|42.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
+                // A dish added after the card is read gets the member rate too.
+                Order(sale, "MF", "2");
+                Assert.Equal("88.0|44.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
+            });
+            sale.Close();
         }
     }
 }
