@@ -10,7 +10,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// <summary>
     /// 增加消费 (touch): orders dishes onto the open bill of a check-in-first table. The new lines
     /// go through TouchInfo.AddConsum, the same path the handsets use, so they land in
-    /// TBConsumList under the table's InputID where CheckOutST reads them. 结账 returns No, which
+    /// TBConsumList under the table's InputID where CheckOutST reads them. 退菜 returns a line of
+    /// the bill through TouchInfo.InsertDelMenu, the handsets' return. 结账 returns No, which
     /// makes MainT open CheckOutST.
     /// </summary>
     public class AddConsumST : BaseForm
@@ -29,6 +30,7 @@ namespace TortaVo.RENRONIX.OBRILIO
         private DataGridView gvOld;
         private DataGridView gvNew;
         private Button btnDel;
+        private Button btnBack;
         private Button btnOK;
         private Button btnCheckOut;
         private Button btnCancel;
@@ -49,6 +51,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.gvOld = new DataGridView();
             this.gvNew = new DataGridView();
             this.btnDel = new Button();
+            this.btnBack = new Button();
             this.btnOK = new Button();
             this.btnCheckOut = new Button();
             this.btnCancel = new Button();
@@ -92,6 +95,11 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.btnDel.Text = "删除";
             this.btnDel.Click += new EventHandler(this.btnDel_Click);
 
+            this.btnBack.Location = new System.Drawing.Point(400, 506);
+            this.btnBack.Size = new System.Drawing.Size(90, 40);
+            this.btnBack.Text = "退菜";
+            this.btnBack.Click += new EventHandler(this.btnBack_Click);
+
             this.btnOK.Location = new System.Drawing.Point(494, 506);
             this.btnOK.Size = new System.Drawing.Size(90, 40);
             this.btnOK.Text = "确认下单";
@@ -116,6 +124,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.Controls.Add(this.gvOld);
             this.Controls.Add(this.gvNew);
             this.Controls.Add(this.btnDel);
+            this.Controls.Add(this.btnBack);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnCheckOut);
             this.Controls.Add(this.btnCancel);
@@ -137,22 +146,13 @@ namespace TortaVo.RENRONIX.OBRILIO
                 gvNew.DataSource = dtNew;
                 gvNew.Columns["MenuID"].Visible = false;
 
-                sql_ = "SELECT InputID,Amount FROM TBTableList WHERE TableID=@TableID";
-                DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@TableID", id_) });
-                if (dt.Rows.Count == 0)
+                if (!GetBillInfo())
                 {
                     ShowMessge(1, "餐台信息发生错误，请与技术员联系！");
                     btnOK.Enabled = false;
                     btnCheckOut.Enabled = false;
                     return;
                 }
-                inputID_ = dt.Rows[0]["InputID"].ToString();
-                lbTable.Text = "餐台号：" + id_ + "    账单号：" + inputID_;
-                lbAmount.Text = "消费金额：" + dt.Rows[0]["Amount"].ToString();
-
-                // Lines already on the bill, shown for reference only.
-                sql_ = "SELECT (SELECT MenuName" + ParamInfo.LANGUAGE_FLAG + " FROM TBMenuList WHERE MenuID=TBConsumList.MenuID) 菜品,SPrice 单价,Counts*CountFlag 数量 FROM TBConsumList WHERE InputID=@InputID ORDER BY OrderNo";
-                gvOld.DataSource = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@InputID", inputID_) });
 
                 // Consumables (class 1) are not ordered at the table.
                 sql_ = "SELECT ClassID,ClassName" + ParamInfo.LANGUAGE_FLAG + " ClassName FROM TBMenuClass WHERE ClassID<>1 AND UseYn=0 ORDER BY OrderID";
@@ -164,6 +164,28 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 MessageBox.Show(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// The table's bill and amount, and the lines already on it. False when the table is unknown.
+        /// </summary>
+        private bool GetBillInfo()
+        {
+            sql_ = "SELECT InputID,Amount FROM TBTableList WHERE TableID=@TableID";
+            DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@TableID", id_) });
+            if (dt.Rows.Count == 0)
+            {
+                return false;
+            }
+            inputID_ = dt.Rows[0]["InputID"].ToString();
+            lbTable.Text = "餐台号：" + id_ + "    账单号：" + inputID_;
+            lbAmount.Text = "消费金额：" + dt.Rows[0]["Amount"].ToString();
+
+            sql_ = "SELECT (SELECT MenuName" + ParamInfo.LANGUAGE_FLAG + " FROM TBMenuList WHERE MenuID=TBConsumList.MenuID) 菜品,SPrice 单价,Counts*CountFlag 数量,OrderNo,BuyFlag FROM TBConsumList WHERE InputID=@InputID ORDER BY OrderNo";
+            gvOld.DataSource = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@InputID", inputID_) });
+            gvOld.Columns["OrderNo"].Visible = false;
+            gvOld.Columns["BuyFlag"].Visible = false;
+            return true;
         }
 
         private void cmbClass_SelectedIndexChanged(object sender, EventArgs e)
@@ -209,6 +231,32 @@ namespace TortaVo.RENRONIX.OBRILIO
                 return;
             }
             dtNew.Rows.RemoveAt(gvNew.SelectedRows[0].Index);
+        }
+
+        /// <summary>
+        /// 退菜: the whole line chosen on the bill is returned. Only ordered lines (BuyFlag 1, or 5
+        /// moved in) can be; returned lines and their reversals cannot.
+        /// </summary>
+        private void btnBack_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (gvOld.SelectedRows.Count == 0)
+                {
+                    return;
+                }
+                string buyFlag = gvOld.SelectedRows[0].Cells["BuyFlag"].Value.ToString();
+                if (buyFlag != "1" && buyFlag != "5")
+                {
+                    return;
+                }
+                touchInfo.InsertDelMenu(inputID_, Convert.ToInt32(gvOld.SelectedRows[0].Cells["OrderNo"].Value));
+                GetBillInfo();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void btnOK_Click(object sender, EventArgs e)

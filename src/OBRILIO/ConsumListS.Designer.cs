@@ -47,6 +47,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.strDate = new System.Windows.Forms.DateTimePicker();
             this.endDate = new System.Windows.Forms.DateTimePicker();
             this.btnDate = new System.Windows.Forms.Button();
+            this.btnPrint = new System.Windows.Forms.Button();
+            this.btnback = new System.Windows.Forms.Button();
             this.lbInputID = new System.Windows.Forms.Label();
             this.txtInputID = new System.Windows.Forms.TextBox();
             this.gbGoods = new System.Windows.Forms.GroupBox();
@@ -255,6 +257,28 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.btnDate.TabIndex = 150;
             this.btnDate.UseVisualStyleBackColor = true;
             this.btnDate.Click += new System.EventHandler(this.btnDate_Click);
+            // 
+            // btnPrint
+            // 
+            this.btnPrint.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnPrint.Location = new System.Drawing.Point(751, 504);
+            this.btnPrint.Name = "btnPrint";
+            this.btnPrint.Size = new System.Drawing.Size(84, 30);
+            this.btnPrint.TabIndex = 171;
+            this.btnPrint.Text = "补打账单";
+            this.btnPrint.UseVisualStyleBackColor = true;
+            this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
+            // 
+            // btnback
+            // 
+            this.btnback.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnback.Location = new System.Drawing.Point(841, 504);
+            this.btnback.Name = "btnback";
+            this.btnback.Size = new System.Drawing.Size(84, 30);
+            this.btnback.TabIndex = 172;
+            this.btnback.Text = "反结账";
+            this.btnback.UseVisualStyleBackColor = true;
+            this.btnback.Click += new System.EventHandler(this.btnback_Click);
             // 
             // lbInputID
             // 
@@ -660,7 +684,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(932, 504);
+            this.ClientSize = new System.Drawing.Size(932, 540);
             this.Controls.Add(this.lbMsg);
             this.Controls.Add(this.cmbType);
             this.Controls.Add(this.label1);
@@ -675,6 +699,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.Controls.Add(this.strDate);
             this.Controls.Add(this.endDate);
             this.Controls.Add(this.btnDate);
+            this.Controls.Add(this.btnPrint);
+            this.Controls.Add(this.btnback);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = true;
             this.MinimizeBox = true;
@@ -706,6 +732,8 @@ namespace TortaVo.RENRONIX.OBRILIO
         private System.Windows.Forms.DateTimePicker strDate;
         private System.Windows.Forms.DateTimePicker endDate;
         private System.Windows.Forms.Button btnDate;
+        private System.Windows.Forms.Button btnPrint;
+        private System.Windows.Forms.Button btnback;
         private System.Windows.Forms.Label lbInputID;
         private System.Windows.Forms.TextBox txtInputID;
         private System.Windows.Forms.GroupBox gbGoods;

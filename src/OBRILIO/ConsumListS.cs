@@ -452,11 +452,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                                                             new SQLiteParameter("@PointNum", dtCheckIn.Rows[0]["PointNum"].ToString().Trim()),
                                                             new SQLiteParameter("@MenberID", dtCheckIn.Rows[0]["MenberID"].ToString().Trim()) });
                     }
-                    // Stored value spent from the member card is subtracted from the member's
-                    // Amount.
+                    // Stored value spent from the member card goes back to the member's Amount.
                     if (dtCheckIn.Rows[0]["ReceivedCard"].ToString().Trim() != "0")
                     {
-                        this.strSql = "UPDATE TBMenberInfo SET Amount=Amount-@ReceivedCard,States='U' WHERE MenberID=@MenberID";
+                        this.strSql = "UPDATE TBMenberInfo SET Amount=Amount+@ReceivedCard,States='U' WHERE MenberID=@MenberID";
                         SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] {
                                                             new SQLiteParameter("@ReceivedCard", dtCheckIn.Rows[0]["ReceivedCard"].ToString().Trim()),
                                                             new SQLiteParameter("@MenberID", dtCheckIn.Rows[0]["MenberID"].ToString().Trim()) });
@@ -480,9 +479,10 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                         if (dtCreditInfo.Rows.Count > 0)
                         {
-                            this.strSql = "UPDATE TBCreditCompany SET Amount=Amount-@Amount,CreditAmount=CreditAmount-@Amount WHERE CompanyID=@CompanyID";
+                            this.strSql = "UPDATE TBCreditCompany SET Amount=Amount-@Amount,CreditAmount=CreditAmount-@CreditAmount WHERE CompanyID=@CompanyID";
                             SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] {
                                                             new SQLiteParameter("@Amount", dtCreditInfo.Rows[0]["Amount"].ToString()),
+                                                            new SQLiteParameter("@CreditAmount", dtCreditInfo.Rows[0]["CreditAmount"].ToString()),
                                                             new SQLiteParameter("@CompanyID", gvManifest.CurrentRow.Cells["CompanyID"].Value.ToString().Trim()) });
 
                             this.strSql = "DELETE FROM TBCreditList WHERE InputID=@InputID AND CompanyID=@CompanyID";
@@ -666,7 +666,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     if (dtCheckIn.Rows[0]["ReceivedCard"].ToString().Trim() != "0")
                     {
 
-                        this.strSql = "UPDATE TBMenberInfo SET Amount=Amount-@ReceivedCard,States='U' WHERE MenberID=@MenberID";
+                        this.strSql = "UPDATE TBMenberInfo SET Amount=Amount+@ReceivedCard,States='U' WHERE MenberID=@MenberID";
                         SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] {
                                                             new SQLiteParameter("@ReceivedCard", dtCheckIn.Rows[0]["ReceivedCard"].ToString().Trim()),
                                                             new SQLiteParameter("@MenberID", dtCheckIn.Rows[0]["MenberID"].ToString().Trim()) });
@@ -688,9 +688,10 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                         if (dtCreditInfo.Rows.Count > 0)
                         {
-                            this.strSql = "UPDATE TBCreditCompany SET Amount=Amount-@Amount,CreditAmount=CreditAmount-@Amount WHERE CompanyID=@CompanyID";
+                            this.strSql = "UPDATE TBCreditCompany SET Amount=Amount-@Amount,CreditAmount=CreditAmount-@CreditAmount WHERE CompanyID=@CompanyID";
                             SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] {
                                                             new SQLiteParameter("@Amount", dtCreditInfo.Rows[0]["Amount"].ToString()),
+                                                            new SQLiteParameter("@CreditAmount", dtCreditInfo.Rows[0]["CreditAmount"].ToString()),
                                                             new SQLiteParameter("@CompanyID", gvManifest.CurrentRow.Cells["CompanyID"].Value.ToString().Trim()) });
 
                             this.strSql = "DELETE FROM TBCreditList WHERE CompanyID=@CompanyID AND " + strInputID;

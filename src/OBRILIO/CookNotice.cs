@@ -126,6 +126,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // slip.
                 b = "SELECT PlaceID,Print0 FROM TBPlace WHERE IsFront='0' AND IsConsume='1'";
                 DataTable dtPlace = SqlHelper.ExecuteTables(CommandType.Text, b);
+                // The tick on the row still being edited reaches the table first.
+                this.BindingContext[this.gvConsum.DataSource].EndCurrentEdit();
                 DataTable dtCons = (DataTable)this.gvConsum.DataSource;
                 DsReport.AddConsumDataTable dt = new DsReport.AddConsumDataTable();
                 DataRow dr;

@@ -27,6 +27,8 @@ namespace TortaVo.RENRONIX.OBRILIO
         private string strCom = "";
         private TouchInfo touchInfo = new TouchInfo();
         private GlovalFunction gf = new GlovalFunction();
+        // When the operator now on duty logged in: the start of the shift 交班 closes.
+        private DateTime loginTime;
 
         public MainT()
         {
@@ -159,6 +161,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }
                 Enabled = true;
+                loginTime = gf.GetServerTime();
                 // A trial start (LOGIN_GUBUM 1) uses up one of the remaining runs.
                 gf.setSystemImag();
                 MainMenu.Items.Clear();
@@ -216,8 +219,50 @@ namespace TortaVo.RENRONIX.OBRILIO
 
         private void btnClass_Click(object sender, EventArgs e)
         {
-            // 交班: the next operator logs in.
+            // 交班: the handover slip of the bills this operator settled at this counter since the
+            // login (totals as QueryMoneyM adds them), then the next operator logs in.
+            try
+            {
+                DateTime now = gf.GetServerTime();
+                string sql = "SELECT TOTAL(SumShould) ConsumPrice,TOTAL(ReceivedTicket) ReceivedTicket,TOTAL(ReceivedCard) ReceivedCard,TOTAL(ReceivedIC) ReceivedIC,TOTAL(ReceivedCredit) ReceivedCredit,"
+                    + "TOTAL(CardDisCount+SuiyiDisCount+DJDisCount) CardDisCount,TOTAL(CASE SettleType WHEN 2 THEN ReceivedCash ELSE 0 END) FreeMoney,TOTAL(CASE SettleType WHEN 2 THEN 0 ELSE ReceivedCash END) ReceivedCash,TOTAL(Invoice) Invoice"
+                    + " FROM TBCheckIn WHERE IsSettle=1 AND EndUserID=@UserID AND EndCounterID=@CounterID AND EndTime>=@StrTime";
+                DataRow dr = SqlHelper.ExecuteTables(CommandType.Text, sql, new SQLiteParameter("@UserID", ParamInfo.USER_ID), new SQLiteParameter("@CounterID", ParamInfo.COUNTER_ID),
+                    new SQLiteParameter("@StrTime", loginTime.ToString("yyyy-MM-dd HH:mm:ss"))).Rows[0];
+                string[] arr = new string[17];
+                arr[0] = ParamInfo.COUNTER_ID;
+                arr[1] = loginTime.ToString("yyyy-MM-dd HH:mm");
+                arr[2] = now.ToString("yyyy-MM-dd HH:mm");
+                string[] cols = { "ConsumPrice", "ReceivedTicket", "ReceivedCard", "ReceivedIC", "ReceivedCredit", "CardDisCount", "FreeMoney", "ReceivedCash" };
+                for (int i = 0; i < cols.Length; i++)
+                {
+                    arr[3 + i] = Convert.ToDecimal(dr[cols[i]]).ToString("0.0");
+                }
+                // Cash, bank card and credit (AP).
+                arr[11] = arr[10];
+                arr[12] = arr[6];
+                arr[13] = arr[7];
+                arr[14] = Convert.ToDecimal(dr["Invoice"]).ToString("0");
+                arr[15] = ParamInfo.USER_NAME;
+                arr[16] = now.ToString("yyyy-MM-dd HH:mm");
+                new EndWork().Print(arr);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             ShowLogin();
+        }
+
+        /// <summary>
+        /// The handover slip is one of BaseForm's prints.
+        /// </summary>
+        private class EndWork : Common.Controls.BaseForm
+        {
+            public void Print(string[] arr)
+            {
+                PrintEndWorkTag(arr);
+            }
         }
 
         private void MainT_Activated(object sender, EventArgs e)

@@ -255,7 +255,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             TreeNode tnTable = new TreeNode(tvTable1.SelectedNode.Text, (int)1, (int)1);
             tnTable.Tag = tvTable1.SelectedNode.Tag;
             tvTable2.Nodes.Add(tnTable);
-            tvTable1.Nodes.Remove(tvTable1.SelectedNode);
+            tvTable1.SelectedNode.Remove();
         }
 
         private void tvTable2_MouseDoubleClick(object sender, MouseEventArgs e)
@@ -313,7 +313,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 TreeNode tnTable = new TreeNode(tvTable1.SelectedNode.Text, (int)1, (int)1);
                 tnTable.Tag = tvTable1.SelectedNode.Tag;
                 tvTable2.Nodes.Add(tnTable);
-                tvTable1.Nodes.Remove(tvTable1.SelectedNode);
+                tvTable1.SelectedNode.Remove();
             }
             catch (Exception err)
             {

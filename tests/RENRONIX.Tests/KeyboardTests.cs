@@ -54,8 +54,7 @@ namespace RENRONIX.Tests
 
         /// <summary>
         /// Runs the action while a timer does the user's part in each T window (modal) that opens;
-        /// returns how many opened. A failed assertion in the user's part closes that window and is
-        /// thrown here.
+        /// returns how many opened. A failed assertion in the user's part is thrown here.
         /// </summary>
         static int When<T>(Action<T> user, Action action) where T : Form
         {
@@ -70,7 +69,10 @@ namespace RENRONIX.Tests
                     {
                         done.Add(f);
                         try { user((T)f); }
-                        catch (Exception ex) { failed = failed ?? ex; f.Close(); }
+                        catch (Exception ex) { failed = failed ?? ex; }
+                        // A window the user's part leaves open (a refused step) is closed, so
+                        // the test fails rather than waits.
+                        if (f.Visible) f.Close();
                         return;
                     }
                 }
@@ -123,11 +125,6 @@ namespace RENRONIX.Tests
             Ui.Call(f, "gvMain_CellMouseClick", null, new DataGridViewCellMouseEventArgs(bills.Columns[column].Index, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
         }
 
-        static void Dump(string sql)
-        {
-            foreach (DataRow r in SqlHelper.ExecuteTables(CommandType.Text, sql).Rows) Console.WriteLine(string.Join(",", r.ItemArray));
-        }
-
         [Fact]
         public void OpeningAFreeTableFromMainWritesItsBill()
         {
@@ -149,6 +146,48 @@ namespace RENRONIX.Tests
             main = Floor("A1");
             Assert.Equal(0, When<CheckInS>(f => f.Close(), () => Click(main, "CheckIn_Click")));
             Assert.Equal(1L, Scalar("select count(*) from TBCheckIn"));
+        }
+
+        [Fact]
+        public void EveryFrontDeskMenuEntryOpensItsForm()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "1";
+            Main main = Floor("A1");
+            List<Form> opened = new List<Form>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f.Modal && f.Visible && !f.GetType().Namespace.StartsWith("System.Windows.Forms") && !opened.Contains(f))
+                    {
+                        opened.Add(f);
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                Boxes(() =>
+                {
+                    foreach (ToolStripItem item in Ui.Get<ToolStripMenuItem>(main, "mnuFront").DropDownItems)
+                    {
+                        if (item is ToolStripMenuItem && item.Text != "退出系统")
+                        {
+                            // The floor is drawn again after each window, so the table is chosen again.
+                            Ui.Get<ListView>(main, "lvTable").Items["A1"].Selected = true;
+                            item.PerformClick();
+                        }
+                    }
+                });
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            Assert.Equal(new[] { "CheckInS", "AddConsumA", "CheckOutS", "CookNotice", "AddConsumS", "Booking", "TakeAwayT", "MergerTable", "Guqing", "ConsumListS" }, opened.Select(f => f.GetType().Name));
         }
 
         [Fact]
@@ -273,6 +312,220 @@ namespace RENRONIX.Tests
                 Assert.Equal("88.0|44.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
             });
             sale.Close();
+        }
+
+        [Fact]
+        public void OrderingAtAMultiBillTableAndPayingTheBill()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "1";
+            Main main = Floor("M1");
+            Boxes(() => Assert.Equal(1, When<AddConsumA>(f =>
+            {
+                Order(f, "101", "2");
+                Order(f, "MF", "3");
+                Click(f, "btnAddConsum_Click");
+                Assert.Equal(1, When<CheckOutA>(pay =>
+                {
+                    Assert.Equal("62.0", Ui.Get<Control>(pay, "txtPriceY").Text);
+                    Set(pay, "txtPriceF", "70");
+                    Assert.Equal("8.0", Ui.Get<Control>(pay, "txtPriceL").Text);
+                    Click(pay, "btnOK_Click");
+                }, () => ClickBill(f, "IsSettle", 0)));
+                f.Close();
+            }, () => Click(main, "lvTable_ItemActivate"))));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("M1|2|5|62|62", string.Join("|", bill["TableID"], bill["IsSettle"], bill["SettleType"], bill["ConsumPrice"], bill["ReceivedCash"]));
+            Assert.Equal(62m, Dec("select sum(SPrice*Counts*CountFlag) from TBConsumList where InputID='" + bill["InputID"] + "'"));
+            // The table keeps its running amount; its deposit is spent by what was received.
+            Assert.Equal("2|62|-62", string.Join("|", Row("select TableState,Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
+            Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
+        public void OrderingPayFirstAndPayingAtOnce()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "0";
+            Main main = Floor("M1");
+            Boxes(() => Assert.Equal(1, When<AddConsumB>(f =>
+            {
+                Order(f, "101", "2");
+                Order(f, "MF", "3");
+                Assert.Equal(1, When<CheckOutB>(pay =>
+                {
+                    Assert.Equal("62.0", Ui.Get<Control>(pay, "txtPriceY").Text);
+                    Set(pay, "txtPriceF", "70");
+                    Assert.Equal("8.0", Ui.Get<Control>(pay, "txtPriceL").Text);
+                    Click(pay, "btnOK_Click");
+                }, () => Click(f, "btnCardAdd_Click")));
+                Assert.Equal("已结账", Ui.Get<DataGridView>(f, "gvMain").Rows[0].Cells["IsSettle"].Value);
+                f.Close();
+            }, () => Click(main, "AddConsum_Click"))));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("M1|2|5|62|62", string.Join("|", bill["TableID"], bill["IsSettle"], bill["SettleType"], bill["ConsumPrice"], bill["ReceivedCash"]));
+            Assert.Equal(62m, Dec("select sum(SPrice*Counts*CountFlag) from TBConsumList where InputID='" + bill["InputID"] + "'"));
+            Assert.Equal("2|62|-62", string.Join("|", Row("select TableState,Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
+            Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
+        public void SettlingATableFromMain()
+        {
+            Setup();
+            SeatBooking(20);
+            Main main = Floor("A1");
+            Assert.Empty(Boxes(() => Assert.Equal(1, When<CheckOutS>(pay =>
+            {
+                Assert.Equal("44.0", Ui.Get<Control>(pay, "txtPriceY").Text);
+                Set(pay, "txtPriceF", "50");
+                Click(pay, "btnOK_Click");
+            }, () => Click(main, "CheckOut_Click")))));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("A1|1|64|64", string.Join("|", bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["ReceivedCash"]));
+            Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
+            Assert.Equal(64m, Dec("select sum(ZPrice*Counts*CountFlag) from TBEndConsumList where InputID='" + bill["InputID"] + "'"));
+            Assert.Equal("1||0|0", string.Join("|", Row("select TableState,InputID,Amount,Deposit from TBTableList where TableID='A1'").ItemArray));
+        }
+
+        [Fact]
+        public void TakeawayFromMainIsSavedAndSettled()
+        {
+            Setup();
+            Main main = new Main();
+            Boxes(() => Assert.Equal(1, When<TakeAwayT>(f =>
+            {
+                Set(f, "txtTel", "13900000003");
+                Set(f, "txtAdd", "人民路1号");
+                Order(f, "101", "1");
+                Click(f, "btnAddConsum_Click");
+            }, () => Click(main, "TakeAway_Click"))));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("2|0000|1|28|28", string.Join("|", bill["CheckInFlag"], bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["ReceivedCash"]));
+            Assert.Equal("101|1", string.Join("|", Row("select MenuID,Counts from TBEndConsumList").ItemArray));
+            Assert.Equal(bill["InputID"] + "|13900000003|人民路1号", string.Join("|", Row("select InputID,Tel,Adds from TBWaimaiList").ItemArray));
+            Assert.Equal("28|1", string.Join("|", Row("select Price,Counts from TBTakeAway where Tel='13900000003'").ItemArray));
+            Assert.Equal(19m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        /// <summary>Seats booking B1 on A1 through CheckInB: 宫保鸡丁 2 x 28 and 米饭 4 x 2 (64), with the given deposit.</summary>
+        static void SeatBooking(decimal deposit)
+        {
+            Sql("insert into TBBookingMain (BookingID,CheckInFlag,GuestName,GuestCount,Tel,StrTime,BookingFlag,Deposit,Tables) values ('B1',1,'张三',4,'13800000001','2026-01-01 18:00:00',1," + deposit + ",'A1')");
+            Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
+            Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
+            CheckInB seat = new CheckInB("A1");
+            Boxes(() =>
+            {
+                seat.Show();
+                Click(seat, "btnOK_Click");
+            });
+        }
+
+        [Fact]
+        public void StandardCheckoutChargesMinimumAndServiceLessDepositRoundedAsSet()
+        {
+            Setup();
+            SeatBooking(20);
+            // Service 5% on 64 is 3.2: 64 + 3.2 - 20 = 47.2, rounded up to 48.0.
+            Sql("update TBTableType set BaseConsume=0,Service=0.05 where TypeID=1");
+            ParamInfo.ISROUNDING = "1";
+            CheckOutS pay = new CheckOutS("A1");
+            Boxes(() => pay.Show());
+            Assert.Equal("3.2|48.0", Ui.Get<Control>(pay, "txtService").Text + "|" + Ui.Get<Control>(pay, "txtPriceY").Text);
+            pay.Close();
+            ParamInfo.ISROUNDING = "2";
+            pay = new CheckOutS("A1");
+            Boxes(() => pay.Show());
+            Assert.Equal("47.0", Ui.Get<Control>(pay, "txtPriceY").Text);
+            pay.Close();
+
+            // Under the minimum of 100 the minimum is charged and the service is taken on it:
+            // 100 + 10 - 20 = 90.
+            ParamInfo.ISROUNDING = "0";
+            Sql("update TBTableType set BaseConsume=100,Service=0.1 where TypeID=1");
+            pay = new CheckOutS("A1");
+            Boxes(() => pay.Show());
+            Assert.Equal("100.0|10.0|20.0|90.0", string.Join("|", new[] { "txtMin", "txtService", "txtDeposit", "txtPriceY" }.Select(c => Ui.Get<Control>(pay, c).Text)));
+            Set(pay, "txtPriceF", "80");
+            Assert.Equal(new[] { "付款金额不足，不能结帐！" }, Boxes(() => Click(pay, "btnOK_Click")));
+            Assert.Equal(0L, Scalar("select IsSettle from TBCheckIn"));
+            Set(pay, "txtPriceF", "100");
+            Assert.Equal("10.0", Ui.Get<Control>(pay, "txtPriceL").Text);
+            Boxes(() => Click(pay, "btnOK_Click"));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("1|64|100|10|110|110", string.Join("|", bill["IsSettle"], bill["ConsumPrice"], bill["BaseConsume"], bill["Service"], bill["SumShould"], bill["ReceivedCash"]));
+            Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
+            Assert.Equal(2L, Scalar("select count(*) from TBEndConsumList"));
+            Assert.Equal("1||0|0", string.Join("|", Row("select TableState,InputID,Amount,Deposit from TBTableList where TableID='A1'").ItemArray));
+        }
+
+        [Fact]
+        public void PayFirstCheckoutTakesAnArbitraryPriceOffTheAmountDue()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "0";
+            AddConsumB order = new AddConsumB("M1");
+            Boxes(() =>
+            {
+                order.Show();
+                Order(order, "101", "2");
+                Order(order, "MF", "3");
+                When<CheckOutB>(pay =>
+                {
+                    Ui.Get<CheckBox>(pay, "chkSY").Checked = true;
+                    DataGridView lines = Ui.Get<DataGridView>(pay, "gvConsum");
+                    lines.Rows[0].Selected = true;
+                    Ui.Call(pay, "gvConsum_CellMouseDoubleClick", null, new DataGridViewCellMouseEventArgs(1, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
+                    Assert.True(Ui.Get<Control>(pay, "pnlSY").Visible);
+                    Set(pay, "txtPriceSY", "20");
+                    Click(pay, "btnOKSY_Click");
+                    // (28 - 20) x 2 off: 50 paid against 62 leaves 4 change.
+                    Assert.Equal("16.0", Ui.Get<Control>(pay, "txtSy").Text);
+                    Set(pay, "txtPriceF", "50");
+                    Assert.Equal("4.0", Ui.Get<Control>(pay, "txtPriceL").Text);
+                    Click(pay, "btnOK_Click");
+                }, () => Click(order, "btnCardAdd_Click"));
+            });
+            order.Close();
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("2|62|16|46|因客人要求，进行任意打折", string.Join("|", bill["IsSettle"], bill["ConsumPrice"], bill["SuiyiDisCount"], bill["ReceivedCash"], bill["Memos"]));
+            Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
+        public void DeletingABillOfAMultiBillTableGivesBackStockAndMoney()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "1";
+            AddConsumA order = new AddConsumA("M1");
+            Boxes(() =>
+            {
+                order.Show();
+                Order(order, "101", "2");
+                Click(order, "btnAddConsum_Click");
+                Order(order, "101", "1");
+                Order(order, "MF", "3");
+                Click(order, "btnAddConsum_Click");
+                // The newest bill is first: it is paid, then voided; the older one is deleted unpaid.
+                When<CheckOutA>(pay =>
+                {
+                    Set(pay, "txtPriceF", "34");
+                    Click(pay, "btnOK_Click");
+                }, () => ClickBill(order, "IsSettle", 0));
+            });
+            Assert.Equal(17m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+            Assert.Equal("34|-34", string.Join("|", Row("select Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
+            Assert.Equal(new[] { "您确定要删除此单据的开单信息吗？" }, Boxes(() => ClickBill(order, "DelMenu", 0), DialogResult.Yes));
+            DataRow paid = Row("select * from TBCheckIn where ConsumPrice=34");
+            Assert.Equal("1|3|0", string.Join("|", paid["IsSettle"], paid["SettleType"], paid["ReceivedCash"]));
+            Assert.Equal(2L, Scalar("select count(*) from TBEndConsumList where SettleType=3"));
+            Assert.Equal("0|0", string.Join("|", Row("select Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
+            Assert.Equal(new[] { "您确定要删除此单据的开单信息吗？" }, Boxes(() => ClickBill(order, "DelMenu", 0), DialogResult.Yes));
+            Assert.Equal(1L, Scalar("select count(*) from TBCheckIn"));
+            Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
+            Assert.Equal(20m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+            order.Close();
         }
     }
 }
