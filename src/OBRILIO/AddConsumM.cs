@@ -288,11 +288,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                 dr = dt3.Select("IsDefault='1'");
                 if (dr.Length > 0)
                 {
-                    cmbDisCount.SelectedValue = dr[0]["DiscountID"].ToString();
+                    cmbDisCount.SelectedValue = dr[0]["DiscountID"];
                 }
                 else
                 {
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                 }
 
                 // Load overwrites the phone and address from the order message afterwards.

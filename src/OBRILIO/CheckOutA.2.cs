@@ -48,7 +48,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                 if (ParamInfo.ISPOINT == "0")
                 {
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                     cmbDisCount.Enabled = false;
                 }
                 else

@@ -261,11 +261,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                 DataRow[] dataRow1 = dataTable2.Select("IsDefault='1'");
                 if (dataRow1.Length > 0)
                 {
-                    cmbDisCount.SelectedValue = dataRow1[0]["DiscountID"].ToString();
+                    cmbDisCount.SelectedValue = dataRow1[0]["DiscountID"];
                 }
                 else
                 {
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                 }
                 //台位押金
                 b = "SELECT Deposit FROM TBTableList WHERE TableID='" + txtTable.Text.Trim().Replace("'", "''") + "'";

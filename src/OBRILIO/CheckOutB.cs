@@ -221,11 +221,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                 DataRow[] drD = dtD.Select("IsDefault='1'");
                 if (drD.Length > 0)
                 {
-                    cmbDisCount.SelectedValue = drD[0]["DiscountID"].ToString();
+                    cmbDisCount.SelectedValue = drD[0]["DiscountID"];
                 }
                 else
                 {
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                 }
                 b = "SELECT Deposit FROM TBTableList WHERE TableID='" + txtTable.Text.Trim().Replace("'", "''") + "'";
                 DataTable dtDeposit = SqlHelper.ExecuteTables(CommandType.Text, b);
@@ -722,7 +722,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // locks the scheme box to ordinary consumption.
                 if (ParamInfo.ISPOINT == "0")//以折扣为主
                 {
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                     cmbDisCount.Enabled = false;
                 }
                 else//以积分为主

@@ -280,11 +280,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                 DataRow[] drsDiscount = dtDiscount.Select("IsDefault='1'");
                 if (drsDiscount.Length > 0)
                 {
-                    cmbDisCount.SelectedValue = drsDiscount[0]["DiscountID"].ToString();
+                    cmbDisCount.SelectedValue = drsDiscount[0]["DiscountID"];
                 }
                 else
                 {
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                 }
 
                 // 订金

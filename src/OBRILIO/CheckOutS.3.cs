@@ -277,7 +277,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
                     // Setting SelectedValue raises SelectedIndexChanged, which reprices once
                     // before the card data is loaded.
-                    cmbDisCount.SelectedValue = "0";
+                    cmbDisCount.SelectedValue = 0L;
                     this.cmbDisCount.Enabled = false;
                 }
                 else 

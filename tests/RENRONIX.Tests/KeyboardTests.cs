@@ -160,9 +160,9 @@ namespace RENRONIX.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (f.Modal && f.Visible && !f.GetType().Namespace.StartsWith("System.Windows.Forms") && !opened.Contains(f))
+                    if (f.Modal && f.Visible && !f.GetType().Namespace.StartsWith("System.Windows.Forms"))
                     {
-                        opened.Add(f);
+                        if (!opened.Contains(f)) opened.Add(f);
                         f.Close();
                     }
                 }

@@ -473,7 +473,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                             txtCardID.Enabled = false;
 
                             //会员类型
-                            cmbMenberType.SelectedValue = dTable.Rows[0]["MenberTypeID"].ToString();
+                            cmbMenberType.SelectedValue = dTable.Rows[0]["MenberTypeID"];
 
                             //会员性别
                             cmbSex.SelectedValue = dTable.Rows[0]["Sex"].ToString();
