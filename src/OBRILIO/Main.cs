@@ -117,6 +117,21 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
         }
 
+        // Mono does not run the ShortcutKeys of a MenuStrip item, so the window hands the keys its
+        // menu shows (F2, F5, F8) to those items itself.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            foreach (ToolStripItem item in mnuFront.DropDownItems)
+            {
+                if (item is ToolStripMenuItem && ((ToolStripMenuItem)item).ShortcutKeys == keyData)
+                {
+                    item.PerformClick();
+                    return true;
+                }
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
         /// <summary>
         /// Lists the tables of every area of this place (same place filter as MainT). Item Name
         /// is the TableID, Tag the TableState.

@@ -58,14 +58,16 @@ namespace RENRONIX.Tests
         /// </summary>
         static int When<T>(Action<T> user, Action action) where T : Form
         {
-            List<Form> done = new List<Form>();
+            // Windows left open before (by other tests) are not the user's.
+            List<Form> done = Application.OpenForms.Cast<Form>().ToList();
+            int before = done.Count;
             Exception failed = null;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f is T && f.Visible && !done.Contains(f))
+                    if (f.GetType() == typeof(T) && f.Visible && !done.Contains(f))
                     {
                         done.Add(f);
                         try { user((T)f); }
@@ -81,7 +83,7 @@ namespace RENRONIX.Tests
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
             if (failed != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failed).Throw();
-            return done.Count;
+            return done.Count - before;
         }
 
         /// <summary>As Ui.Answering, but returns each box's message (Mono keeps it in a field, not in a control).</summary>
@@ -178,7 +180,14 @@ namespace RENRONIX.Tests
                         {
                             // The floor is drawn again after each window, so the table is chosen again.
                             Ui.Get<ListView>(main, "lvTable").Items["A1"].Selected = true;
-                            item.PerformClick();
+                            if (((ToolStripMenuItem)item).ShortcutKeys != Keys.None)
+                            {
+                                Key(main, ((ToolStripMenuItem)item).ShortcutKeys);
+                            }
+                            else
+                            {
+                                item.PerformClick();
+                            }
                         }
                     }
                 });
@@ -458,6 +467,28 @@ namespace RENRONIX.Tests
             Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
             Assert.Equal(2L, Scalar("select count(*) from TBEndConsumList"));
             Assert.Equal("1||0|0", string.Join("|", Row("select TableState,InputID,Amount,Deposit from TBTableList where TableID='A1'").ItemArray));
+        }
+
+        [Fact]
+        public void FreeAndVoidedBillsNeedANoteAndTakeNoMoney()
+        {
+            // 免单 (free) keeps the dishes as used; 退单 (void) puts them back in stock.
+            foreach (string[] way in new[] { new[] { "btnMian_Click", "2", "18" }, new[] { "btnBack_Click", "3", "20" } })
+            {
+                Setup();
+                SeatBooking(20);
+                CheckOutS pay = new CheckOutS("A1");
+                Boxes(() => pay.Show());
+                Assert.Equal(new[] { "请输入免单结账的备注信息！" }, Boxes(() => Click(pay, way[0])));
+                Assert.Equal(0L, Scalar("select IsSettle from TBCheckIn"));
+                Set(pay, "txtMemo", "老板请客");
+                Assert.Empty(Boxes(() => Click(pay, way[0])));
+                DataRow bill = Row("select * from TBCheckIn");
+                Assert.Equal("1|" + way[1] + "|64|0|老板请客", string.Join("|", bill["IsSettle"], bill["SettleType"], bill["ConsumPrice"], bill["ReceivedCash"], bill["Memos"]));
+                Assert.Equal(2L, Scalar("select count(*) from TBEndConsumList where SettleType=" + way[1]));
+                Assert.Equal("1|0|0", string.Join("|", Row("select TableState,Amount,Deposit from TBTableList where TableID='A1'").ItemArray));
+                Assert.Equal(Convert.ToDecimal(way[2]), Dec("select Stock from TBPlaceGoods where MenuID=101"));
+            }
         }
 
         [Fact]
