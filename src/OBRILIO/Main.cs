@@ -101,12 +101,23 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             try
             {
+                // The same key check as the touch window; without the key and with no trial runs
+                // left there is no login, as LoginT refuses one.
+                MainT.CheckLicence();
+                if (ParamInfo.LOGIN_GUBUM == 0)
+                {
+                    MessageBox.Show(ParamInfo.LOGIN_MSG);
+                    Environment.Exit(0);
+                }
                 // Login ends the program itself when closed without a login.
                 if (new Login().ShowDialog() != DialogResult.OK)
                 {
                     return;
                 }
-                new GlovalFunction().SetSystemConfig();
+                GlovalFunction gf = new GlovalFunction();
+                gf.SetSystemConfig();
+                // A trial start (LOGIN_GUBUM 1) uses up one of the remaining runs.
+                gf.setSystemImag();
                 Text += " - " + ParamInfo.USER_NAME;
                 MainT.FillMenu(menuMain);
                 LoadFloor();

@@ -189,6 +189,17 @@ namespace TortaVo.RENRONIX.OBRILIO
         private void timerLogin1_Tick(object sender, EventArgs e)
         {
             timerLogin1.Enabled = false;
+            CheckLicence();
+            ShowLogin();
+        }
+
+        /// <summary>
+        /// The key check that both main windows run before their login: sets LOGIN_GUBUM and
+        /// LOGIN_MSG from the NT77 key and the trial runs left in TBSystemConfig.SysImage.
+        /// </summary>
+        public static void CheckLicence()
+        {
+            GlovalFunction gf = new GlovalFunction();
             try
             {
                 // SysImage holds SYS_IMG followed by the trial count as two digits, as
@@ -208,7 +219,6 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             // Key check: sets LOGIN_GUBUM/LOGIN_MSG, which LoginT shows and obeys.
             gf.CheckJiamigou1();
-            ShowLogin();
         }
 
         private void timReLogin_Tick(object sender, EventArgs e)
