@@ -182,6 +182,36 @@ namespace RENRONIX.Tests
                 Click(f, "btnSave_Click");
             }
             Assert.Equal("1|上错菜", Scalar("select RemarkType||'|'||RemarkName0 from TBRemark where RemarkID=1"));
+
+            using (MoreS f = Open(new MoreS(0)))
+            {
+                C<TextBox>(f, "txtName0").Text = "少辣";
+                Click(f, "btnSave_Click");
+            }
+            // The dish editor's remarks button offers the dish remarks (type 0) to pick (AddMoreS).
+            using (GoodsS goods = Open(new GoodsS("", "")))
+            {
+                List<string> offered = null;
+                Timer timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (f is AddMoreS)
+                        {
+                            timer.Stop();
+                            CheckedListBox list = C<CheckedListBox>(f, "chkMore");
+                            offered = list.Items.Cast<object>().Select(list.GetItemText).ToList();
+                            f.Close();
+                            return;
+                        }
+                    }
+                };
+                timer.Start();
+                C<Button>(goods, "btnRemark").PerformClick();
+                timer.Dispose();
+                Assert.Equal(new[] { "少辣" }, offered);
+            }
         }
 
         [Fact]

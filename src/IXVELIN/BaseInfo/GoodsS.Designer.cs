@@ -53,6 +53,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             this.ofd = new System.Windows.Forms.OpenFileDialog();
             this.lbMsg = new System.Windows.Forms.Label();
             this.btnSave = new TortaVo.RENRONIX.Common.Controls.ImageButton();
+            this.btnRemark = new System.Windows.Forms.Button();
             this.btnClass2 = new System.Windows.Forms.Button();
             this.btnClass1 = new System.Windows.Forms.Button();
             this.pbMenuPic = new System.Windows.Forms.PictureBox();
@@ -336,6 +337,14 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             this.btnSave.Enter += new System.EventHandler(this.btnSave_Enter);
             // 
+            // btnRemark: the dish remarks picker (AddMoreS)
+            // 
+            this.btnRemark.Location = new System.Drawing.Point(510, 351);
+            this.btnRemark.Name = "btnRemark";
+            this.btnRemark.Size = new System.Drawing.Size(85, 29);
+            this.btnRemark.Text = "备  注";
+            this.btnRemark.Click += new System.EventHandler(this.btnRemark_Click);
+            // 
             // btnClass2
             // 
             this.btnClass2.BackColor = System.Drawing.Color.Transparent;
@@ -425,6 +434,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             this.Controls.Add(this.chkIsShowClient);
             this.Controls.Add(this.chkIsDiscount);
             this.Controls.Add(this.btnSave);
+            this.Controls.Add(this.btnRemark);
             this.Controls.Add(this.btnClass2);
             this.Controls.Add(this.btnClass1);
             this.Controls.Add(this.lbClass2);
@@ -488,6 +498,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         private System.Windows.Forms.Button btnClass1;
         private System.Windows.Forms.Button btnClass2;
         private TortaVo.RENRONIX.Common.Controls.ImageButton btnSave;
+        private System.Windows.Forms.Button btnRemark;
         private System.Windows.Forms.CheckBox chkIsShowClient;
         private System.Windows.Forms.CheckBox chkIsDiscount;
         private System.Windows.Forms.Button btnCancel;
