@@ -86,28 +86,6 @@ namespace RENRONIX.Tests
             return done.Count - before;
         }
 
-        /// <summary>As Ui.Answering, but returns each box's message (Mono keeps it in a field, not in a control).</summary>
-        static List<string> Boxes(Action action, DialogResult answer = DialogResult.OK)
-        {
-            List<string> seen = new List<string>();
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (f.Modal && f.GetType().Namespace.StartsWith("System.Windows.Forms"))
-                    {
-                        seen.Add(f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                            .Where(fi => fi.FieldType == typeof(string)).Select(fi => (string)fi.GetValue(f)).FirstOrDefault(v => v != null));
-                        f.DialogResult = answer;
-                    }
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            return seen;
-        }
 
         /// <summary>Types a dish code and a quantity in an ordering form and presses Enter in the quantity box.</summary>
         static void Order(Form f, string code, string count)
@@ -132,7 +110,7 @@ namespace RENRONIX.Tests
         {
             Setup();
             Main main = Floor("A1");
-            Assert.Empty(Boxes(() => Assert.Equal(1, When<CheckInS>(f =>
+            Assert.Empty(Ui.Answering(() => Assert.Equal(1, When<CheckInS>(f =>
             {
                 Set(f, "txtMan", "3");
                 Set(f, "txtDeposit", "50");
@@ -172,7 +150,7 @@ namespace RENRONIX.Tests
             timer.Start();
             try
             {
-                Boxes(() =>
+                Ui.Answering(() =>
                 {
                     foreach (ToolStripItem item in Ui.Get<ToolStripMenuItem>(main, "mnuFront").DropDownItems)
                     {
@@ -207,7 +185,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
             Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
             Main main = Floor("A1");
-            Assert.Empty(Boxes(() => Assert.Equal(1, When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "lvTable_ItemActivate")))));
+            Assert.Empty(Ui.Answering(() => Assert.Equal(1, When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "lvTable_ItemActivate")))));
             DataRow table = Row("select * from TBTableList where TableID='A1'");
             Assert.Equal("2||64|100", table["TableState"] + "|" + table["BookingID"] + "|" + Convert.ToDecimal(table["Amount"]) + "|" + Convert.ToDecimal(table["Deposit"]));
             DataRow bill = Row("select * from TBCheckIn");
@@ -223,7 +201,7 @@ namespace RENRONIX.Tests
         {
             Setup();
             Main main = new Main();
-            Assert.Equal(new[] { "预订成功！" }, Boxes(() => When<Booking>(list =>
+            Assert.Equal(new[] { "预订成功！" }, Ui.Answering(() => When<Booking>(list =>
             {
                 Assert.Equal(1, When<BookingS>(f =>
                 {
@@ -258,7 +236,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',10,500,'0','00000000','N')");
             Sql("update TBMenuList set Stock=20 where MenuID=101");
             Main main = new Main();
-            List<string> boxes = Boxes(() => When<AddConsumS>(f =>
+            List<string> boxes = Ui.Answering(() => When<AddConsumS>(f =>
             {
                 Order(f, "101", "2");
                 Assert.Equal(1, When<Member>(m =>
@@ -299,7 +277,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',0,0,2,1)");
             Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',0,500,'0','00000000','N')");
             AddConsumS sale = new AddConsumS();
-            Boxes(() =>
+            Ui.Answering(() =>
             {
                 sale.Show();
                 Order(sale, "101", "2");
@@ -329,7 +307,7 @@ namespace RENRONIX.Tests
             Setup();
             ParamInfo.ISDIRECTLY = "1";
             Main main = Floor("M1");
-            Boxes(() => Assert.Equal(1, When<AddConsumA>(f =>
+            Ui.Answering(() => Assert.Equal(1, When<AddConsumA>(f =>
             {
                 Order(f, "101", "2");
                 Order(f, "MF", "3");
@@ -357,7 +335,7 @@ namespace RENRONIX.Tests
             Setup();
             ParamInfo.ISDIRECTLY = "0";
             Main main = Floor("M1");
-            Boxes(() => Assert.Equal(1, When<AddConsumB>(f =>
+            Ui.Answering(() => Assert.Equal(1, When<AddConsumB>(f =>
             {
                 Order(f, "101", "2");
                 Order(f, "MF", "3");
@@ -384,7 +362,7 @@ namespace RENRONIX.Tests
             Setup();
             SeatBooking(20);
             Main main = Floor("A1");
-            Assert.Empty(Boxes(() => Assert.Equal(1, When<CheckOutS>(pay =>
+            Assert.Empty(Ui.Answering(() => Assert.Equal(1, When<CheckOutS>(pay =>
             {
                 Assert.Equal("44.0", Ui.Get<Control>(pay, "txtPriceY").Text);
                 Set(pay, "txtPriceF", "50");
@@ -402,7 +380,7 @@ namespace RENRONIX.Tests
         {
             Setup();
             Main main = new Main();
-            Boxes(() => Assert.Equal(1, When<TakeAwayT>(f =>
+            Ui.Answering(() => Assert.Equal(1, When<TakeAwayT>(f =>
             {
                 Set(f, "txtTel", "13900000003");
                 Set(f, "txtAdd", "人民路1号");
@@ -424,7 +402,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
             Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
             CheckInB seat = new CheckInB("A1");
-            Boxes(() =>
+            Ui.Answering(() =>
             {
                 seat.Show();
                 Click(seat, "btnOK_Click");
@@ -440,12 +418,12 @@ namespace RENRONIX.Tests
             Sql("update TBTableType set BaseConsume=0,Service=0.05 where TypeID=1");
             ParamInfo.ISROUNDING = "1";
             CheckOutS pay = new CheckOutS("A1");
-            Boxes(() => pay.Show());
+            Ui.Answering(() => pay.Show());
             Assert.Equal("3.2|48.0", Ui.Get<Control>(pay, "txtService").Text + "|" + Ui.Get<Control>(pay, "txtPriceY").Text);
             pay.Close();
             ParamInfo.ISROUNDING = "2";
             pay = new CheckOutS("A1");
-            Boxes(() => pay.Show());
+            Ui.Answering(() => pay.Show());
             Assert.Equal("47.0", Ui.Get<Control>(pay, "txtPriceY").Text);
             pay.Close();
 
@@ -454,14 +432,14 @@ namespace RENRONIX.Tests
             ParamInfo.ISROUNDING = "0";
             Sql("update TBTableType set BaseConsume=100,Service=0.1 where TypeID=1");
             pay = new CheckOutS("A1");
-            Boxes(() => pay.Show());
+            Ui.Answering(() => pay.Show());
             Assert.Equal("100.0|10.0|20.0|90.0", string.Join("|", new[] { "txtMin", "txtService", "txtDeposit", "txtPriceY" }.Select(c => Ui.Get<Control>(pay, c).Text)));
             Set(pay, "txtPriceF", "80");
-            Assert.Equal(new[] { "付款金额不足，不能结帐！" }, Boxes(() => Click(pay, "btnOK_Click")));
+            Assert.Equal(new[] { "付款金额不足，不能结帐！" }, Ui.Answering(() => Click(pay, "btnOK_Click")));
             Assert.Equal(0L, Scalar("select IsSettle from TBCheckIn"));
             Set(pay, "txtPriceF", "100");
             Assert.Equal("10.0", Ui.Get<Control>(pay, "txtPriceL").Text);
-            Boxes(() => Click(pay, "btnOK_Click"));
+            Ui.Answering(() => Click(pay, "btnOK_Click"));
             DataRow bill = Row("select * from TBCheckIn");
             Assert.Equal("1|64|100|10|110|110", string.Join("|", bill["IsSettle"], bill["ConsumPrice"], bill["BaseConsume"], bill["Service"], bill["SumShould"], bill["ReceivedCash"]));
             Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
@@ -478,11 +456,11 @@ namespace RENRONIX.Tests
                 Setup();
                 SeatBooking(20);
                 CheckOutS pay = new CheckOutS("A1");
-                Boxes(() => pay.Show());
-                Assert.Equal(new[] { "请输入免单结账的备注信息！" }, Boxes(() => Click(pay, way[0])));
+                Ui.Answering(() => pay.Show());
+                Assert.Equal(new[] { "请输入免单结账的备注信息！" }, Ui.Answering(() => Click(pay, way[0])));
                 Assert.Equal(0L, Scalar("select IsSettle from TBCheckIn"));
                 Set(pay, "txtMemo", "老板请客");
-                Assert.Empty(Boxes(() => Click(pay, way[0])));
+                Assert.Empty(Ui.Answering(() => Click(pay, way[0])));
                 DataRow bill = Row("select * from TBCheckIn");
                 Assert.Equal("1|" + way[1] + "|64|0|老板请客", string.Join("|", bill["IsSettle"], bill["SettleType"], bill["ConsumPrice"], bill["ReceivedCash"], bill["Memos"]));
                 Assert.Equal(2L, Scalar("select count(*) from TBEndConsumList where SettleType=" + way[1]));
@@ -497,7 +475,7 @@ namespace RENRONIX.Tests
             Setup();
             ParamInfo.ISDIRECTLY = "0";
             AddConsumB order = new AddConsumB("M1");
-            Boxes(() =>
+            Ui.Answering(() =>
             {
                 order.Show();
                 Order(order, "101", "2");
@@ -530,7 +508,7 @@ namespace RENRONIX.Tests
             Setup();
             ParamInfo.ISDIRECTLY = "1";
             AddConsumA order = new AddConsumA("M1");
-            Boxes(() =>
+            Ui.Answering(() =>
             {
                 order.Show();
                 Order(order, "101", "2");
@@ -547,12 +525,12 @@ namespace RENRONIX.Tests
             });
             Assert.Equal(17m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
             Assert.Equal("34|-34", string.Join("|", Row("select Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
-            Assert.Equal(new[] { "您确定要删除此单据的开单信息吗？" }, Boxes(() => ClickBill(order, "DelMenu", 0), DialogResult.Yes));
+            Assert.Equal(new[] { "您确定要删除此单据的开单信息吗？" }, Ui.Answering(() => ClickBill(order, "DelMenu", 0), DialogResult.Yes));
             DataRow paid = Row("select * from TBCheckIn where ConsumPrice=34");
             Assert.Equal("1|3|0", string.Join("|", paid["IsSettle"], paid["SettleType"], paid["ReceivedCash"]));
             Assert.Equal(2L, Scalar("select count(*) from TBEndConsumList where SettleType=3"));
             Assert.Equal("0|0", string.Join("|", Row("select Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
-            Assert.Equal(new[] { "您确定要删除此单据的开单信息吗？" }, Boxes(() => ClickBill(order, "DelMenu", 0), DialogResult.Yes));
+            Assert.Equal(new[] { "您确定要删除此单据的开单信息吗？" }, Ui.Answering(() => ClickBill(order, "DelMenu", 0), DialogResult.Yes));
             Assert.Equal(1L, Scalar("select count(*) from TBCheckIn"));
             Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
             Assert.Equal(20m, Dec("select Stock from TBPlaceGoods where MenuID=101"));

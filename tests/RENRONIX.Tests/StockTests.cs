@@ -125,7 +125,7 @@ namespace RENRONIX.Tests
         public void PurchaseAddsStockToTheChosenWarehouse()
         {
             Setup();
-            Assert.Equal(new[] { "提示 OK" }, Purchase("01", false, (1002, "10", "2.5"), (1001, "3", "2")));
+            Assert.Equal(new[] { "采购进货信息保存成功！" }, Purchase("01", false, (1002, "10", "2.5"), (1001, "3", "2")));
             DataRow head = SqlHelper.ExecuteTables(CommandType.Text, "select * from TBManifest").Rows[0];
             Assert.Equal("JH" + Today + "001", head["ManifestID"]);
             Assert.Equal(("01", "00", 31m), (head["InDepot"].ToString(), head["OutDepot"].ToString(), Convert.ToDecimal(head["Payables"])));
@@ -135,7 +135,7 @@ namespace RENRONIX.Tests
             Assert.Equal(0m, Dec("select Stock from TBMenuList where MenuID=1002"));
 
             // The main warehouse keeps its stock in TBMenuList; 调整成本价 also stores the new cost price. The next number follows.
-            Assert.Equal(new[] { "提示 OK" }, Purchase("00", true, (1002, "4", "3")));
+            Assert.Equal(new[] { "采购进货信息保存成功！" }, Purchase("00", true, (1002, "4", "3")));
             Assert.Equal((4m, 3m), (Dec("select Stock from TBMenuList where MenuID=1002"), Dec("select CPrice from TBMenuList where MenuID=1002")));
             Assert.Equal(10m, PlaceStock(1002));
             Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from TBManifest where ManifestID=@id", new SQLiteParameter("@id", "JH" + Today + "002"))));
@@ -147,10 +147,10 @@ namespace RENRONIX.Tests
             Setup();
             Purchase("01", false, (1002, "10", "2.5"));
             // More than the 10 in stock is refused before any line is added.
-            Assert.Equal(new[] { "提示 OK", "提示 OK" }, Return("01", 1002, "12"));
+            Assert.Equal(new[] { "退货数量不能大于现库存数量！", "请设定要进行退货的商品信息！" }, Return("01", 1002, "12"));
             Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from TBManifest where ManifestID like 'TH%'")));
 
-            Assert.Equal(new[] { "提示 OK" }, Return("01", 1002, "4"));
+            Assert.Equal(new[] { "采购退货信息保存成功！" }, Return("01", 1002, "4"));
             DataRow head = SqlHelper.ExecuteTables(CommandType.Text, "select * from TBManifest where ManifestID like 'TH%'").Rows[0];
             Assert.Equal(("TH" + Today + "001", "01", 10m), (head["ManifestID"].ToString(), head["OutDepot"].ToString(), Convert.ToDecimal(head["Receivables"])));
             Assert.Equal(6m, PlaceStock(1002));
@@ -171,7 +171,7 @@ namespace RENRONIX.Tests
                 Assert.Equal("38", r1002.Cells["Price"].Value);
                 lines.CurrentCell = lines.Rows.Cast<DataGridViewRow>().First(r => r.Cells["GoodsID"].Value.ToString() == "1001").Cells["GoodsName"];
                 Ui.Call(f, "btnDel_Click", null, EventArgs.Empty);
-                Assert.Equal(new[] { "提示 OK" }, Ui.Answering(() => Ui.Call(f, "btnSave_Click", null, EventArgs.Empty)));
+                Assert.Equal(new[] { "采购进货信息保存成功！" }, Ui.Answering(() => Ui.Call(f, "btnSave_Click", null, EventArgs.Empty)));
             }
             Assert.Equal(15m, PlaceStock(1002));
             Assert.Equal(0m, PlaceStock(1001));

@@ -80,46 +80,14 @@ namespace RENRONIX.Tests
             };
             timer.Start();
             List<string> seen;
-            try { seen = Boxes(action); }
+            try { seen = Ui.Answering(action); }
             finally { timer.Stop(); timer.Dispose(); }
             if (errors.Count > 0) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(errors[0]).Throw();
             Assert.Empty(queue);
             return seen;
         }
 
-        /// <summary>As Ui.Answering, but returns each box's message (Mono keeps it in a field, not in a control).</summary>
-        static List<string> Boxes(Action action, DialogResult answer = DialogResult.OK)
-        {
-            List<string> seen = new List<string>();
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (f.Modal && f.GetType().Namespace.StartsWith("System.Windows.Forms"))
-                    {
-                        seen.Add(f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                            .Where(fi => fi.FieldType == typeof(string)).Select(fi => (string)fi.GetValue(f)).FirstOrDefault(v => v != null));
-                        f.DialogResult = answer;
-                    }
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            return seen;
-        }
 
-        /// <summary>Collects what is printed during the action.</summary>
-        static List<string> Slips(Action action)
-        {
-            List<string> slips = new List<string>();
-            Action<string[]> rendered = lines => slips.Add(string.Join("\n", lines));
-            Microsoft.Reporting.WinForms.LocalReport.Rendered += rendered;
-            try { action(); }
-            finally { Microsoft.Reporting.WinForms.LocalReport.Rendered -= rendered; }
-            return slips;
-        }
 
         /// <summary>Orders onto a table the way the handsets and AddConsumST do (a free table is opened for 1 guest); returns its bill.</summary>
         static string Order(string table, string items)
@@ -588,7 +556,7 @@ namespace RENRONIX.Tests
             // Times are kept to the second: the next login comes a second after this bill.
             System.Threading.Thread.Sleep(1100);
             MainT main = Floor();
-            List<string> slips = Slips(() =>
+            List<string> slips = Ui.Slips(() =>
             {
                 Assert.Empty(Steps(() => Click(main, "btnClass_Click"), LogIn));
                 Assert.Empty(Steps(() => Click(main, "btnClass_Click"), LogIn));
@@ -691,7 +659,7 @@ namespace RENRONIX.Tests
             Sql("update TBMenuList set PlaceID='02'");
             Order("A1", "↕101↓2↓0↓↕102↓3↓0↓");
             MainT main = Floor();
-            List<string> slips = Slips(() => Assert.Equal(new[] { "厨房通知成功！" }, Steps(() => Keypad(main, "btnCook_Click", "A1"), f =>
+            List<string> slips = Ui.Slips(() => Assert.Equal(new[] { "厨房通知成功！" }, Steps(() => Keypad(main, "btnCook_Click", "A1"), f =>
             {
                 Assert.IsType<CookNotice>(f);
                 DataGridView dishes = Ui.Get<DataGridView>(f, "gvConsum");
@@ -739,7 +707,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBServiceRing (RingID,RingName0,RingName1) values ('1','加水','加水')");
             MainT main = Floor();
             Sql("insert into TBTouch (MainID,TableID,TableIDOld,Counts,Flag,Message) values ('m1','A1','',3,0,''),('m2','A2','A1',0,1,''),('m3','A2','',0,3,'1')");
-            List<string> slips = Slips(() =>
+            List<string> slips = Ui.Slips(() =>
             {
                 // MainT's timer reloads the floor, and reads TBTouch, on every 22nd tick.
                 for (int i = 0; i < 22; i++)
@@ -798,7 +766,7 @@ namespace RENRONIX.Tests
             string bill = Order("A1", "↕101↓2↓0↓↕102↓1↓0↓");
             MainT main = Floor();
             List<string> slips = null;
-            Assert.Empty(Steps(() => slips = Slips(() => Touch(main, "A1")), f =>
+            Assert.Empty(Steps(() => slips = Ui.Slips(() => Touch(main, "A1")), f =>
             {
                 Assert.IsType<AddConsumST>(f);
                 DataGridView lines = Ui.Get<DataGridView>(f, "gvOld");
