@@ -123,12 +123,13 @@ namespace RENRONIX.Tests
                 C<TextBox>(f, "txtID").Text = "02";
                 C<TextBox>(f, "txtName0").Text = "厨房";
                 // Not a counter: the lists then offer every printer and delivery.
-                C<ComboBox>(f, "cmbFront").SelectedIndex = 1;
+                foreach (var (list, text) in new[] { ("cmbFront", "否"), ("cmbStock", "否"), ("cmbConsume", "是") })
+                    C<ComboBox>(f, list).SelectedIndex = C<ComboBox>(f, list).FindStringExact(text);
                 C<ComboBox>(f, "cmbPrint0").SelectedIndex = 1;
                 C<ComboBox>(f, "cmbPrint1").SelectedIndex = 1;
                 Click(f, "btnSave_Click");
             }
-            Assert.Equal("0|1|厨房打印机|1", Scalar("select IsFront||'|'||IsConsume||'|'||Print0||'|'||DeliveryID from TBPlace where PlaceID='02'"));
+            Assert.Equal("0|0|1|厨房打印机|1", Scalar("select IsFront||'|'||IsStock||'|'||IsConsume||'|'||Print0||'|'||DeliveryID from TBPlace where PlaceID='02'"));
 
             // Reopened and saved unchanged, the department keeps its printer and delivery.
             using (PlaceS f = Open(new PlaceS("02")))

@@ -64,7 +64,6 @@ namespace RENRONIX.Tests
             Ui.NewDb();
             new GlovalFunction().SetSystemConfig();
             ParamInfo.PLACE_ID = "00";
-            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBSupplier (SupplierID,SupplierName0,SupplierName1) values ('01',@n,@n)", new SQLiteParameter("@n", "供货商"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) values (3,@n,@n,3,1,3,0)", new SQLiteParameter("@n", "酒水"));
 
             using (GoodsS f = new GoodsS("3", ""))

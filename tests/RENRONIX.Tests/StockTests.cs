@@ -20,15 +20,13 @@ namespace RENRONIX.Tests
         static decimal PlaceStock(int menu) => Dec("select Stock from TBPlaceGoods where PlaceID='01' and MenuID=@m", new SQLiteParameter("@m", menu));
         static string Today => DateTime.Now.ToString("yyyyMMdd");
 
-        /// <summary>The login's system settings, a supplier, a dining area, a class and two stock goods made in place 01 (the
+        /// <summary>The login's system settings, a dining area, a class and two stock goods made in place 01 (the
         /// columns GoodsS.btnSave writes), with their TBPlaceGoods rows (no screen of the program creates these; the stock
         /// code only updates them).</summary>
         static void Setup()
         {
             Ui.NewDb();
             new GlovalFunction().SetSystemConfig();
-            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBSupplier (SupplierID,SupplierName0,SupplierName1) values (@id,@n,@n)",
-                new SQLiteParameter("@id", "01"), new SQLiteParameter("@n", "供货商"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) values (3,@n,@n,3,1,3,0)", new SQLiteParameter("@n", "酒水"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBTableArea (AreaName0,AreaName1,OrderID,PlaceID) values (@n,@n,1,'01')", new SQLiteParameter("@n", "大厅"));
             foreach (int id in new[] { 1001, 1002 })

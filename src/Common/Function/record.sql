@@ -116,7 +116,7 @@ CREATE TABLE 'TBComboList' (
   'ItemText0' TEXT COLLATE NOCASE,
   'ItemText1' TEXT COLLATE NOCASE,
   'ItemSort' INTEGER,
-  PRIMARY KEY ('ListName', 'ItemValue')
+  PRIMARY KEY ('ListName', 'ItemSort', 'ItemValue')
 );
 
 CREATE TABLE 'TBConsumList' (
@@ -603,7 +603,8 @@ CREATE TABLE 'TBWaiterBonus' (
 -- Seed: only what the program needs and no screen of its own enters.
 
 -- One config row. SysVersion 1.0.4.2 is the version DBUpdate leaves, so it runs no step on a new
--- file. IsUseTouch 1 opens MainT. SysImage stays NULL: no licence is stored.
+-- file. IsUseTouch 1 opens MainT. SysImage stays NULL: no licence is stored. PrintCook and PrintTag 1:
+-- a takeaway order prints its kitchen slips and its bill.
 INSERT INTO TBSystemConfig (ShopID,ShopName,Phone,Address,IsChain,ServerIP,VpnID,VpnPW,IsPoint,IsCoupon,
   IsPointSettle,WriteCardID,IsRounding,CounterPrintWidth,CookPrintWidth,PrintPage0,PrintBack,PrintPage1,
   PrintType1,IsPrintSend,PrintType2,IsUsePos,IsUseTouch,LoginImage,MenuImage,SysImage,IsDirectly,
@@ -611,7 +612,7 @@ INSERT INTO TBSystemConfig (ShopID,ShopName,Phone,Address,IsChain,ServerIP,VpnID
 VALUES ('1','本店','','',0,'','','',0,0,
   0,0,0,0,0,1,0,1,
   0,1,0,0,1,NULL,NULL,NULL,0,
-  0,0,0,0,'1.0.4.2','','',0);
+  0,0,1,1,'1.0.4.2','','',0);
 
 -- Built-in administrator; the login screens show the default password 0000.
 INSERT INTO TBUserInfo (UserID,UserName0,UserName1,PassWord,Sex,BirthDay,IdentityCard,Telephone,QueryID,
@@ -621,6 +622,9 @@ VALUES ('0000','管理员','관리자','0000','0','','','','GLY','','01',0,3,0,'
 -- Front place named by App.config PlaceID; Print0 '0' = local printer, DeliveryID '0' = none.
 INSERT INTO TBPlace (PlaceID,PlaceName0,PlaceName1,IsFront,IsStock,IsConsume,Print0,DeliveryID,OrderID)
 VALUES ('01','前台','카운터',1,1,1,'本地打印','0',1);
+
+-- One supplier: purchases and returns need one, and no screen enters suppliers.
+INSERT INTO TBSupplier (SupplierID,SupplierName0,SupplierName1) VALUES ('01','供货商','공급업체');
 
 -- Built-in dish classes: 1 consumables, 2 set meals (Flag 0 = built-in, top level ParentID = ClassID).
 INSERT INTO TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) VALUES

@@ -493,7 +493,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 			{
 				// LANGUAGE_FLAG is appended to the column name, so "0" or "1" selects ItemText0 or
 				// ItemText1. The alias keeps DisplayMember the same in both languages.
-				strSql = "SELECT ItemText" + ParamInfo.LANGUAGE_FLAG + " ItemText,ItemValue FROM TBComboList WHERE ListName='YesNo' ORDER BY ItemSort";
+				strSql = "SELECT ItemText" + ParamInfo.LANGUAGE_FLAG + " ItemText,ItemValue FROM TBComboList WHERE ListName='YesNo'";
 				DataTable dt = SqlHelper.ExecuteTables(CommandType.Text,strSql);
 				cmbIsDeposit.DataSource = dt;
 				cmbIsDeposit.DisplayMember = "ItemText";
