@@ -12,13 +12,13 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
 	public partial class AddConsumB : BaseForm
 	{
-	    string b = "";
-	    string commandText = "";
-	    GlovalFunction consumBll = new GlovalFunction();
-	    GlovalFunction d = new GlovalFunction();
-	    GlovalFunction menuHelper = new GlovalFunction();
-	    string sql = "";
-	    string SQL = "";
+		string b = "";
+		string commandText = "";
+		GlovalFunction consumBll = new GlovalFunction();
+		GlovalFunction d = new GlovalFunction();
+		GlovalFunction menuHelper = new GlovalFunction();
+		string sql = "";
+		string SQL = "";
 		private void GetMenuList(string menuId)
 		{
 			try

@@ -1016,33 +1016,23 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             DataTable dtTemp;
             DataRow[] dr;
-            // Default prices are worked out for every row first and a member's rate goes on top,
-            // so a changed count is repriced and the rate is never applied twice.
+            this.lbMember.Text = "会员：";
+
+            this.txtPrice.Text = "0";
+            this.txtPriceY.Text = "0";
+
+            dtTemp = SqlHelper.ExecuteTables(CommandType.Text, "select * from TBDiscountRange where DiscountID in (select DiscountID from TBDiscountType where IsDefault=1)");
+            for (int i = 0; i < this.dtConsum.Rows.Count; i++)
             {
-                this.lbMember.Text = "会员：";
-
-                this.txtPrice.Text = "0";
-                this.txtPriceY.Text = "0";
-
-                dtTemp = SqlHelper.ExecuteTables(CommandType.Text, "select * from TBDiscountRange where DiscountID in (select DiscountID from TBDiscountType where IsDefault=1)");
-                for (int i = 0; i < this.dtConsum.Rows.Count; i++)
+                if (this.dtConsum.Rows[i]["IsDiscount"].ToString() == "1")
                 {
-                    if (this.dtConsum.Rows[i]["IsDiscount"].ToString() == "1")
+                    // When a class has several range rows, the first match is used.
+                    dr = dtTemp.Select("ClassID=" + this.dtConsum.Rows[i]["ClassID"].ToString());
+                    if (dr.Length > 0)
                     {
-                        // When a class has several range rows, the first match is used.
-                        dr = dtTemp.Select("ClassID=" + this.dtConsum.Rows[i]["ClassID"].ToString());
-                        if (dr.Length > 0)
-                        {
-                            this.dtConsum.Rows[i]["Discount"] = Convert.ToDecimal(dr[0]["DiscountValue"]).ToString("0.0");
-                            this.dtConsum.Rows[i]["PriceZ"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Discount"])).ToString("0.0");
-                            this.dtConsum.Rows[i]["Price"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"])).ToString("0.0");
-                        }
-                        else
-                        {
-                            this.dtConsum.Rows[i]["Discount"] = "1";
-                            this.dtConsum.Rows[i]["PriceZ"] = Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]).ToString("0.0");
-                            this.dtConsum.Rows[i]["Price"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"])).ToString("0.0");
-                        }
+                        this.dtConsum.Rows[i]["Discount"] = Convert.ToDecimal(dr[0]["DiscountValue"]).ToString("0.0");
+                        this.dtConsum.Rows[i]["PriceZ"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Discount"])).ToString("0.0");
+                        this.dtConsum.Rows[i]["Price"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"])).ToString("0.0");
                     }
                     else
                     {
@@ -1050,11 +1040,17 @@ namespace TortaVo.RENRONIX.OBRILIO
                         this.dtConsum.Rows[i]["PriceZ"] = Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]).ToString("0.0");
                         this.dtConsum.Rows[i]["Price"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"])).ToString("0.0");
                     }
-                    // txtPrice sums SPrice × Counts and txtPriceY sums PriceZ × Counts, both
-                    // starting from the "0" set above.
-                    this.txtPrice.Text = (Convert.ToDecimal(this.txtPrice.Text) + Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"]))).ToString("0.0");
-                    this.txtPriceY.Text = (Convert.ToDecimal(this.txtPriceY.Text) + Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"]))).ToString("0.0");
                 }
+                else
+                {
+                    this.dtConsum.Rows[i]["Discount"] = "1";
+                    this.dtConsum.Rows[i]["PriceZ"] = Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]).ToString("0.0");
+                    this.dtConsum.Rows[i]["Price"] = (Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"])).ToString("0.0");
+                }
+                // txtPrice sums SPrice × Counts and txtPriceY sums PriceZ × Counts, both
+                // starting from the "0" set above.
+                this.txtPrice.Text = (Convert.ToDecimal(this.txtPrice.Text) + Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[i]["SPrice"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"]))).ToString("0.0");
+                this.txtPriceY.Text = (Convert.ToDecimal(this.txtPriceY.Text) + Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[i]["PriceZ"]) * Convert.ToDecimal(this.dtConsum.Rows[i]["Counts"]))).ToString("0.0");
             }
             if (ParamInfo.MEM_ID != "0")
             {

@@ -338,8 +338,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txt.BackColor = Color.LightYellow;
                     return;
                 }
-                // txtJEDJ is what the guest pays; the rest of the receivable is written off, e.g.
-                // 50.0 - 49.5 = 0.5; a non-numeric amount is caught and shown as a message.
+                // Settles with receivable minus the entered reduction, e.g. 50.0 - 0.5 = 49.5; a
+                // non-numeric amount is caught and shown as a message.
                 GetCheckOut("1", Convert.ToDecimal(txtYSDJ.Text) - Convert.ToDecimal(txtJEDJ.Text));
             }
             catch (Exception ex)

@@ -94,9 +94,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }                
 
-                // txtJEDJ is what the guest pays (支付金额); the rest of the amount due is written
-                // off (抹零). With 12.3 due and 12 entered, 0.3 is written off. A payment larger
-                // than the amount due gives a negative value here.
+                // Checks out at the shown amount due minus the entered reduction. With 12.3 due
+                // and 0.3 entered, the sale is checked out at 12.0. A reduction larger than the
+                // amount due gives a negative value here.
                 GetCheckOut("1",Convert.ToDecimal(txtYSDJ.Text) - Convert.ToDecimal(txtJEDJ.Text));
             }
             catch (Exception ex) 

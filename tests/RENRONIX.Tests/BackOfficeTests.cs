@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RENRONIX.Tests
 {
-    /// <summary>Issue 5, the back office: menu, floor, staff and settings, through the real forms and record.db.</summary>
+    /// <summary>The back office: menu, floor, staff and settings, through the real forms and record.db.</summary>
     public class BackOfficeTests
     {
         static object Scalar(string sql) => SqlHelper.ExecuteScalar(CommandType.Text, sql);
@@ -47,6 +47,9 @@ namespace RENRONIX.Tests
                 Assert.Equal(0L, Count("select count(*) from TBUserInfo where UserID<>'0000'"));
 
                 C<TextBox>(f, "txtUserID").Text = "0101";
+                C<ComboBox>(f, "cmbSex").SelectedIndex = 1;
+                C<ComboBox>(f, "cmbPlaceID").SelectedIndex = 1;
+                C<ComboBox>(f, "cmbUseYN").SelectedIndex = 1;
                 TreeView tv = C<TreeView>(f, "tvPower");
                 tv.Nodes[0].Nodes.Find("010100", false)[0].Checked = true;
                 Click(f, "btnSave_Click");
@@ -58,6 +61,7 @@ namespace RENRONIX.Tests
             using (UserS f = Open(new UserS("0101")))
             {
                 Assert.True(C<TreeView>(f, "tvPower").Nodes[0].Nodes.Find("010100", false)[0].Checked);
+                Assert.Equal("1|01|1", C<ComboBox>(f, "cmbSex").SelectedValue + "|" + C<ComboBox>(f, "cmbPlaceID").SelectedValue + "|" + C<ComboBox>(f, "cmbUseYN").SelectedValue);
             }
             ParamInfo.USER_ID = "0101";
             MenuStrip menu = new MenuStrip();

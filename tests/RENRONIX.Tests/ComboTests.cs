@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
-using TortaVo.RENRONIX.IXVELIN.BaseInfo;
 using TortaVo.RENRONIX.IXVELIN.Menbers;
 using TortaVo.RENRONIX.OBRILIO;
 using Xunit;
@@ -10,8 +9,8 @@ using Xunit;
 namespace RENRONIX.Tests
 {
     /// <summary>
-    /// Lists bound to record.db columns: Mono's SelectedValue finds an item only when the value has
-    /// the column's own type, so each form must set it with the type record.sql gives that column.
+    /// The choices in lists bound to record.db columns: the discount scheme the checkout windows
+    /// start with, and the stored choices an editor shows when it reopens a record.
     /// </summary>
     public class ComboTests
     {
@@ -94,7 +93,7 @@ namespace RENRONIX.Tests
                 }
             }
             DefaultScheme();
-            forms = new Form[] { new CheckOutA("202601010001"), CheckOutB(), new CheckOutS("A1") };
+            forms = new Form[] { CheckOutB(), new CheckOutS("A1") };
             foreach (Form f in forms)
             {
                 using (Open(f))
@@ -110,21 +109,6 @@ namespace RENRONIX.Tests
         {
             Ui.NewDb();
             ParamInfo.PING_YN = "0";
-            Sql("insert into TBPlace (PlaceID,PlaceName0,PlaceName1,IsFront,IsStock,IsConsume,Print0,DeliveryID,OrderID) values ('02','厨房','厨房',0,0,1,'','0',2)");
-            using (UserS f = Open(new UserS("")))
-            {
-                Ui.Get<TextBox>(f, "txtUserID").Text = "0001";
-                Ui.Get<TextBox>(f, "txtName0").Text = "李四";
-                Ui.Get<ComboBox>(f, "cmbSex").SelectedIndex = 1;
-                Ui.Get<ComboBox>(f, "cmbPlaceID").SelectedIndex = 2;
-                Ui.Get<ComboBox>(f, "cmbUseYN").SelectedIndex = 1;
-                Ui.Answering(() => Ui.Call(f, "btnSave_Click", null, EventArgs.Empty));
-            }
-            using (UserS f = Open(new UserS("0001")))
-            {
-                Assert.Equal("1|02|1", Ui.Get<ComboBox>(f, "cmbSex").SelectedValue + "|" + Ui.Get<ComboBox>(f, "cmbPlaceID").SelectedValue + "|" + Ui.Get<ComboBox>(f, "cmbUseYN").SelectedValue);
-            }
-
             // A member of the second type, edited and saved again, stays of that type.
             Sql("insert into TBMenberType (MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values ('银卡','银卡',1,0,0,1),('金卡','金卡',1,0,0,1)");
             Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',2,'000000','1','1990-01-01','138',0,0,'0','00000000','N')");

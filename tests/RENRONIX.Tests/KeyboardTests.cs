@@ -232,7 +232,9 @@ namespace RENRONIX.Tests
         public void QuickSaleWithAMemberAndAChangedCount()
         {
             Setup();
-            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',1,0,0,1)");
+            Sql("insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (2,'会员价','会员价',0.5,0,1,0,0)");
+            Sql("insert into TBDiscountRange (DiscountID,ClassID,DiscountValue) values (2,3,0.5)");
+            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',1,0,2,1)");
             Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',10,500,'0','00000000','N')");
             Sql("update TBMenuList set Stock=20 where MenuID=101");
             Main main = new Main();
@@ -244,13 +246,17 @@ namespace RENRONIX.Tests
                     Set(m, "txtCard", "8888");
                     Click(m, "btnOK_Click");
                 }, () => Key(f, Keys.Left)));
+                Assert.Equal("56.0|28.0", Ui.Get<Control>(f, "txtPrice").Text + "|" + Ui.Get<Control>(f, "txtPriceY").Text);
                 Ui.Get<DataGridView>(f, "gvConsum").Rows[0].Selected = true;
                 Assert.Equal(1, When<ChangeNum>(n =>
                 {
                     Set(n, "txtNum", "3");
                     Click(n, "btnOK_Click");
                 }, () => Key(f, Keys.Right)));
-                Assert.Equal("84.0", Ui.Get<Control>(f, "txtPriceY").Text);
+                // The member rate holds after the count changes and for a dish added after the card.
+                Assert.Equal("84.0|42.0", Ui.Get<Control>(f, "txtPrice").Text + "|" + Ui.Get<Control>(f, "txtPriceY").Text);
+                Order(f, "MF", "2");
+                Assert.Equal("88.0|44.0", Ui.Get<Control>(f, "txtPrice").Text + "|" + Ui.Get<Control>(f, "txtPriceY").Text);
                 Assert.Equal(1, When<CheckOut>(pay =>
                 {
                     Set(pay, "txt2", "100");
@@ -260,45 +266,12 @@ namespace RENRONIX.Tests
             }, () => Click(main, "Sale_Click")));
             Assert.Equal(new[] { "因当前计算机的网络不通，只能进行本地消费！" }, boxes);
             DataRow bill = Row("select * from TBCheckIn");
-            Assert.Equal("0000|1|84|84|84", string.Join("|", bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["SumShould"], bill["ReceivedCash"]));
-            Assert.Equal("101|3|28", string.Join("|", Row("select MenuID,Counts,ZPrice from TBEndConsumList").ItemArray));
+            Assert.Equal("0000|1|88|44|44", string.Join("|", bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["SumShould"], bill["ReceivedCash"]));
+            Assert.Equal("101|3|14", string.Join("|", Row("select MenuID,Counts,ZPrice from TBEndConsumList where MenuID=101").ItemArray));
             Assert.Equal(17m, Dec("select Stock from TBMenuList where MenuID=101"));
             // Points: the amount paid times the member type's rate 1.
-            Assert.Equal(94m, Dec("select Point from TBMenberInfo"));
-            Assert.Equal("5|84", string.Join("|", Row("select Flag,AmountPoint from TBCardBusiness").ItemArray));
-        }
-
-        [Fact]
-        public void QuickSaleMemberRateIsAppliedOnceWhateverTheCountChanges()
-        {
-            Setup();
-            Sql("insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (2,'会员价','会员价',0.5,0,1,0,0)");
-            Sql("insert into TBDiscountRange (DiscountID,ClassID,DiscountValue) values (2,3,0.5)");
-            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',0,0,2,1)");
-            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',0,500,'0','00000000','N')");
-            AddConsumS sale = new AddConsumS();
-            Ui.Answering(() =>
-            {
-                sale.Show();
-                Order(sale, "101", "2");
-                When<Member>(m =>
-                {
-                    Set(m, "txtCard", "8888");
-                    Click(m, "btnOK_Click");
-                }, () => Key(sale, Keys.Left));
-                Assert.Equal("56.0|28.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
-                Ui.Get<DataGridView>(sale, "gvConsum").Rows[0].Selected = true;
-                When<ChangeNum>(n =>
-                {
-                    Set(n, "txtNum", "3");
-                    Click(n, "btnOK_Click");
-                }, () => Key(sale, Keys.Right));
-                Assert.Equal("84.0|42.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
-                // A dish added after the card is read gets the member rate too.
-                Order(sale, "MF", "2");
-                Assert.Equal("88.0|44.0", Ui.Get<Control>(sale, "txtPrice").Text + "|" + Ui.Get<Control>(sale, "txtPriceY").Text);
-            });
-            sale.Close();
+            Assert.Equal(54m, Dec("select Point from TBMenberInfo"));
+            Assert.Equal("5|44", string.Join("|", Row("select Flag,AmountPoint from TBCardBusiness").ItemArray));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
@@ -111,14 +112,35 @@ namespace RENRONIX.Tests
             Ui.NewDb();
             var menu = new MenuStrip();
             MainT.FillMenu(menu);
-            var items = menu.Items.Cast<ToolStripMenuItem>().SelectMany(g => g.DropDownItems.OfType<ToolStripMenuItem>()).Where(i => i.Tag != null && i.Tag.ToString() != "").ToList();
+            // The rows whose form takes no record, clicked as the user does; each opens its form.
+            var items = menu.Items.Cast<ToolStripMenuItem>().SelectMany(g => g.DropDownItems.OfType<ToolStripMenuItem>())
+                .Where(i => typeof(MainT).Assembly.GetType("TortaVo.RENRONIX.IXVELIN." + i.Tag).GetConstructor(Type.EmptyTypes) != null).ToList();
             Assert.Contains(items, i => i.Tag.ToString() == "BaseInfo.UserM");
             foreach (var item in items)
             {
-                Form f = null;
-                Ui.Answering(() => f = MainT.CreateMenuForm(item.Tag.ToString()));
-                Assert.Equal("TortaVo.RENRONIX.IXVELIN." + item.Tag, f.GetType().FullName);
-                f.Dispose();
+                List<string> opened = new List<string>();
+                Timer timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (f.Modal && !f.GetType().Namespace.StartsWith("System.Windows.Forms"))
+                        {
+                            opened.Add(f.GetType().FullName);
+                            f.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    Assert.Empty(Ui.Answering(item.PerformClick));
+                }
+                finally
+                {
+                    timer.Dispose();
+                }
+                Assert.Equal(new[] { "TortaVo.RENRONIX.IXVELIN." + item.Tag }, opened);
             }
         }
     }

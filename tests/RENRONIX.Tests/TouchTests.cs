@@ -563,6 +563,7 @@ namespace RENRONIX.Tests
             });
             main.Dispose();
             Assert.Equal(2, slips.Count);
+            Assert.StartsWith("EndWork58\nCounterID: 01\n", slips[0]);
             Assert.Contains("\nConsumPrice: 58.0\nReceivedTicket: 8.0\n", slips[0]);
             Assert.Contains("\nReceivedCash: 50.0\nMoneyU: 50.0\n", slips[0]);
             Assert.Contains("\nUserID: 管理员\n", slips[0]);

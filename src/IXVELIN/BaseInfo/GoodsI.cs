@@ -765,7 +765,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                                                 parms[10] = new System.Data.SQLite.SQLiteParameter("@IsDiscount", "0");
                                             }
                                             //执行修改
-                                            // Not through _strSQL, which the next rows' INSERT still needs.
+                                            // _strSQL keeps the INSERT for the rows after this one.
                                             Cmd.CommandText = "UPDATE TBMenuList SET MenuName0=@MenuName0,MenuName1=@MenuName1,QueryID=@QueryID,ClassID=@ClassID,UnitID=@UnitID,SPrice=@SPrice,CPrice=@CPrice,MPrice=@MPrice,IsDiscount=@IsDiscount WHERE MenuID=@MenuID";
                                             Cmd.Parameters.Clear();
                                             foreach (System.Data.SQLite.SQLiteParameter parm in parms)

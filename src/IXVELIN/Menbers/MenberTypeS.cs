@@ -14,7 +14,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 {
 	public class MenberTypeS : BaseForm
 	{
-	    string strSql = "";
+		string strSql = "";
 		#region ==================== 变量定义 ====================
 		private int strFlag = 0;	//标志
 		/// <summary>
