@@ -11,8 +11,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// <summary>
     /// Keyboard main window (TBSystemConfig.IsUseTouch 0 or NULL): the floor as a list, the
     /// TBProgram menu (shared with MainT) and a 前台营业 menu that opens the keyboard forms for
-    /// the selected table. Enter or a double click opens the table, or orders for a table in use
-    /// or one whose type takes several bills.
+    /// the selected table. Enter or a double click takes the table where MainT's touch on it does
+    /// (SelectTable).
     /// </summary>
     public class Main : Form
     {
@@ -144,8 +144,9 @@ namespace TortaVo.RENRONIX.OBRILIO
         }
 
         /// <summary>
-        /// Lists the tables of every area of this place (same place filter as MainT). Item Name
-        /// is the TableID, Tag the TableState.
+        /// Lists the tables of every area: the keyboard Login works at place "00", the shop's main
+        /// place, which no area lists, and serves the whole floor. Item Name is the TableID, Tag
+        /// the TableState.
         /// </summary>
         public void LoadFloor()
         {
@@ -153,10 +154,6 @@ namespace TortaVo.RENRONIX.OBRILIO
             DataTable da = SqlHelper.ExecuteTables(CommandType.Text, "SELECT AreaID,AreaName" + ParamInfo.LANGUAGE_FLAG + " AreaName,PlaceID FROM TBTableArea ORDER BY OrderID");
             for (int i = 0; i < da.Rows.Count; i++)
             {
-                if (!Array.Exists(da.Rows[i]["PlaceID"].ToString().Split(','), p => p.Trim() == ParamInfo.PLACE_ID))
-                {
-                    continue;
-                }
                 DataTable tb = MainT.GetTableList(da.Rows[i]["AreaID"].ToString());
                 for (int j = 0; j < tb.Rows.Count; j++)
                 {
@@ -201,28 +198,56 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
         }
 
-        // As a touch on a table in MainT: a table whose type takes several bills (OpenType not 0)
-        // or one in use goes to ordering, any other to opening.
-        private void lvTable_ItemActivate(object sender, EventArgs e)
+        private static string OpenType(string tableID)
         {
-            object openType = SqlHelper.ExecuteScalar(CommandType.Text, "SELECT OpenType FROM TBTableType WHERE TypeID=(SELECT TableType FROM TBTableList WHERE TableID=@TableID)",
-                new SQLiteParameter("@TableID", lvTable.SelectedItems[0].Name));
-            if (lvTable.SelectedItems[0].Tag.ToString() == "2" || Convert.ToString(openType) != "0")
-            {
-                AddConsum_Click(sender, e);
-            }
-            else
-            {
-                CheckIn_Click(sender, e);
-            }
+            return Convert.ToString(SqlHelper.ExecuteScalar(CommandType.Text, "SELECT OpenType FROM TBTableType WHERE TypeID=(SELECT TableType FROM TBTableList WHERE TableID=@TableID)",
+                new SQLiteParameter("@TableID", tableID)));
         }
 
-        // As MainT.SelectTable: only a free table is opened, and a booked one is seated through
-        // CheckInB, which falls back to opening it when no table was ticked there (No).
+        /// <summary>
+        /// As MainT.SelectTable: a stopped table goes to SetState; a table whose type takes several
+        /// bills (OpenType not 0) to AddConsumB (ISDIRECTLY "0") or AddConsumA, where each bill is
+        /// ordered and settled; any other is opened if free (CheckInS, or CheckInB for a booked one,
+        /// which falls back to CheckInS on No), then takes dishes into its open bill (AddConsumST),
+        /// whose 结账 (No) goes on to CheckOutS. Returns the last form to show, or null.
+        /// </summary>
+        private Form SelectTable(ListViewItem t)
+        {
+            string state = t.Tag.ToString();
+            if (state == "4")
+            {
+                return new SetState(t.Name);
+            }
+            if (OpenType(t.Name) != "0")
+            {
+                return ParamInfo.ISDIRECTLY == "0" ? (Form)new AddConsumB(t.Name) : new AddConsumA(t.Name);
+            }
+            DialogResult res = state == "3" ? new CheckInB(t.Name).ShowDialog() : DialogResult.OK;
+            string flag = "1";
+            if (state == "1" || res == DialogResult.No)
+            {
+                res = new CheckInS(t.Name, "1").ShowDialog();
+                flag = "0";
+            }
+            return res == DialogResult.OK && new AddConsumST(t.Name, flag).ShowDialog() == DialogResult.No ? new CheckOutS(t.Name) : null;
+        }
+
+        private void lvTable_ItemActivate(object sender, EventArgs e)
+        {
+            AddConsum_Click(sender, e);
+        }
+
+        // Only a free table is opened, and a booked one is seated through CheckInB, which falls
+        // back to opening it when no table was ticked there (No). A table whose type takes several
+        // bills is not opened: it goes where SelectTable sends it.
         private void CheckIn_Click(object sender, EventArgs e)
         {
             ShowTableForm(t =>
             {
+                if (OpenType(t.Name) != "0")
+                {
+                    return SelectTable(t);
+                }
                 if (t.Tag.ToString() == "3" && new CheckInB(t.Name).ShowDialog() != DialogResult.No)
                 {
                     return null;
@@ -231,15 +256,16 @@ namespace TortaVo.RENRONIX.OBRILIO
             });
         }
 
-        // ISDIRECTLY "0" orders through AddConsumB, as MainT picks AddConsumBT.
         private void AddConsum_Click(object sender, EventArgs e)
         {
-            ShowTableForm(t => ParamInfo.ISDIRECTLY == "0" ? (Form)new AddConsumB(t.Name) : new AddConsumA(t.Name));
+            ShowTableForm(SelectTable);
         }
 
+        // The bills of a table whose type takes several bills are settled in its ordering form;
+        // CheckOutS settles the one open bill of any other table.
         private void CheckOut_Click(object sender, EventArgs e)
         {
-            ShowTableForm(t => new CheckOutS(t.Name));
+            ShowTableForm(t => OpenType(t.Name) != "0" ? SelectTable(t) : new CheckOutS(t.Name));
         }
 
         private void Cook_Click(object sender, EventArgs e)

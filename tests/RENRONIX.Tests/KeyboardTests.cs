@@ -106,6 +106,52 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void TheFloorAfterTheKeyboardLoginListsTheTables()
+        {
+            Setup();
+            TortaVo.Login login = new TortaVo.Login();
+            Ui.Call(login, "Login_Load", null, EventArgs.Empty);
+            Set(login, "txtPW", "0000");
+            Click(login, "btnOK_Click");
+            Assert.Equal(DialogResult.OK, login.DialogResult);
+            Assert.Equal("00", ParamInfo.PLACE_ID);
+            Main main = new Main();
+            main.LoadFloor();
+            Assert.Equal(new[] { "A1", "M1" }, Ui.Get<ListView>(main, "lvTable").Items.Cast<ListViewItem>().Select(i => i.Name));
+        }
+
+        [Fact]
+        public void ANormalTableOrdersIntoItsOpenBillAndIsChargedOnce()
+        {
+            Setup();
+            Main main = Floor("A1");
+            List<string> slips = null;
+            Assert.Empty(Ui.Answering(() => slips = Ui.Slips(() => Assert.Equal(1, When<CheckOutS>(pay =>
+            {
+                Assert.Equal("30.0", Ui.Get<Control>(pay, "txtPriceY").Text);
+                Set(pay, "txtPriceF", "50");
+                Click(pay, "btnOK_Click");
+            }, () => Assert.Equal(1, When<AddConsumST>(order =>
+            {
+                ComboBox classes = Ui.Get<ComboBox>(order, "cmbClass");
+                classes.SelectedIndex = classes.FindStringExact("热菜");
+                Ui.Call(order, "gvMenu_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+                Ui.Call(order, "gvMenu_CellClick", null, new DataGridViewCellEventArgs(0, 1));
+                Click(order, "btnCheckOut_Click");
+            }, () => Assert.Equal(1, When<CheckInS>(f =>
+            {
+                Set(f, "txtMan", "2");
+                Click(f, "btnOK_Click");
+            }, () => Click(main, "lvTable_ItemActivate"))))))))));
+            DataRow bill = Row("select * from TBCheckIn");
+            Assert.Equal("A1|1|30|30", string.Join("|", bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["ReceivedCash"]));
+            Assert.Equal("101|1|28,102|1|2", string.Join(",", SqlHelper.ExecuteTables(CommandType.Text, "select MenuID,Counts,ZPrice from TBEndConsumList order by MenuID").Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray))));
+            Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
+            Assert.Equal("1||0|0", string.Join("|", Row("select TableState,InputID,Amount,Deposit from TBTableList where TableID='A1'").ItemArray));
+            Assert.Contains("\n应付 金 额：30.0\n", Assert.Single(slips, s => s.StartsWith("CheckOut58")));
+        }
+
+        [Fact]
         public void OpeningAFreeTableFromMainWritesItsBill()
         {
             Setup();
@@ -174,7 +220,7 @@ namespace RENRONIX.Tests
             {
                 timer.Stop();
             }
-            Assert.Equal(new[] { "CheckInS", "AddConsumA", "CheckOutS", "CookNotice", "AddConsumS", "Booking", "TakeAwayT", "MergerTable", "Guqing", "ConsumListS" }, opened.Select(f => f.GetType().Name));
+            Assert.Equal(new[] { "CheckInS", "CheckInS", "CheckOutS", "CookNotice", "AddConsumS", "Booking", "TakeAwayT", "MergerTable", "Guqing", "ConsumListS" }, opened.Select(f => f.GetType().Name));
         }
 
         [Fact]
@@ -185,7 +231,9 @@ namespace RENRONIX.Tests
             Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',102,4,'0')");
             Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
             Main main = Floor("A1");
-            Assert.Empty(Ui.Answering(() => Assert.Equal(1, When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "lvTable_ItemActivate")))));
+            // Seated, the table goes on to ordering into its bill, which is left here.
+            Assert.Empty(Ui.Answering(() => Assert.Equal(1, When<AddConsumST>(order => order.Close(),
+                () => Assert.Equal(1, When<CheckInB>(f => Click(f, "btnOK_Click"), () => Click(main, "lvTable_ItemActivate")))))));
             DataRow table = Row("select * from TBTableList where TableID='A1'");
             Assert.Equal("2||64|100", table["TableState"] + "|" + table["BookingID"] + "|" + Convert.ToDecimal(table["Amount"]) + "|" + Convert.ToDecimal(table["Deposit"]));
             DataRow bill = Row("select * from TBCheckIn");
@@ -354,6 +402,34 @@ namespace RENRONIX.Tests
             Assert.Equal(62m, Dec("select sum(SPrice*Counts*CountFlag) from TBConsumList where InputID='" + bill["InputID"] + "'"));
             Assert.Equal("2|62|-62", string.Join("|", Row("select TableState,Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
             Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
+        public void SettlingASeveralBillsTableFromMainChargesNoPaidBillAgain()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "0";
+            AddConsumB order = new AddConsumB("M1");
+            Ui.Answering(() =>
+            {
+                order.Show();
+                Order(order, "101", "2");
+                When<CheckOutB>(pay =>
+                {
+                    Set(pay, "txtPriceF", "56");
+                    Click(pay, "btnOK_Click");
+                }, () => Click(order, "btnCardAdd_Click"));
+            });
+            order.Close();
+            Main main = Floor("M1");
+            // 顾客结账 opens the table's bills, where the paid one stands settled, not CheckOutS.
+            Ui.Answering(() => Assert.Equal(0, When<CheckOutS>(pay => { }, () => Assert.Equal(1, When<AddConsumB>(f =>
+            {
+                Assert.Equal("已结账", Ui.Get<DataGridView>(f, "gvMain").Rows[0].Cells["IsSettle"].Value);
+                f.Close();
+            }, () => Key(main, Keys.F8))))));
+            Assert.Equal("M1|2|56|56", string.Join("|", Row("select TableID,IsSettle,ConsumPrice,ReceivedCash from TBCheckIn").ItemArray));
+            Assert.Equal(1L, Scalar("select count(*) from TBCheckIn"));
         }
 
         [Fact]
