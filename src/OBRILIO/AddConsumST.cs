@@ -12,7 +12,8 @@ namespace TortaVo.RENRONIX.OBRILIO
     /// go through TouchInfo.AddConsum, the same path the handsets use, so they land in
     /// TBConsumList under the table's InputID where CheckOutST reads them. 退菜 returns a line of
     /// the bill through TouchInfo.InsertDelMenu, the handsets' return. 结账 returns No, which
-    /// makes MainT open CheckOutST.
+    /// makes MainT open CheckOutST. 备注 gives the chosen new line a remark from the remark list
+    /// (AddMemoS), which the kitchen slip prints.
     /// </summary>
     public class AddConsumST : BaseForm
     {
@@ -30,6 +31,7 @@ namespace TortaVo.RENRONIX.OBRILIO
         private DataGridView gvOld;
         private DataGridView gvNew;
         private Button btnDel;
+        private Button btnMemo;
         private Button btnBack;
         private Button btnOK;
         private Button btnCheckOut;
@@ -51,6 +53,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.gvOld = new DataGridView();
             this.gvNew = new DataGridView();
             this.btnDel = new Button();
+            this.btnMemo = new Button();
             this.btnBack = new Button();
             this.btnOK = new Button();
             this.btnCheckOut = new Button();
@@ -95,6 +98,11 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.btnDel.Text = "删除";
             this.btnDel.Click += new EventHandler(this.btnDel_Click);
 
+            this.btnMemo.Location = new System.Drawing.Point(494, 458);
+            this.btnMemo.Size = new System.Drawing.Size(90, 34);
+            this.btnMemo.Text = "备注";
+            this.btnMemo.Click += new EventHandler(this.btnMemo_Click);
+
             this.btnBack.Location = new System.Drawing.Point(400, 506);
             this.btnBack.Size = new System.Drawing.Size(90, 40);
             this.btnBack.Text = "退菜";
@@ -124,6 +132,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             this.Controls.Add(this.gvOld);
             this.Controls.Add(this.gvNew);
             this.Controls.Add(this.btnDel);
+            this.Controls.Add(this.btnMemo);
             this.Controls.Add(this.btnBack);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnCheckOut);
@@ -143,6 +152,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 dtNew.Columns.Add("菜品");
                 dtNew.Columns.Add("单价");
                 dtNew.Columns.Add("数量", typeof(decimal));
+                dtNew.Columns.Add("备注");
                 gvNew.DataSource = dtNew;
                 gvNew.Columns["MenuID"].Visible = false;
 
@@ -192,9 +202,13 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             try
             {
-                sql_ = "SELECT MenuID,MenuName" + ParamInfo.LANGUAGE_FLAG + " 菜品,SPrice 单价,(SELECT UnitName" + ParamInfo.LANGUAGE_FLAG + " FROM TBUnit WHERE UnitID=TBMenuList.UnitID) 单位 FROM TBMenuList WHERE IsSale=1 AND IsStop=0 AND UseYn=0 AND ClassID=@ClassID ORDER BY OrderID";
-                gvMenu.DataSource = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@ClassID", cmbClass.SelectedValue.ToString()) });
+                // IsGuqing is the sold-out flag of 沽清 (TBPlaceGoods.IsSale), read as AddConsumM reads it.
+                sql_ = "SELECT MenuID,MenuName" + ParamInfo.LANGUAGE_FLAG + " 菜品,SPrice 单价,(SELECT UnitName" + ParamInfo.LANGUAGE_FLAG + " FROM TBUnit WHERE UnitID=TBMenuList.UnitID) 单位,"
+                    + "CASE CHARINDEX(',',PlaceID) WHEN 0 THEN (SELECT IsSale FROM TBPlaceGoods WHERE PlaceID=TBMenuList.PlaceID AND MenuID=TBMenuList.MenuID) ELSE (SELECT IsSale FROM TBPlaceGoods WHERE PlaceID=@PlaceID AND MenuID=TBMenuList.MenuID) END IsGuqing"
+                    + " FROM TBMenuList WHERE IsSale=1 AND IsStop=0 AND UseYn=0 AND ClassID=@ClassID ORDER BY OrderID";
+                gvMenu.DataSource = SqlHelper.ExecuteTables(CommandType.Text, sql_, new SQLiteParameter[] { new SQLiteParameter("@ClassID", cmbClass.SelectedValue.ToString()), new SQLiteParameter("@PlaceID", ParamInfo.PLACE_ID) });
                 gvMenu.Columns["MenuID"].Visible = false;
+                gvMenu.Columns["IsGuqing"].Visible = false;
             }
             catch (Exception ex)
             {
@@ -204,12 +218,17 @@ namespace TortaVo.RENRONIX.OBRILIO
 
         /// <summary>
         /// Each touch on a dish adds one portion; a dish already in the new list gets its count
-        /// raised instead of a second line.
+        /// raised instead of a second line. A sold-out dish is refused.
         /// </summary>
         private void gvMenu_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0)
             {
+                return;
+            }
+            if (gvMenu.Rows[e.RowIndex].Cells["IsGuqing"].Value.ToString() == "1")
+            {
+                ShowMessge(1, "因此产品已沽清，暂停销售！");
                 return;
             }
             string menuID = gvMenu.Rows[e.RowIndex].Cells["MenuID"].Value.ToString();
@@ -221,7 +240,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }
             }
-            dtNew.Rows.Add(menuID, gvMenu.Rows[e.RowIndex].Cells["菜品"].Value.ToString(), gvMenu.Rows[e.RowIndex].Cells["单价"].Value.ToString(), 1M);
+            dtNew.Rows.Add(menuID, gvMenu.Rows[e.RowIndex].Cells["菜品"].Value.ToString(), gvMenu.Rows[e.RowIndex].Cells["单价"].Value.ToString(), 1M, "");
         }
 
         private void btnDel_Click(object sender, EventArgs e)
@@ -231,6 +250,22 @@ namespace TortaVo.RENRONIX.OBRILIO
                 return;
             }
             dtNew.Rows.RemoveAt(gvNew.SelectedRows[0].Index);
+        }
+
+        private void btnMemo_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // AddMemoS leaves the remark in ParamInfo.ADD_MEMO.
+                if (gvNew.SelectedRows.Count > 0 && new AddMemoS("0", "0").ShowDialog() == DialogResult.OK)
+                {
+                    dtNew.Rows[gvNew.SelectedRows[0].Index]["备注"] = ParamInfo.ADD_MEMO;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         /// <summary>
@@ -280,7 +315,8 @@ namespace TortaVo.RENRONIX.OBRILIO
         /// <summary>
         /// Sends the new lines as one order message "table↕MenuID↓Counts↓BuyType↓Memos↕...", which
         /// TouchInfo.AddConsum adds to the table's bill (TBConsumList, stock, TBTableList.Amount)
-        /// and prints to the kitchen. Nothing new means nothing to send.
+        /// and prints to the kitchen. Nothing new means nothing to send. A remark of the remark
+        /// list goes as its RemarkID, the form the kitchen slip reads; other text goes as it is.
         /// </summary>
         private bool SendOrder()
         {
@@ -293,7 +329,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                 string msg = id_;
                 foreach (DataRow row in dtNew.Rows)
                 {
-                    msg += "↕" + row["MenuID"].ToString() + "↓" + row["数量"].ToString() + "↓0↓";
+                    object remark = SqlHelper.ExecuteScalar(CommandType.Text, "SELECT RemarkID FROM TBRemark WHERE RemarkType=0 AND RemarkName" + ParamInfo.LANGUAGE_FLAG + "=@Name",
+                        new SQLiteParameter("@Name", row["备注"].ToString()));
+                    msg += "↕" + row["MenuID"].ToString() + "↓" + row["数量"].ToString() + "↓0↓" + (remark ?? row["备注"]).ToString();
                 }
                 if (touchInfo.AddConsum(msg) == 0)
                 {

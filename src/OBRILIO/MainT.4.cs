@@ -146,6 +146,58 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 SelectTable(selectButton.Name);
             }
+            ShowTable(selectButton.Name);
+        }
+
+        /// <summary>
+        /// Side panel and bill grid for the table picked on the floor. A table in use shows its
+        /// type's payment kind and minimum spend, the service charge (the rate on the larger of
+        /// amount and minimum, as CheckOutST charges it), check-in time, amount and the lines of
+        /// its bills not yet closed; any other table clears them.
+        /// </summary>
+        private void ShowTable(string tableID)
+        {
+            DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, "SELECT Amount,CheckInTime,OpenType,BaseConsume,Service FROM TBTableList,TBTableType WHERE TypeID=TableType AND TableID=@TableID AND TableState=2",
+                new SQLiteParameter("@TableID", tableID));
+            txtOpenType.Text = txtCheckInTime.Text = "";
+            txtBaseConsume.Text = txtService.Text = txtAmount.Text = "0.0";
+            dgvList.DataSource = EmptyTable();
+            if (dt.Rows.Count == 0)
+            {
+                return;
+            }
+            decimal amount = Convert.ToDecimal(dt.Rows[0]["Amount"]);
+            decimal baseConsume = Convert.ToDecimal(dt.Rows[0]["BaseConsume"]);
+            txtOpenType.Text = dt.Rows[0]["OpenType"].ToString() == "0" ? "后付款" : "先付款";
+            txtBaseConsume.Text = baseConsume.ToString("0.0");
+            txtService.Text = (Math.Max(amount, baseConsume) * Convert.ToDecimal(dt.Rows[0]["Service"])).ToString("0.0");
+            txtCheckInTime.Text = Convert.ToDateTime(dt.Rows[0]["CheckInTime"]).ToString("MM-dd HH:mm");
+            txtAmount.Text = amount.ToString("0.0");
+            // A remark chosen from the list is kept as its RemarkID (the order message's form).
+            dgvList.DataSource = SqlHelper.ExecuteTables(CommandType.Text, "SELECT (SELECT MenuName" + ParamInfo.LANGUAGE_FLAG + " FROM TBMenuList WHERE MenuID=TBConsumList.MenuID) GoodsName,SPrice,Counts,SPrice*Counts*CountFlag Amount,"
+                + "(SELECT ItemText" + ParamInfo.LANGUAGE_FLAG + " FROM TBComboList WHERE ListName='BuyFlag' AND ItemValue=SUBSTR(BuyFlag,1,1)) BuyFlag,BuyTime,(SELECT UserName" + ParamInfo.LANGUAGE_FLAG + " FROM TBUserInfo WHERE UserID=TBConsumList.InUser) InUser,"
+                + "IFNULL((SELECT RemarkName" + ParamInfo.LANGUAGE_FLAG + " FROM TBRemark WHERE RemarkID=TBConsumList.Memos),Memos) Memos FROM TBConsumList WHERE InputID IN (SELECT InputID FROM TBCheckIn WHERE TableID=@TableID AND IsSettle<>1) ORDER BY InputID,OrderNo",
+                new SQLiteParameter("@TableID", tableID));
+        }
+
+        /// <summary>
+        /// 餐台清台: frees a table in use whose bills are all paid, as AddConsumBT/AT leave a table
+        /// whose type takes several bills. Its paid bills (IsSettle 2) are closed, their lines
+        /// moved to TBEndConsumList as a checkout moves them. A bill still open refuses.
+        /// </summary>
+        private void CantaiQingtai(string tableID)
+        {
+            if (Convert.ToInt32(SqlHelper.ExecuteScalar(CommandType.Text, "SELECT COUNT(*) FROM TBCheckIn WHERE TableID=@TableID AND IsSettle=0", new SQLiteParameter("@TableID", tableID))) > 0)
+            {
+                MessageBox.Show("此餐台还有未结账单，不能清台！");
+                return;
+            }
+            string bills = "(SELECT InputID FROM TBCheckIn WHERE TableID=@TableID AND IsSettle=2)";
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "INSERT INTO TBEndConsumList (InputID,OrderNo,MenuID,SPrice,ZPrice,CPrice,MPrice,Rate,BuyTime,BuyFlag,TargetID,BuyType,Counts,CountFlag,InUser,TerminalID,Memos,PlaceID,MenuType,UnitID,ClassID,SettleType)"
+                + " SELECT InputID,OrderNo,MenuID,SPrice,SPrice,CPrice,MPrice,Rate,BuyTime,BuyFlag,TargetID,BuyType,Counts,CountFlag,InUser,TerminalID,Memos,PlaceID,MenuType,UnitID,ClassID,(SELECT SettleType FROM TBCheckIn WHERE InputID=TBConsumList.InputID)"
+                + " FROM TBConsumList WHERE InputID IN " + bills + ";DELETE FROM TBConsumList WHERE InputID IN " + bills + ";UPDATE TBCheckIn SET IsSettle=1 WHERE TableID=@TableID AND IsSettle=2;"
+                + "UPDATE TBTableList SET TableState=1,InputID='',Amount=0,Deposit=0 WHERE TableID=@TableID AND TableState=2", new SQLiteParameter("@TableID", tableID));
+            GetTableInfo();
         }
 
         /// <summary>
@@ -399,7 +451,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
         /// <summary>
         /// Table menu (pnlConMenu) for selectButton: 顾客结账, 顾客开单, 增加消费, 餐台更换, 合并账单,
-        /// 状态设置. 餐台清台 (lb7) has no code.
+        /// 状态设置, 餐台清台; then the side panel shows the table as it is now.
         /// </summary>
         private void lb_Click(object sender, EventArgs e)
         {
@@ -432,6 +484,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
                     ZhuangtaiShezhi();
                 }
+                else if (sender == lb7)
+                {
+                    CantaiQingtai(selectButton.Name);
+                }
+                ShowTable(selectButton.Name);
             }
             catch (Exception ex)
             {

@@ -848,5 +848,84 @@ namespace RENRONIX.Tests
             row = Row("select * from TBCheckIn where TableID='M2'");
             Assert.Equal("2|2|56|0|老板请客", string.Join("|", row["IsSettle"], row["SettleType"], Convert.ToDecimal(row["SumShould"]), Convert.ToDecimal(row["ReceivedCash"]), row["Memos"]));
         }
+
+        [Fact]
+        public void ClearingAPaidSeveralBillsTableFreesItAndClosesItsBills()
+        {
+            Setup();
+            MainT main = Floor();
+            Assert.Empty(Steps(() => Touch(main, "M1"),
+                f =>
+                {
+                    Type(f, "101", "2");
+                    Type(f, "102", "1");
+                    Click(f, "btnCardAdd_Click");
+                    f.Close();
+                },
+                f =>
+                {
+                    Ui.Call(f, "CheckOutBT_Activated", null, EventArgs.Empty);
+                    Set(f, "txtPriceF", "58");
+                    Click(f, "btnOK_Click");
+                }));
+            Assert.Equal("2|58|-58", string.Join("|", Row("select TableState,Amount,Deposit from TBTableList where TableID='M1'").ItemArray.Select(Convert.ToString)));
+            // A table with a bill still open is not cleared.
+            Order("A1", "↕101↓1↓0↓");
+            main.LoadFloor();
+            Assert.Equal(new[] { "此餐台还有未结账单，不能清台！" }, Ui.Answering(() => Menu(main, "A1", "lb7")));
+            Assert.Equal(2L, Scalar("select TableState from TBTableList where TableID='A1'"));
+
+            // Picked on the floor, M1 shows its paid bill beside it until 餐台清台 frees it.
+            Button cb = (Button)Ui.Get<FlowLayoutPanel>(main, "lpTable").Controls["M1"];
+            Ui.Call(main, "tableButton_MouseUp", cb, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            Assert.Equal("先付款|58.0|2", Ui.Get<Label>(main, "txtOpenType").Text + "|" + Ui.Get<Label>(main, "txtAmount").Text + "|" + Ui.Get<DataGridView>(main, "dgvList").Rows.Count);
+            Ui.Call(main, "lb_Click", Ui.Get<Label>(main, "lb7"), EventArgs.Empty);
+            Assert.Equal("1||0|0", string.Join("|", Row("select TableState,InputID,Amount,Deposit from TBTableList where TableID='M1'").ItemArray.Select(Convert.ToString)));
+            Assert.Equal("1|0|2", Scalar("select IsSettle from TBCheckIn where TableID='M1'") + "|" + Scalar("select count(*) from TBConsumList where InputID in (select InputID from TBCheckIn where TableID='M1')") + "|" + Scalar("select count(*) from TBEndConsumList"));
+            Assert.Equal("0.0|0", Ui.Get<Label>(main, "txtAmount").Text + "|" + Ui.Get<DataGridView>(main, "dgvList").Rows.Count);
+            Assert.Equal(System.Drawing.Color.White, cb.BackColor);
+        }
+
+        [Fact]
+        public void TouchOrderingRefusesASoldOutDish()
+        {
+            Setup();
+            Sql("update TBPlaceGoods set IsSale=1 where MenuID=101");
+            Order("A1", "↕102↓1↓0↓");
+            MainT main = Floor();
+            Assert.Equal(new[] { "因此产品已沽清，暂停销售！" }, Steps(() => Touch(main, "A1"), f =>
+            {
+                Assert.IsType<AddConsumST>(f);
+                Pick(f, 0, 1);
+                Assert.Equal(1, Ui.Get<DataGridView>(f, "gvNew").Rows.Count);
+                Click(f, "btnOK_Click");
+            }));
+            Assert.Equal(0L, Scalar("select count(*) from TBConsumList where MenuID=101"));
+        }
+
+        [Fact]
+        public void ARemarkOnATouchOrderReachesTheKitchenSlip()
+        {
+            Setup();
+            Sql("insert into TBRemark (RemarkType,RemarkName0,RemarkName1,QueryID) values (0,'少辣','少辣','SL')");
+            Order("A1", "↕102↓1↓0↓");
+            MainT main = Floor();
+            List<string> slips = Ui.Slips(() => Assert.Empty(Steps(() => Touch(main, "A1"),
+                f =>
+                {
+                    Pick(f, 0);
+                    Ui.Get<DataGridView>(f, "gvNew").Rows[0].Selected = true;
+                    Click(f, "btnMemo_Click");
+                    Click(f, "btnOK_Click");
+                },
+                f =>
+                {
+                    Assert.IsType<AddMemoS>(f);
+                    ComboBox memo = Ui.Get<ComboBox>(f, "cmbMemo");
+                    memo.SelectedIndex = memo.FindStringExact("少辣");
+                    Click(f, "btnMemo_Click");
+                })));
+            Assert.Contains("宫保鸡丁  1/盘  少辣", Assert.Single(slips, t => t.Contains("点菜单 (A1)")));
+        }
     }
 }
