@@ -75,23 +75,74 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
         }
 
+        private const string members = "SELECT MenberID ID,CardID||'  '||MenberName{0} Name FROM TBMenberInfo WHERE States<>'D' ORDER BY CardID";
+
+        /// <summary>
+        /// The records (ID, Name) of the menu's editors that load a record by id; {0} is the
+        /// language flag.
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<string, string> pickLists = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { "BaseInfo.PlaceS", "SELECT PlaceID ID,PlaceID||'  '||PlaceName{0} Name FROM TBPlace ORDER BY OrderID" },
+            { "BaseInfo.TableS", "SELECT TableID ID,TableID||'  '||TableName{0} Name FROM TBTableList ORDER BY OrderID" },
+            { "BaseInfo.ConsumablesS", "SELECT MenuID ID,MenuID||'  '||MenuName{0} Name FROM TBMenuList WHERE ClassID=1 ORDER BY MenuID" },
+            { "BaseInfo.SubGoodsS", "SELECT MenuID ID,MenuID||'  '||MenuName{0} Name FROM TBMenuList WHERE IsSale=1 AND IsCompo=0 ORDER BY MenuID" },
+            { "BaseInfo.MoreS", "SELECT RemarkID ID,RemarkName{0} Name FROM TBRemark ORDER BY RemarkType,RemarkID" },
+            { "BaseInfo.ClientS", "SELECT TableID ID,TableID||'  '||IP Name FROM TBClientList ORDER BY TableID" },
+            { "Menbers.MenberTypeS", "SELECT MenberTypeID ID,MenberTypeName{0} Name FROM TBMenberType ORDER BY MenberTypeID" },
+            { "Menbers.MenberInfoS", members },
+            { "Menbers.CardMoneyS", members },
+            { "Menbers.ChangeMoneyS", members },
+            { "StockInfo.PurchaseS", "SELECT ManifestID ID,ManifestID Name FROM TBManifest WHERE ManifestID LIKE 'JH%' ORDER BY ManifestID DESC" },
+            { "StockInfo.ReturnsS", "SELECT ManifestID ID,ManifestID Name FROM TBManifest WHERE ManifestID LIKE 'TH%' ORDER BY ManifestID DESC" },
+        };
+
+        /// <summary>
+        /// Editors that have no new-record mode: a member's deposit and transfer, a dish's recipe.
+        /// </summary>
+        private static readonly string[] needRecord = { "BaseInfo.SubGoodsS", "Menbers.CardMoneyS", "Menbers.ChangeMoneyS" };
+
         /// <summary>
         /// Creates the back-office form a MenuPath names, e.g. "StockInfo.TotalStockM" gives
         /// TortaVo.RENRONIX.IXVELIN.StockInfo.TotalStockM. A missing class throws TypeLoadException.
+        /// An editor in pickLists first lists its records in ComboItems and opens on the one
+        /// picked; closing the list (or an empty list) opens it in its new-record mode, or gives
+        /// null for an editor in needRecord.
         /// </summary>
         public static Form CreateMenuForm(string menuPath)
         {
             Type type = Type.GetType("TortaVo.RENRONIX.IXVELIN." + menuPath, true);
-            // An editor that takes an id opens in its new-record mode: "" for a text id, 0 for a number.
             System.Reflection.ParameterInfo[] ps = type.GetConstructors().OrderBy(c => c.GetParameters().Length).First().GetParameters();
-            return (Form)Activator.CreateInstance(type, ps.Select(p => p.ParameterType == typeof(string) ? "" : Activator.CreateInstance(p.ParameterType)).ToArray());
+            object id = null;
+            if (pickLists.ContainsKey(menuPath))
+            {
+                bool need = needRecord.Contains(menuPath);
+                DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, string.Format(pickLists[menuPath], ParamInfo.LANGUAGE_FLAG));
+                if (dt.Rows.Count > 0 || need)
+                {
+                    using (Common.Controls.ComboItems items = new Common.Controls.ComboItems())
+                    {
+                        items.Text = Convert.ToString(SqlHelper.ExecuteScalar(CommandType.Text, "SELECT MenuTitle" + ParamInfo.LANGUAGE_FLAG + " FROM TBProgram WHERE MenuPath=@MenuPath", new SQLiteParameter("@MenuPath", menuPath)));
+                        items.StartPosition = FormStartPosition.CenterScreen;
+                        items.DataSource = dt;
+                        items.DisplayMember = "Name";
+                        items.ValueMember = "ID";
+                        if (items.ShowDialog() == DialogResult.OK)
+                            id = Convert.ChangeType(items.SelectValue, ps[0].ParameterType);
+                        else if (need)
+                            return null;
+                    }
+                }
+            }
+            // An editor that takes an id and has none picked opens in its new-record mode: "" for a text id, 0 for a number.
+            return (Form)Activator.CreateInstance(type, ps.Select(p => id ?? (p.ParameterType == typeof(string) ? "" : Activator.CreateInstance(p.ParameterType))).ToArray());
         }
 
         private static void MenuItem_Click(object sender, EventArgs e)
         {
             try
             {
-                using (Form form = CreateMenuForm(((ToolStripItem)sender).Tag.ToString())) form.ShowDialog();
+                using (Form form = CreateMenuForm(((ToolStripItem)sender).Tag.ToString())) form?.ShowDialog();
             }
             catch (Exception ex)
             {

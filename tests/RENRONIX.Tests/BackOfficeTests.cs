@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using TortaVo.RENRONIX.Common.Controls;
 using TortaVo.RENRONIX.Common.Function;
 using TortaVo.RENRONIX.IXVELIN.BaseInfo;
 using TortaVo.RENRONIX.IXVELIN.Systems;
@@ -331,6 +332,40 @@ namespace RENRONIX.Tests
             }
             Assert.Equal("8.5|8.5", Scalar("select CPrice||'|'||MPrice from TBMenuList where MenuID=1003"));
             Assert.Equal(2L, Count("select count(*) from TBMenuGoods where MenuID=1003"));
+        }
+
+        [Fact]
+        public void MenuOpensTheRecordPickedAndSavesItsChange()
+        {
+            Ui.NewDb();
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBTableArea (AreaID,AreaName0,AreaName1,OrderID,PlaceID) values (1,'大厅','大厅',1,'01')");
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBTableList (TableID,TableName0,TableName1,AreaID,TableType,TableState,OrderID) values ('A1','A1','A1',1,1,1,1),('A2','A2','A2',1,1,1,2)");
+            Form f = null;
+            MemberTests.When<ComboItems>(p => MemberTests.Pick(p, 1), () => f = MainT.CreateMenuForm("BaseInfo.TableS"));
+            using (f = Open(f))
+            {
+                Assert.Equal("A2", C<TextBox>(f, "txtID").Text);
+                C<TextBox>(f, "txtName0").Text = "窗边";
+                Click(f, "btnSave_Click");
+            }
+            Assert.Equal("A1|A1,A2|窗边", Scalar("select group_concat(TableID||'|'||TableName0) from TBTableList"));
+        }
+
+        [Fact]
+        public void RecipeFromTheMenuBelongsToTheDishPicked()
+        {
+            Ui.NewDb();
+            Dish("1001", "宫保鸡丁", "12.5");
+            Dish("1002", "米饭", "1.5");
+            Form f = null;
+            MemberTests.When<ComboItems>(p => MemberTests.Pick(p, 1), () => f = MainT.CreateMenuForm("BaseInfo.SubGoodsS"));
+            using (f = Open(f))
+            {
+                C<TextBox>(f, "txtNum").Text = "2";
+                Click(f, "btnAdd_Click");
+                Click(f, "btnSave_Click");
+            }
+            Assert.Equal("1002|1001|2", Scalar("select group_concat(MenuID||'|'||GoodsID||'|'||Nums) from TBMenuGoods"));
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace RENRONIX.Tests
         }
 
         /// <summary>Runs the action while a timer does the user's part in the first T window (a modal one) that opens.</summary>
-        static void When<T>(Action<T> user, Action action) where T : Form
+        internal static void When<T>(Action<T> user, Action action) where T : Form
         {
             bool done = false;
             Timer timer = new Timer { Interval = 50 };
@@ -61,7 +61,7 @@ namespace RENRONIX.Tests
         }
 
         /// <summary>Picks row index in the member picker (ComboItems) as a touch on it does.</summary>
-        static void Pick(ComboItems f, int index)
+        internal static void Pick(ComboItems f, int index)
         {
             ListBox list = Ui.Get<ListBox>(f, "lstItems");
             System.Drawing.Rectangle r = list.GetItemRectangle(index);
@@ -137,8 +137,9 @@ namespace RENRONIX.Tests
             Ui.NewDb();
             ParamInfo.PING_YN = "0";
             Members("10000001,C1,0,0", "10000002,C2,0,0");
-            Form f = MainT.CreateMenuForm("Menbers.CardMoneyS");
-            When<ComboItems>(p => Pick(p, 1), () => Ui.Answering(() => f.Show()));
+            Form f = null;
+            When<ComboItems>(p => Pick(p, 1), () => f = MainT.CreateMenuForm("Menbers.CardMoneyS"));
+            Ui.Answering(() => f.Show());
             Assert.Equal("10000002", Ui.Get<Label>(f, "txtMenberID").Text);
             Set(f, "txtAmount", "100");
             Set(f, "txtService", "20");
@@ -194,8 +195,9 @@ namespace RENRONIX.Tests
         {
             Ui.NewDb();
             Members("10000001,C1,100,0", "10000002,C2,5,0");
-            Form f = MainT.CreateMenuForm("Menbers.ChangeMoneyS");
-            When<ComboItems>(p => Pick(p, 0), () => Ui.Answering(() => f.Show()));
+            Form f = null;
+            When<ComboItems>(p => Pick(p, 0), () => f = MainT.CreateMenuForm("Menbers.ChangeMoneyS"));
+            Ui.Answering(() => f.Show());
             Set(f, "txtPassWord", "1");
             Assert.Single(Ui.Answering(() => Click(f, "btnPassWord_Click")));
             Assert.False(Ui.Get<Control>(f, "btnSave").Enabled);

@@ -116,7 +116,10 @@ namespace RENRONIX.Tests
             foreach (var item in items)
             {
                 Form f = null;
-                Ui.Answering(() => f = MainT.CreateMenuForm(item.Tag.ToString()));
+                // A record list (ComboItems) closed unpicked gives a new record, or no form where the editor needs one.
+                MemberTests.When<TortaVo.RENRONIX.Common.Controls.ComboItems>(p => p.Close(), () => Ui.Answering(() => f = MainT.CreateMenuForm(item.Tag.ToString())));
+                Assert.Equal(new[] { "BaseInfo.SubGoodsS", "Menbers.CardMoneyS", "Menbers.ChangeMoneyS" }.Contains(item.Tag.ToString()), f == null);
+                if (f == null) continue;
                 Assert.Equal("TortaVo.RENRONIX.IXVELIN." + item.Tag, f.GetType().FullName);
                 f.Dispose();
             }

@@ -336,11 +336,6 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             ddlFlag.ValueMember = "ItemValue";
             ddlFlag.SelectedIndex = 0;
 
-            if (menberID_ == "")
-            {
-                menberID_ = MenberPick.Show();
-            }
-
             sqlStr = "SELECT MenberName" + ParamInfo.LANGUAGE_FLAG + " MenberName,CardID,phone FROM TBMenberInfo WHERE MenberID='" + EscapeSql(menberID_) + "'";
             DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, sqlStr);
             if (dt.Rows.Count == 0)

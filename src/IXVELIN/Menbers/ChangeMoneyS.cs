@@ -53,11 +53,6 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             // method returns early with the button still disabled.
             btnSave.Enabled = false;
 
-            if (menberID_ == "")
-            {
-                menberID_ = MenberPick.Show();
-            }
-
             // The column suffix is the language flag, so the name comes from MenberName0 or
             // MenberName1, aliased to MenberName.
             strSql = "SELECT MenberName" + ParamInfo.LANGUAGE_FLAG + " MenberName,CardID FROM TBMenberInfo WHERE MenberID=@MenberID";
