@@ -302,7 +302,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     p[6] = new SQLiteParameter("@AmountService", "0");
                     p[7] = new SQLiteParameter("@InputID", InID);
                     p[8] = new SQLiteParameter("@AmountConsum", lbXF.Text);
-                    if (cardBusiness == "3") { p[9] = new SQLiteParameter("@AmountMoney", txt2.Text); p[10] = new SQLiteParameter("@AmountPoint", "0"); }
+                    if (cardBusiness == "3") { p[9] = new SQLiteParameter("@AmountMoney", rdo2.Checked ? txt1.Text : txt2.Text); p[10] = new SQLiteParameter("@AmountPoint", "0"); }
                     else { p[9] = new SQLiteParameter("@AmountMoney", "0"); p[10] = new SQLiteParameter("@AmountPoint", amtMem); }
                     p[11] = new SQLiteParameter("@GoodsID", "");
                     p[12] = new SQLiteParameter("@GoodsNum", "0");
@@ -414,9 +414,9 @@ namespace TortaVo.RENRONIX.OBRILIO
             p[21] = new SQLiteParameter("@PointNum", "0");
             p[22] = new SQLiteParameter("@SuiyiDisCount", "0");
             p[23] = new SQLiteParameter("@DJDisCount", "0");
-            // All amount fields were normalised to "0.0" at the start, so each received column
-            // stores the field's value.
-            if (rdo2.Checked || txt2.Text != "") { p[24] = new SQLiteParameter("@ReceivedCard", txt2.Text); }
+            // A single payment method stores the amount received (txt1) in its own column; in
+            // combined mode each column stores its field.
+            if (rdo2.Checked) { p[24] = new SQLiteParameter("@ReceivedCard", txt1.Text); }
             else
             {
                 if (rdo5.Checked)
@@ -432,7 +432,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
             p[25] = new SQLiteParameter("@MenberID", "");
             p[26] = new SQLiteParameter("@CardID", "");
-            if (rdo4.Checked || txt4.Text != "") { p[27] = new SQLiteParameter("@ReceivedTicket", txt4.Text); }
+            if (rdo4.Checked) { p[27] = new SQLiteParameter("@ReceivedTicket", txt1.Text); }
             else
             {
                 if (rdo5.Checked)
@@ -445,7 +445,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     p[27] = new SQLiteParameter("@ReceivedTicket", "0");
                 }
             }
-            if (rdo3.Checked || txt3.Text != "") { p[28] = new SQLiteParameter("@ReceivedIC", txt3.Text); }
+            if (rdo3.Checked) { p[28] = new SQLiteParameter("@ReceivedIC", txt1.Text); }
             else
             {
                 if (rdo5.Checked)
@@ -463,8 +463,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             p[31] = new SQLiteParameter("@CompanyID", "");
             p[32] = new SQLiteParameter("@IsSettle", "1");
             p[33] = new SQLiteParameter("@SettleType", "0");
-            // ReceivedCash takes txt1, the amount received, not the amount tendered in txt2.
-            p[34] = new SQLiteParameter("@ReceivedCash", txt1.Text);
+            // In cash or combined mode txt1 is the cash received; other single modes take no cash.
+            p[34] = new SQLiteParameter("@ReceivedCash", rdo1.Checked || rdo5.Checked ? txt1.Text : "0");
             p[35] = new SQLiteParameter("@SumCost", amtSum);
             p[36] = new SQLiteParameter("@MPrice", mPrice);
             p[37] = new SQLiteParameter("@Memos", txtMemo.Text);

@@ -143,9 +143,9 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             try
             {
-                // An empty order list clears the detail grid. Otherwise CurrentRow is used below,
-                // so the list must have a current row whenever it has rows.
-                if (gvManifest.Rows.Count == 0)
+                // With no current order (an empty list, or the list while it is rebound) the
+                // detail grid is cleared.
+                if (gvManifest.CurrentRow == null)
                 {
                     gvConsum.DataSource = null;
                     return;
@@ -262,10 +262,11 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                     parameters[0] = new ReportParameter("InputID", "账单号：" + dt.Rows[0]["InputID"].ToString().Trim());
                     parameters[1] = new ReportParameter("TableID", "餐台号：" + tableid);
-                    // Takeout totals are printed with one decimal. The dine-in total below prints
-                    // ConsumPrice as stored.
-                    parameters[2] = new ReportParameter("PriceA", "消费总额：" + Convert.ToDecimal(dt.Rows[0]["ConsumPrice"].ToString().Trim()).ToString("0.0"));
-                    parameters[3] = new ReportParameter("InType", "应付金额：" + Convert.ToDecimal(dt.Rows[0]["SumShould"].ToString().Trim()).ToString("0.0")+"\r\n送餐地址："+adds);
+                    // Takeout totals are printed with one decimal: the dish total (SumShould), then
+                    // the amount due with the delivery fee (ConsumPrice). The dine-in total below
+                    // prints ConsumPrice as stored.
+                    parameters[2] = new ReportParameter("PriceA", "消费总额：" + Convert.ToDecimal(dt.Rows[0]["SumShould"].ToString().Trim()).ToString("0.0"));
+                    parameters[3] = new ReportParameter("InType", "应付金额：" + Convert.ToDecimal(dt.Rows[0]["ConsumPrice"].ToString().Trim()).ToString("0.0")+"\r\n送餐地址："+adds);
                 }
                 else
                 {
@@ -473,12 +474,11 @@ namespace TortaVo.RENRONIX.OBRILIO
             // designer breaks this dispatch.
             if (gv.Columns[e.ColumnIndex].Name == "States")
             {
-                // Mode 1 gets the order guid. The detail grid reloads only when the dialog returns
-                // OK.
+                // Mode 1 gets the order guid. The list reloads only when the dialog returns OK.
                 PaotuiListS f = new PaotuiListS(1,gv.Rows[e.RowIndex].Cells["guid"].Value.ToString());
                 if (f.ShowDialog() == DialogResult.OK)
                 {
-                    GetConsumList();
+                    btnFind_Click(null, null);
                 }
             }
             else if (gv.Columns[e.ColumnIndex].Name == "Qiangdan")

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
@@ -295,6 +296,32 @@ namespace RENRONIX.Tests
             DataGridView lines = Ui.Get<DataGridView>(f, "gvConsum");
             Assert.Equal("30 点单|-10 退单", lines.Rows[0].Cells["Price"].Value + " " + lines.Rows[0].Cells["BuyFlagName"].Value + "|" + lines.Rows[1].Cells["Price"].Value + " " + lines.Rows[1].Cells["BuyFlagName"].Value);
             f.Close();
+        }
+
+        [Fact]
+        public void QuickSalePaidFromTheStoredValueCardIsBookedAsCard()
+        {
+            Ui.NewDb();
+            ParamInfo.PING_YN = "0";
+            new GlovalFunction().SetSystemConfig();
+            Members("10000001,C1,100,0");
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) values (3,'热菜','热菜',3,1,3,0)");
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuList (MenuID,MenuName0,MenuName1,QueryID,ClassID,UnitID,SPrice,CPrice,MPrice,Rate,OrderID,RemarkName0,RemarkName1,IsSale,PlaceID,IsCompo,IsStock,AlarmStock,IsDiscount,IsStop,IsSeason,IsService,IsMCount,IsShowClient,UseYn,Stock,IsHotMenu) values (101,'宫保鸡丁','宫保鸡丁','GBJD',3,4,28,10,28,0,1,'','',1,'01',0,0,0,1,0,0,0,0,0,0,0,0)");
+            AddConsumS sale = new AddConsumS();
+            Ui.Answering(() =>
+            {
+                sale.Show();
+                Set(sale, "txtID", "101");
+                Set(sale, "txtNum", "1");
+                Ui.Call(sale, "txtNum_KeyDown", null, new KeyEventArgs(Keys.Enter));
+                When<Member>(m => { Set(m, "txtCard", "C1"); Click(m, "btnOK_Click"); }, () => Ui.Call(sale, "ProcessCmdKey", new Message(), Keys.Left));
+                When<CheckOut>(pay => { Ui.Get<RadioButton>(pay, "rdo2").Checked = true; Click(pay, "btnOK_Click"); }, () => Ui.Call(sale, "ProcessCmdKey", new Message(), Keys.Space));
+                sale.Close();
+            });
+            Assert.Equal(72m, Amount("10000001"));
+            // What QueryMoneyM lists as cash and card, and MemberConsumM as paid by card.
+            Assert.Equal("0|28", string.Join("|", SqlHelper.ExecuteTables(CommandType.Text, "select ReceivedCash,ReceivedCard from TBCheckIn").Rows[0].ItemArray.Select(v => Convert.ToDecimal(v).ToString("0"))));
+            Assert.Equal("3|28", string.Join("|", SqlHelper.ExecuteTables(CommandType.Text, "select Flag,AmountMoney from TBCardBusiness").Rows[0].ItemArray.Select(v => Convert.ToDecimal(v).ToString("0"))));
         }
 
         static string ServerCall(string call, string field, string value)

@@ -380,16 +380,16 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
                 gvGoods1.Rows[i].Cells["Price"].Value = Convert.ToDecimal(Convert.ToDecimal(txtSPrice.Text) * Convert.ToDecimal(txtAmount.Text)).ToString("0");
                 gvGoods1.Rows[i].Cells["GoodsID"].Value = gvGoods0.CurrentRow.Cells["MenuID"].Value.ToString();
 
-                // Removing the candidate keeps it from being added twice. GetGoodsInfo also leaves
-                // out picked goods whenever the list is rebuilt.
-                gvGoods0.Rows.Remove(gvGoods0.CurrentRow);
+                // Deleting the candidate from the bound list keeps it from being added twice.
+                // GetGoodsInfo also leaves out picked goods whenever the list is rebuilt.
+                ((DataRowView)gvGoods0.CurrentRow.DataBoundItem).Delete();
                 if (gvGoods0.Rows.Count == 0)
                 {
                     this.btnAdd.Enabled = false;
                 }
                 else
                 {
-                    gvGoods0.Rows[0].Selected = true;
+                    gvGoods0.CurrentCell = gvGoods0.Rows[0].Cells[0];
                     txtSPrice.Text = gvGoods0.Rows[0].Cells["CPrice"].Value.ToString();
                 }
 

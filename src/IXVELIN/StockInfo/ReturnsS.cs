@@ -425,8 +425,8 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
                 // rounding.
                 gvGoods1.Rows[iRow].Cells["Price"].Value = Convert.ToDecimal(Convert.ToDecimal(txtSPrice.Text) * Convert.ToDecimal(txtAmount.Text)).ToString("0.0");
                 gvGoods1.Rows[iRow].Cells["GoodsID"].Value = gvGoods0.CurrentRow.Cells["MenuID"].Value.ToString();
-                // The item leaves the source list, so the same goods cannot be added twice.
-                gvGoods0.Rows.Remove(gvGoods0.CurrentRow);
+                // The item leaves the bound source list, so the same goods cannot be added twice.
+                ((DataRowView)gvGoods0.CurrentRow.DataBoundItem).Delete();
 
                 //处理按钮状态
                 if (gvGoods0.Rows.Count == 0)
@@ -435,7 +435,7 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
                 }
                 else
                 {
-                    gvGoods0.Rows[0].Selected = true;
+                    gvGoods0.CurrentCell = gvGoods0.Rows[0].Cells[0];
                     txtSPrice.Text = gvGoods0.Rows[0].Cells["CPrice"].Value.ToString();
                 }
                 btnDel.Enabled = true;
