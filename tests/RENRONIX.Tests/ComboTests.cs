@@ -116,7 +116,7 @@ namespace RENRONIX.Tests
                 Ui.Get<TextBox>(f, "txtUserID").Text = "0001";
                 Ui.Get<TextBox>(f, "txtName0").Text = "李四";
                 Ui.Get<ComboBox>(f, "cmbSex").SelectedIndex = 1;
-                Ui.Get<ComboBox>(f, "cmbPlaceID").SelectedIndex = 2;
+                Ui.Get<ComboBox>(f, "cmbPlaceID").SelectedIndex = 3;
                 Ui.Get<ComboBox>(f, "cmbUseYN").SelectedIndex = 1;
                 Ui.Answering(() => Ui.Call(f, "btnSave_Click", null, EventArgs.Empty));
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
@@ -12,72 +13,38 @@ using Xunit;
 namespace RENRONIX.Tests
 {
     /// <summary>
-    /// Where the stock of a dish entered through GoodsS lives. GoodsS stores every dish with PlaceID "00", the
-    /// 总仓库 (main warehouse) that PurchaseS, ReturnsS, TotalStockM and AlarmStockM put before the TBPlace rows; its
-    /// stock is TBMenuList.Stock, not a TBPlaceGoods row, and the keyboard front desk (Login sets PLACE_ID "00")
-    /// sells it through AddConsumS and CheckOut, which take it from TBMenuList.Stock.
+    /// A dish made in GoodsS (PlaceID "00", stocked as 总仓库) is bought into 总仓库, sold at a touch table, sold out in 沽清.
     /// </summary>
     public class PlaceGoodsTests
     {
         static object Scalar(string sql) => SqlHelper.ExecuteScalar(CommandType.Text, sql);
+        static void Sql(string sql) => SqlHelper.ExecuteNonQuery(CommandType.Text, sql);
         static void Click(Form f, string handler) => Ui.Call(f, handler, null, EventArgs.Empty);
         static void Set(Form f, string control, string text) => Ui.Get<Control>(f, control).Text = text;
-
-        /// <summary>TotalStockM on 总仓库: the dish's row (purchases, sales, stock now).</summary>
-        static string MainStock(string menu)
-        {
-            using (TotalStockM f = new TotalStockM())
-            {
-                Assert.Empty(Ui.Answering(() => f.Show()));
-                Ui.Get<ComboBox>(f, "cmbPlace").SelectedValue = "00";
-                Assert.Empty(Ui.Answering(() => Click(f, "btnFind_Click")));
-                DataRow r = ((DataTable)Ui.Get<DataGridView>(f, "gvGoods").DataSource).Select("MenuID=" + menu)[0];
-                return r["Caigou"] + "|" + r["shuliang"] + "|" + Convert.ToDecimal(r["Stock"]);
-            }
-        }
-
-        /// <summary>Runs the action while a timer pays cash in the CheckOut window it opens.</summary>
-        static void PayingCash(Action action)
-        {
-            bool paid = false;
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (f is CheckOut && f.Visible && !paid)
-                    {
-                        paid = true;
-                        Click(f, "btnOK_Click");
-                    }
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            Assert.True(paid);
-        }
+        static DataTable Grid(Form f) => (DataTable)Ui.Get<DataGridView>(f, "gvGoods").DataSource;
 
         [Fact]
-        public void GoodsDishIsBoughtIntoAndSoldFromTheMainWarehouse()
+        public void GoodsDishIsBoughtSoldAtATableAndSoldOut()
         {
             Ui.NewDb();
             new GlovalFunction().SetSystemConfig();
-            ParamInfo.PLACE_ID = "00";
-            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) values (3,@n,@n,3,1,3,0)", new SQLiteParameter("@n", "酒水"));
+            Sql("insert into TBMenuClass (ClassID,ClassName0,ClassName1,ParentID,Flag,OrderID,UseYn) values (3,'面食','面食',3,1,3,0)");
+            Sql("insert into TBTableArea (AreaID,AreaName0,AreaName1,OrderID,PlaceID) values (1,'大厅','大厅',1,'01')");
+            Sql("insert into TBTableType (TypeID,TypeName0,TypeName1,OpenType,BaseConsume,Service) values (2,'快餐','快餐',1,0,0)");
+            Sql("insert into TBTableList (TableID,TableName0,TableName1,AreaID,TableType,TableState,InputID,BookingID,Amount,Deposit,OrderID,UserID) values " +
+                "('A1','A1','A1',1,1,1,'','',0,0,1,''),('M1','M1','M1',1,2,1,'','',0,0,2,'')");
 
             using (GoodsS f = new GoodsS("3", ""))
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
                 Set(f, "txtID", "1001");
-                Set(f, "txtName0", "啤酒");
-                Set(f, "txtSPrice", "8");
-                Set(f, "txtCPrice", "2.5");
+                Set(f, "txtName0", "牛肉面");
+                Set(f, "txtSPrice", "12");
+                Set(f, "txtCPrice", "5");
                 Ui.Get<CheckBox>(f, "chkIsStock").Checked = true;
-                Assert.Single(Ui.Answering(() => Click(f, "btnSave_Click")));
+                Set(f, "txtAlarmStock", "9");
+                Assert.Equal(new[] { "商品信息新建成功！" }, Ui.Answering(() => Click(f, "btnSave_Click")));
             }
-            Assert.Equal("00", Scalar("select PlaceID from TBMenuList where MenuID=1001"));
-
             using (PurchaseS f = new PurchaseS(""))
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
@@ -86,20 +53,67 @@ namespace RENRONIX.Tests
                 goods.CurrentCell = goods.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["MenuID"].Value.ToString() == "1001").Cells["MenuID"];
                 Ui.Call(f, "gvGoods0_CellMouseClick", null, null);
                 Set(f, "txtAmount", "10");
-                Ui.Answering(() => Click(f, "btnAdd_Click"));
-                Ui.Answering(() => Click(f, "btnSave_Click"));
+                Assert.Empty(Ui.Answering(() => Click(f, "btnAdd_Click")));
+                Assert.Equal(new[] { "采购进货信息保存成功！" }, Ui.Answering(() => Click(f, "btnSave_Click")));
             }
-            Assert.Equal("10||10", MainStock("1001"));
 
-            using (AddConsumS sale = new AddConsumS())
+            // Table A1 opened for two and two 牛肉面 sent from the touch order form.
+            CheckInST checkIn = new CheckInST("A1", "1");
+            Assert.Empty(Ui.Answering(() =>
             {
-                Ui.Answering(() => sale.Show());
-                Set(sale, "txtID", "1001");
-                Set(sale, "txtNum", "2");
-                Ui.Answering(() => Ui.Call(sale, "txtNum_KeyDown", null, new KeyEventArgs(Keys.Enter)));
-                PayingCash(() => Ui.Answering(() => Ui.Call(sale, "ProcessCmdKey", new Message(), Keys.Space)));
+                checkIn.Show();
+                Set(checkIn, "txtMan", "2");
+                Click(checkIn, "btnOK_Click");
+            }));
+            AddConsumST order = new AddConsumST("A1", "0");
+            List<string> slips = Ui.Slips(() => Assert.Empty(Ui.Answering(() =>
+            {
+                order.Show();
+                Ui.Get<ComboBox>(order, "cmbClass").SelectedValue = 3L;
+                Ui.Call(order, "gvMenu_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+                Ui.Call(order, "gvMenu_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+                Click(order, "btnOK_Click");
+            })));
+            Assert.Equal("AddConsum58\nT1: 点菜单 (A1)\nT2: []\n\n牛肉面  2/份  ", Assert.Single(slips));
+            Assert.Equal("1001|2|00", string.Join("|", SqlHelper.ExecuteTables(CommandType.Text, "select MenuID,Counts,PlaceID from TBConsumList").Rows.Cast<DataRow>().Single().ItemArray));
+            using (CheckOutST f = new CheckOutST("A1"))
+            {
+                Assert.Empty(Ui.Answering(() => f.Show()));
+                Assert.Equal("24.0", Ui.Get<Control>(f, "txtPriceY").Text);
+                Set(f, "txtPriceF", "24");
+                Ui.Answering(() => Click(f, "btnOK_Click"));
             }
-            Assert.Equal("10|-2|8", MainStock("1001"));
+            Assert.Equal(24m, Convert.ToDecimal(Scalar("select ReceivedCash from TBCheckIn where TableID='A1' and IsSettle=1")));
+
+            using (TotalStockM f = new TotalStockM())
+            {
+                Assert.Empty(Ui.Answering(() => f.Show()));
+                DataRow r = Grid(f).Select("MenuID=1001")[0];
+                Assert.Equal("总仓库|10|-2|8", r["PlaceID"] + "|" + r["Caigou"] + "|" + r["shuliang"] + "|" + Convert.ToDecimal(r["Stock"]));
+            }
+            using (AlarmStockM f = new AlarmStockM())
+            {
+                Assert.Empty(Ui.Answering(() => f.Show()));
+                Assert.Equal(8m, Convert.ToDecimal(Grid(f).Select("MenuID=1001")[0]["Stock"]));
+            }
+
+            using (Guqing f = new Guqing())
+            {
+                Assert.Empty(Ui.Answering(() => f.Show()));
+                Ui.Get<ComboBox>(f, "cmbPlace").SelectedValue = "00";
+                ListBox list = Ui.Get<ListBox>(f, "list1");
+                Assert.Single(list.Items);
+                list.SelectedIndex = 0;
+                Click(f, "btnAdd_Click");
+                Assert.Equal(new[] { "菜品沽清处理成功！" }, Ui.Answering(() => Click(f, "btnSave_Click")));
+            }
+            using (AddConsumBT f = new AddConsumBT("M1"))
+            {
+                Assert.Empty(Ui.Answering(() => f.Show()));
+                Set(f, "txtID", "1001");
+                Set(f, "txtNum", "1");
+                Assert.Equal(new[] { "因此产品已沽清，暂停销售！" }, Ui.Answering(() => Ui.Call(f, "txtNum_KeyDown", null, new KeyEventArgs(Keys.Enter))));
+            }
         }
     }
 }

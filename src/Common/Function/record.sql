@@ -623,6 +623,17 @@ VALUES ('0000','管理员','관리자','0000','0','','','','GLY','','01',0,3,0,'
 INSERT INTO TBPlace (PlaceID,PlaceName0,PlaceName1,IsFront,IsStock,IsConsume,Print0,DeliveryID,OrderID)
 VALUES ('01','前台','카운터',1,1,1,'本地打印','0',1);
 
+-- Place 00 (营业部 in UserS): the place GoodsS gives its dishes and the keyboard Login its PLACE_ID. Its dishes are
+-- stored, printed and sold out (沽清) there. The stock forms list it themselves as 总仓库 (IsStock 0 here) and keep
+-- its stock in TBMenuList.Stock; the order and checkout forms change its TBPlaceGoods rows: the triggers keep the
+-- two the same.
+INSERT INTO TBPlace (PlaceID,PlaceName0,PlaceName1,IsFront,IsStock,IsConsume,Print0,DeliveryID,OrderID)
+VALUES ('00','营业部','영업부',0,0,1,'本地打印','0',0);
+CREATE TRIGGER PlaceGoodsStock00 AFTER UPDATE OF Stock ON TBPlaceGoods WHEN NEW.PlaceID='00'
+BEGIN UPDATE TBMenuList SET Stock=NEW.Stock WHERE MenuID=NEW.MenuID; END;
+CREATE TRIGGER MenuListStock00 AFTER UPDATE OF Stock ON TBMenuList
+BEGIN UPDATE TBPlaceGoods SET Stock=NEW.Stock WHERE PlaceID='00' AND MenuID=NEW.MenuID; END;
+
 -- One supplier: purchases and returns need one, and no screen enters suppliers.
 INSERT INTO TBSupplier (SupplierID,SupplierName0,SupplierName1) VALUES ('01','供货商','공급업체');
 

@@ -464,6 +464,9 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     sql += "VALUES";
                     sql += "(@MenuID,@MenuName0,@MenuName1,@QueryID,@MenuImage,@ClassID,@UnitID,@SPrice,@CPrice,@MPrice,@Rate,@OrderID,@RemarkName0,@RemarkName1,@IsSale,@PlaceID,@IsCompo,@IsStock,@AlarmStock,@IsDiscount,@IsStop,@IsSeason,@IsService,@IsMCount,@IsShowClient,@useYn,@Stock,@IsHotMenu)";
                     SqlHelper.ExecuteNonQuery(CommandType.Text, sql, param);
+                    // The dish's row at its place: its stock there and its sold-out flag (沽清).
+                    sql = "INSERT INTO TBPlaceGoods (PlaceID,MenuID,IsSale,Stock,AlarmStock,OrderID) SELECT PlaceID,MenuID,0,Stock,AlarmStock,OrderID FROM TBMenuList WHERE MenuID=@MenuID";
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, sql, new SQLiteParameter("@MenuID", txtID.Text));
                     pbMenuPic.Image = Properties.Resources.NoPic;
                     this.ShowMessge(6, "商品信息新建成功！");
                     txtID.Select();
