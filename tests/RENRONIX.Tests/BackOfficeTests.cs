@@ -49,7 +49,7 @@ namespace RENRONIX.Tests
 
                 C<TextBox>(f, "txtUserID").Text = "0101";
                 C<ComboBox>(f, "cmbSex").SelectedIndex = 1;
-                C<ComboBox>(f, "cmbPlaceID").SelectedIndex = 1;
+                C<ComboBox>(f, "cmbPlaceID").SelectedIndex = 2;
                 C<ComboBox>(f, "cmbUseYN").SelectedIndex = 1;
                 TreeView tv = C<TreeView>(f, "tvPower");
                 tv.Nodes[0].Nodes.Find("010100", false)[0].Checked = true;
