@@ -15,6 +15,16 @@ namespace TortaVo.RENRONIX.OBRILIO
             num_ = num;
         }
 
+        // A closed dialog lets go of its owner here, not in the collector's finalizer (see BaseForm).
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            if (!RecreatingHandle)
+            {
+                Owner = null;
+            }
+        }
+
         string flag_ = "0";
         string num_ = "0";
 

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows.Forms;
 using System.Data;
 using TortaVo.RENRONIX.Common.Function;
@@ -830,12 +830,15 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         string strAddress = dt.Rows[0]["memos"].ToString().Substring(0, dt.Rows[0]["memos"].ToString().IndexOf("("));
                         string strPhone = dt.Rows[0]["memos"].ToString().Substring(dt.Rows[0]["memos"].ToString().IndexOf("(") + 1).Replace(")", "");
+                        // Memos is "address(phone)≌memo≌guid": the phone ends at the first ≌.
+                        strPhone = strPhone.Split('≌')[0];
 
                         parm1[0] = new ReportParameter("InputID", "账单号：" + dt.Rows[0]["InputID"].ToString().Trim());
                         parm1[1] = new ReportParameter("TableID", "餐台号：" + strPhone);
 
-                        parm1[2] = new ReportParameter("PriceA", "消费总额：" + Convert.ToDecimal(dt.Rows[0]["ConsumPrice"].ToString().Trim()).ToString("0.0"));
-                        parm1[3] = new ReportParameter("InType", "应付金额：" + Convert.ToDecimal(dt.Rows[0]["SumShould"].ToString().Trim()).ToString("0.0") + "\r\n送餐地址：" + strAddress);
+                        // The dish total (SumShould), then the amount due with the delivery fee (ConsumPrice).
+                        parm1[2] = new ReportParameter("PriceA", "消费总额：" + Convert.ToDecimal(dt.Rows[0]["SumShould"].ToString().Trim()).ToString("0.0"));
+                        parm1[3] = new ReportParameter("InType", "应付金额：" + Convert.ToDecimal(dt.Rows[0]["ConsumPrice"].ToString().Trim()).ToString("0.0") + "\r\n送餐地址：" + strAddress);
                     }
                     else
                     {

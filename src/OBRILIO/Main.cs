@@ -49,6 +49,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             ((ToolStripMenuItem)this.mnuFront.DropDownItems.Add("顾客开单", null, new System.EventHandler(this.CheckIn_Click))).ShortcutKeys = Keys.F2;
             ((ToolStripMenuItem)this.mnuFront.DropDownItems.Add("增加消费", null, new System.EventHandler(this.AddConsum_Click))).ShortcutKeys = Keys.F5;
             ((ToolStripMenuItem)this.mnuFront.DropDownItems.Add("顾客结账", null, new System.EventHandler(this.CheckOut_Click))).ShortcutKeys = Keys.F8;
+            this.mnuFront.DropDownItems.Add("餐台清台", null, new System.EventHandler(this.Clear_Click));
             this.mnuFront.DropDownItems.Add("知会后厨", null, new System.EventHandler(this.Cook_Click));
             this.mnuFront.DropDownItems.Add("快速销售", null, new System.EventHandler(this.Sale_Click));
             this.mnuFront.DropDownItems.Add("宴席预定", null, new System.EventHandler(this.Booking_Click));
@@ -146,10 +147,11 @@ namespace TortaVo.RENRONIX.OBRILIO
         /// <summary>
         /// Lists the tables of every area: the keyboard Login works at place "00", the shop's main
         /// place, which no area lists, and serves the whole floor. Item Name is the TableID, Tag
-        /// the TableState.
+        /// the TableState. The table that was selected stays selected.
         /// </summary>
         public void LoadFloor()
         {
+            string selected = lvTable.SelectedItems.Count > 0 ? lvTable.SelectedItems[0].Name : null;
             lvTable.Items.Clear();
             DataTable da = SqlHelper.ExecuteTables(CommandType.Text, "SELECT AreaID,AreaName" + ParamInfo.LANGUAGE_FLAG + " AreaName,PlaceID FROM TBTableArea ORDER BY OrderID");
             for (int i = 0; i < da.Rows.Count; i++)
@@ -163,6 +165,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                     item.Tag = tb.Rows[j]["TableState"].ToString();
                     lvTable.Items.Add(item);
                 }
+            }
+            if (selected != null && lvTable.Items.ContainsKey(selected))
+            {
+                lvTable.Items[selected].Selected = lvTable.Items[selected].Focused = true;
             }
         }
 
@@ -266,6 +272,16 @@ namespace TortaVo.RENRONIX.OBRILIO
         private void CheckOut_Click(object sender, EventArgs e)
         {
             ShowTableForm(t => OpenType(t.Name) != "0" ? SelectTable(t) : new CheckOutS(t.Name));
+        }
+
+        // 餐台清台 as in MainT's table menu: frees a table whose bills are all paid.
+        private void Clear_Click(object sender, EventArgs e)
+        {
+            ShowTableForm(t =>
+            {
+                MainT.CantaiQingtai(t.Name);
+                return null;
+            });
         }
 
         private void Cook_Click(object sender, EventArgs e)

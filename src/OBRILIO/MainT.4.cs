@@ -234,9 +234,10 @@ namespace TortaVo.RENRONIX.OBRILIO
         /// <summary>
         /// 餐台清台: frees a table in use whose bills are all paid, as AddConsumBT/AT leave a table
         /// whose type takes several bills. Its paid bills (IsSettle 2) are closed, their lines
-        /// moved to TBEndConsumList as a checkout moves them. A bill still open refuses.
+        /// moved to TBEndConsumList as a checkout moves them. A bill still open refuses. The
+        /// keyboard window's 餐台清台 runs it too.
         /// </summary>
-        private void CantaiQingtai(string tableID)
+        internal static void CantaiQingtai(string tableID)
         {
             if (Convert.ToInt32(SqlHelper.ExecuteScalar(CommandType.Text, "SELECT COUNT(*) FROM TBCheckIn WHERE TableID=@TableID AND IsSettle=0", new SQLiteParameter("@TableID", tableID))) > 0)
             {
@@ -248,7 +249,6 @@ namespace TortaVo.RENRONIX.OBRILIO
                 + " SELECT InputID,OrderNo,MenuID,SPrice,SPrice,CPrice,MPrice,Rate,BuyTime,BuyFlag,TargetID,BuyType,Counts,CountFlag,InUser,TerminalID,Memos,PlaceID,MenuType,UnitID,ClassID,(SELECT SettleType FROM TBCheckIn WHERE InputID=TBConsumList.InputID)"
                 + " FROM TBConsumList WHERE InputID IN " + bills + ";DELETE FROM TBConsumList WHERE InputID IN " + bills + ";UPDATE TBCheckIn SET IsSettle=1 WHERE TableID=@TableID AND IsSettle=2;"
                 + "UPDATE TBTableList SET TableState=1,InputID='',Amount=0,Deposit=0 WHERE TableID=@TableID AND TableState=2", new SQLiteParameter("@TableID", tableID));
-            GetTableInfo();
         }
 
         /// <summary>
@@ -538,6 +538,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 else if (sender == lb7)
                 {
                     CantaiQingtai(selectButton.Name);
+                    GetTableInfo();
                 }
                 ShowTable(selectButton.Name);
             }

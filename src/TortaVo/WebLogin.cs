@@ -38,6 +38,16 @@ namespace TortaVo
             this.InitializeComponent();
         }
 
+        // A closed dialog lets go of its owner here, not in the collector's finalizer (see BaseForm).
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            if (!RecreatingHandle)
+            {
+                Owner = null;
+            }
+        }
+
         private void btnOK_Click(object sender, EventArgs e)
         {
             // User name is trimmed and upper-cased, the password lower-cased but not trimmed, so a

@@ -202,8 +202,6 @@ namespace RENRONIX.Tests
                     {
                         if (item is ToolStripMenuItem && item.Text != "退出系统")
                         {
-                            // The floor is drawn again after each window, so the table is chosen again.
-                            Ui.Get<ListView>(main, "lvTable").Items["A1"].Selected = true;
                             if (((ToolStripMenuItem)item).ShortcutKeys != Keys.None)
                             {
                                 Key(main, ((ToolStripMenuItem)item).ShortcutKeys);
@@ -378,7 +376,7 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
-        public void SettlingASeveralBillsTableFromMainChargesNoPaidBillAgain()
+        public void SettlingASeveralBillsTableFromMainChargesNoPaidBillAgainAndClearingFreesIt()
         {
             Setup();
             ParamInfo.ISDIRECTLY = "0";
@@ -403,6 +401,12 @@ namespace RENRONIX.Tests
             }, () => Key(main, Keys.F8))))));
             Assert.Equal("M1|2|56|56", string.Join("|", Row("select TableID,IsSettle,ConsumPrice,ReceivedCash from TBCheckIn").ItemArray));
             Assert.Equal(1L, Scalar("select count(*) from TBCheckIn"));
+            // The redrawn floor keeps M1 chosen; 餐台清台 closes its paid bill and frees it.
+            ToolStripItem clear = Ui.Get<ToolStripMenuItem>(main, "mnuFront").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "餐台清台");
+            Assert.Empty(Ui.Answering(() => clear.PerformClick()));
+            Assert.Equal("1||0|0", string.Join("|", Row("select TableState,InputID,Amount,Deposit from TBTableList where TableID='M1'").ItemArray));
+            Assert.Equal("1|0|1", Scalar("select IsSettle from TBCheckIn") + "|" + Scalar("select count(*) from TBConsumList") + "|" + Scalar("select count(*) from TBEndConsumList"));
+            Assert.Equal("M1", Ui.Get<ListView>(main, "lvTable").SelectedItems[0].Name);
         }
 
         [Fact]
@@ -433,14 +437,25 @@ namespace RENRONIX.Tests
             {
                 Set(f, "txtTel", "13900000003");
                 Set(f, "txtAdd", "人民路1号");
+                Set(f, "txtMemo", "ring bell");
                 Order(f, "101", "1");
+                Set(f, "txtPriceS", "6");
                 Click(f, "btnAddConsum_Click");
             }, () => Click(main, "TakeAway_Click"))));
             DataRow bill = Row("select * from TBCheckIn");
-            Assert.Equal("2|0000|1|28|28", string.Join("|", bill["CheckInFlag"], bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["ReceivedCash"]));
+            Assert.Equal("2|0000|1|34|28|34", string.Join("|", bill["CheckInFlag"], bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["SumShould"], bill["ReceivedCash"]));
+            // 查询帐单 reprints it as the order printed it: the dishes, the amount due with the fee, the phone alone.
+            List<string> slips = null;
+            Assert.Equal(1, When<ConsumListS>(f =>
+            {
+                DataGridView bills = Ui.Get<DataGridView>(f, "gvManifest");
+                bills.CurrentCell = bills.Rows[0].Cells["InputID"];
+                slips = Ui.Slips(() => Click(f, "btnPrint_Click"));
+            }, () => Click(main, "Query_Click")));
+            Assert.Contains("TableID: 餐台号：13900000003\nPriceA: 消费总额：28.0\nInType: 应付金额：34.0\n", slips.Single());
             Assert.Equal("101|1", string.Join("|", Row("select MenuID,Counts from TBEndConsumList").ItemArray));
             Assert.Equal(bill["InputID"] + "|13900000003|人民路1号", string.Join("|", Row("select InputID,Tel,Adds from TBWaimaiList").ItemArray));
-            Assert.Equal("28|1", string.Join("|", Row("select Price,Counts from TBTakeAway where Tel='13900000003'").ItemArray));
+            Assert.Equal("34|1", string.Join("|", Row("select Price,Counts from TBTakeAway where Tel='13900000003'").ItemArray));
             Assert.Equal(19m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
         }
 

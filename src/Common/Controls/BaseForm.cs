@@ -23,6 +23,19 @@ namespace TortaVo.RENRONIX.Common.Controls
             InitializeComponent();
         }
 
+        // Mono's ShowDialog makes the window that was active this dialog's Owner and keeps it after
+        // the close. The program's dialogs are not disposed, so the collector's finalizer would let
+        // go of the owner on its own thread, laying the owner out there, which ends the program
+        // (GDI+ fails). A closed dialog lets go of it here, on the window's thread.
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            if (!RecreatingHandle)
+            {
+                Owner = null;
+            }
+        }
+
         #region "系统参数部分"
         /// <summary>
         /// 调用参数:现在界面

@@ -19,6 +19,16 @@ namespace TortaVo.RENRONIX.Common.Controls
             InitializeComponent();
         }
 
+        // A closed dialog lets go of its owner here, not in the collector's finalizer (see BaseForm).
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            if (!RecreatingHandle)
+            {
+                Owner = null;
+            }
+        }
+
         public object DataSource
         {
             get { return lstItems.DataSource; }
