@@ -20,14 +20,17 @@ namespace TortaVo.RENRONIX.Common.Function
         {
             string SysVersion = "";
             // The first row of TBSystemConfig supplies the stored schema version.
-            object obj2 = SqlHelper.ExecuteScalar(CommandType.Text, "select SysVersion from TBSystemConfig");
+            DataTable configTable = SqlHelper.ExecuteTables(CommandType.Text, "select * from TBSystemConfig");
+            object obj2 = configTable.Columns.Contains("SysVersion")
+                ? SqlHelper.ExecuteScalar(CommandType.Text, "select SysVersion from TBSystemConfig")
+                : DBNull.Value;
             // A NULL SysVersion is treated as the oldest known schema, so the full chain of steps
-            // runs.
+            // runs. An empty table gives no version, and no step runs.
             if (obj2 is DBNull)
             {
                 SysVersion = "1.0.2.6";
             }
-            else
+            else if (obj2 != null)
             {
                 SysVersion = obj2.ToString();
             }
