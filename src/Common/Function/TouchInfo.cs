@@ -179,8 +179,8 @@ namespace TortaVo.RENRONIX.Common.Function
                     {
                         // Row i is tested against a window from its own StartTime on the current
                         // date to the next row's StartTime on the following date. The last row
-                        // wraps round to the first row's start. If no window matches, entry 10
-                        // stays unset.
+                        // wraps round to the first row's start. If no window matches, the time is
+                        // before the first start and the last row's shift is used.
                         for (int i = 0; i < dtOrder.Rows.Count; i++)
                         {
                             if (i == dtOrder.Rows.Count - 1)
@@ -203,6 +203,8 @@ namespace TortaVo.RENRONIX.Common.Function
 
                             }
                         }
+                        if (paramsCheckIn[10] == null)
+                            paramsCheckIn[10] = new SQLiteParameter("@StrOrderID", dtOrder.Rows[dtOrder.Rows.Count - 1]["OrderID"].ToString());
                     }
                     // A bill opened here carries no amounts yet. Every money and settlement field
                     // starts at zero or empty, and EndTime is set to the opening time.
@@ -617,6 +619,9 @@ namespace TortaVo.RENRONIX.Common.Function
                         paramsChickIn[14] = new SQLiteParameter("@Service", "0");
                         paramsChickIn[15] = new SQLiteParameter("@Rate", "0");
                         paramsChickIn[16] = new SQLiteParameter("@SumShould", price);
+                        // Before the first shift start the time belongs to the last shift.
+                        if (paramsChickIn[10] == null)
+                            paramsChickIn[10] = new SQLiteParameter("@StrOrderID", dtOrder.Rows[dtOrder.Rows.Count - 1]["OrderID"].ToString());
                         // Only the first active default discount row is used, even if several are
                         // marked default.
                         strSql = "SELECT * FROM TBDiscountType WHERE UseYn=0 AND IsDefault='1'";
@@ -712,8 +717,8 @@ namespace TortaVo.RENRONIX.Common.Function
                         {
                             // ISROUNDING chooses how price minus discount becomes cash: 1 rounds
                             // up, 2 rounds down, 3 rounds to the nearest whole number, and
-                            // anything else keeps it exact. decimal.Round sends halves to the even
-                            // number, so 86.5 becomes 86 and 87.5 becomes 88.
+                            // anything else keeps it exact. Halves round away from zero, so 86.5
+                            // becomes 87 and 87.5 becomes 88.
                             receivedCash = decimal.Ceiling(System.Convert.ToDecimal(price) - System.Convert.ToDecimal(paramsChickIn[17].Value.ToString()));
                         }
                         else if (ParamInfo.ISROUNDING == "2")
@@ -722,7 +727,7 @@ namespace TortaVo.RENRONIX.Common.Function
                         }
                         else if (ParamInfo.ISROUNDING == "3")
                         {
-                            receivedCash = decimal.Round(System.Convert.ToDecimal(price) - System.Convert.ToDecimal(paramsChickIn[17].Value.ToString()), 0);
+                            receivedCash = decimal.Round(System.Convert.ToDecimal(price) - System.Convert.ToDecimal(paramsChickIn[17].Value.ToString()), 0, MidpointRounding.AwayFromZero);
                         }
                         else
                         {
@@ -868,6 +873,8 @@ namespace TortaVo.RENRONIX.Common.Function
 
                                 }
                             }
+                            if (paramsChickIn[10] == null)
+                                paramsChickIn[10] = new SQLiteParameter("@StrOrderID", dtOrder.Rows[dtOrder.Rows.Count - 1]["OrderID"].ToString());
                         }
                         paramsChickIn[11] = new SQLiteParameter("@GroupID", "");
                         paramsChickIn[12] = new SQLiteParameter("@ConsumPrice", price);
@@ -1408,7 +1415,7 @@ namespace TortaVo.RENRONIX.Common.Function
                 strSql += "A.TargetID TargetID,A.Memos Memos,(select UnitName0  FROM TBUnit where UnitID=A.UnitID) UnitName ";
                 strSql += " from TBConsumList A LEFT JOIN TBMenuList B ON A.MenuID=B.MenuID WHERE A.InputID=@InputID AND OrderNo=@OrderNo";
                 DataTable tbList = SqlHelper.ExecuteTables(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@InputID", inputID), new SQLiteParameter("@OrderNo", orderOld) });
-                string tableID = SqlHelper.ExecuteScalar(CommandType.Text, "select TableID from TBTableList where InputID=@InputID", new SQLiteParameter[] { new SQLiteParameter("@InputID", inputID) }).ToString();
+                string tableID = SqlHelper.ExecuteScalar(CommandType.Text, "select TableID from TBCheckIn where InputID=@InputID", new SQLiteParameter[] { new SQLiteParameter("@InputID", inputID) }).ToString();
 
                 DataTable dtMenu = tbList.Copy();
                 DataRow[] drPack = dtMenu.Select("ClassID=2");
