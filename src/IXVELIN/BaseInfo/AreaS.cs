@@ -87,11 +87,17 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                         {
                             for (i = 0; i < pid.Length; i++)
                             {
-                                // Each stored ID is matched through ValueMember, so the list must
-                                // already be bound by GetPlaceInfo; the matching row's index is
-                                // then checked.
-                                cmbPlace.SelectedValue = pid[i];
-                                cmbPlace.SetItemChecked(cmbPlace.SelectedIndex, true);
+                                // Each stored ID is compared as text with the PlaceID of every
+                                // row, so the list must already be bound by GetPlaceInfo; the
+                                // matching row's index is then checked.
+                                for (int j = 0; j < cmbPlace.Items.Count; j++)
+                                {
+                                    DataRowView row = cmbPlace.Items[j] as DataRowView;
+                                    if (row != null && row["PlaceID"].ToString() == pid[i].Trim())
+                                    {
+                                        cmbPlace.SetItemChecked(j, true);
+                                    }
+                                }
                             }
                         }
                     }
