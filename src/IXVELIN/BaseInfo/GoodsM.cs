@@ -354,9 +354,19 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         {
             // Reloads the list with the current search text. Unlike a tree selection, this does
             // not clear txtID.
-            isFist = 1;
-            GetMenuInfo("F");
-            isFist = 0;
+            try
+            {
+                isFist = 1;
+                GetMenuInfo("F");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "系统错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                isFist = 0;
+            }
         }
 
         private void btnFind_MouseLeave(object sender, EventArgs e)
@@ -399,10 +409,20 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             {
                 // After the class dialog, the tree is rebuilt and the products are reloaded once
                 // with the first row made current.
-                isFist = 1;
-                GetClassInfo();
-                GetMenuInfo("F");
-                isFist = 0;
+                try
+                {
+                    isFist = 1;
+                    GetClassInfo();
+                    GetMenuInfo("F");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "系统错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                finally
+                {
+                    isFist = 0;
+                }
             }
         }
 
@@ -436,10 +456,20 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
 
                 if (frmClass.ShowDialog() != DialogResult.No)
                 {
-                    isFist = 1;
-                    GetClassInfo();
-                    GetMenuInfo("F");
-                    isFist = 0;
+                    try
+                    {
+                        isFist = 1;
+                        GetClassInfo();
+                        GetMenuInfo("F");
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "系统错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    finally
+                    {
+                        isFist = 0;
+                    }
                 }
             }
         }
@@ -468,15 +498,25 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                 {
                     // Removes the class together with its direct sub-classes. Rows in TBMenuList
                     // are not changed by this statement.
-                    @SQLCommand = "DELETE FROM TBMenuClass WHERE ClassID=" + strMenuClass
-                        +" or ParentID=" + strMenuClass;
-                    SqlHelper.ExecuteNonQuery(System.Data.CommandType.Text, @SQLCommand);
+                    try
+                    {
+                        @SQLCommand = "DELETE FROM TBMenuClass WHERE ClassID=" + strMenuClass
+                            +" or ParentID=" + strMenuClass;
+                        SqlHelper.ExecuteNonQuery(System.Data.CommandType.Text, @SQLCommand);
 
-                    ShowMessge(3, "商品分类信息删除成功！");
-                    isFist = 1;
-                    GetClassInfo();
-                    GetMenuInfo("F");
-                    isFist = 0;
+                        ShowMessge(3, "商品分类信息删除成功！");
+                        isFist = 1;
+                        GetClassInfo();
+                        GetMenuInfo("F");
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "系统错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    finally
+                    {
+                        isFist = 0;
+                    }
                 }
             }
         }
