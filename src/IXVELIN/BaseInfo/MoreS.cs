@@ -280,6 +280,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         {
             byte[] array = new byte[2];
             array = System.Text.Encoding.Default.GetBytes(c);
+            if (array.Length < 2) return "*";
             int i = array[0] * 256 + array[1];
 
             if (i == 0xE4BD) return "H";
