@@ -458,6 +458,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         {
             byte[] array = new byte[2];
             array = System.Text.Encoding.Default.GetBytes(c);
+            if (array.Length < 2) return "*";
             int i = array[0] * 256 + array[1];
 
             // These codes are special cases checked before the range table.
