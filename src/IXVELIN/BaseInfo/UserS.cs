@@ -545,7 +545,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         }
 
         /// <summary>
-        /// Clicking a parent copies its current check state to all of its children. A leaf click
+        /// Clicking a parent's checkbox copies its current check state to all of its children. A leaf click
         /// does nothing here. Ticking a child never changes its parent.
         /// </summary>
         private void tvPower_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
@@ -553,6 +553,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
             try
             {
                 if (e.Node.Nodes.Count == 0) return;
+                if (tvPower.HitTest(e.Location).Location != TreeViewHitTestLocations.StateImage) return;
                 if (e.Node.Checked)
                 {
                     for (int i = 0; i < e.Node.Nodes.Count; i++)
