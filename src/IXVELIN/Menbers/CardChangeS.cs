@@ -178,7 +178,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 
                 // An empty order id means a new card change: a Flag "8" row is inserted and a new
                 // order id is generated. A non-empty order id means an existing record is edited:
-                // its row is updated in place with Flag "7".
+                // its row is updated in place with Flag "8".
                 if (orderID_.Trim() == "")
                 {
                     //判断是否存在当前卡上
@@ -196,11 +196,11 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                           DateTime.Now.ToString("yyyyMM") + "'";
                     // MAX over no rows returns a single NULL row, which becomes an empty string
                     // here; that is what makes the "0001" branch run.
-                    orderID_ = SqlHelper.ExecuteScalar(CommandType.Text, sql).ToString();
-                    if (orderID_.Trim() == "")
+                    string newOrderID = SqlHelper.ExecuteScalar(CommandType.Text, sql).ToString();
+                    if (newOrderID.Trim() == "")
                     {
                         // This is the first change for this member at this shop in this month.
-                        orderID_ = shopID + DateTime.Now.ToString("yyyyMM") + "0001";
+                        newOrderID = shopID + DateTime.Now.ToString("yyyyMM") + "0001";
                     }
                     else
                     {
@@ -210,7 +210,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                         // ending in 9999 makes "10000", which is five digits and breaks the
                         // fixed-width layout; a non-numeric tail throws and is reported by the
                         // catch below.
-                        orderID_ = shopID + DateTime.Now.ToString("yyyyMM") + (Convert.ToInt32(Convert.ToInt32(orderID_.Substring(orderID_.Length - 4)) + 1)).ToString("0000");
+                        newOrderID = shopID + DateTime.Now.ToString("yyyyMM") + (Convert.ToInt32(Convert.ToInt32(newOrderID.Substring(newOrderID.Length - 4)) + 1)).ToString("0000");
                     }
 
 
@@ -220,7 +220,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                     //会员ID
                     parameters[0] = new SQLiteParameter("@MenberID", txtMenberID.Text);
                     //订单ID
-                    parameters[1] = new SQLiteParameter("@OrderID", orderID_);
+                    parameters[1] = new SQLiteParameter("@OrderID", newOrderID);
                     //会员卡号
                     parameters[2] = new SQLiteParameter("@CardID", txtCardID0.Text);
                     //门店名称
@@ -299,6 +299,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                     sql += "VALUES";
                     sql += "(@MenberID,@OrderID,@CardID,@ShopName,@Flag,@AmountInOut,@AmountService,@InputID,@AmountConsum,@AmountMoney,@AmountPoint,@GoodsID,@GoodsNum,@MinusPoint,@MenberIDMobile,@CardIDMobile,@AmountMobile,@AmountBalance,@PointBalance,@NewCardID,@InDate,@InUser,@UserName0,@UserName1,@DownDate)";
                     SqlHelper.ExecuteNonQuery(CommandType.Text, sql, parameters);
+                    orderID_ = newOrderID;
 
                     // The member moves onto the new card only after the business row is written.
                     // The two statements are separate, so a failure here leaves a business row
@@ -321,7 +322,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                     //门店名称
                     parameters[3] = new SQLiteParameter("@ShopName", shopName);
                     //业务标识
-                    parameters[4] = new SQLiteParameter("@Flag", "7");
+                    parameters[4] = new SQLiteParameter("@Flag", "8");
                     //收付金额
                     parameters[5] = new SQLiteParameter("@AmountInOut", "0");
                     //服务费
