@@ -306,7 +306,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                 parm[15] = new SQLiteParameter("@CardIDMobile", txtCardID.Text);
                 parm[16] = new SQLiteParameter("@AmountMobile", txtInAmount.Text);
                 strSql = "SELECT Point,Amount FROM TBMenberInfo WHERE CardID=@CardID";
-                dt = SqlHelper.ExecuteTables(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@CardID", txtInCardID.Text) });
+                dt = SqlHelper.ExecuteTables(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@CardID", txtInCardID.Text.Trim()) });
                 if (dt.Rows.Count == 0)
                 {
                     // If the card row is not found, the recorded balance falls back to the
