@@ -788,14 +788,22 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             // The server is sent the balance after the grant. AccessMessage then re-reads Point
             // and adds txtPoint again for the local ledger, so the local result is the old balance
             // plus one grant.
-            dPOINT += Convert.ToDecimal(txtPoint.Text);
+            try
+            {
+                dPOINT += Convert.ToDecimal(txtPoint.Text);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "系统错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             //判断是否有网络
             if (ParamInfo.PING_YN == "1")
             {
                 GlovalFunction gf = new GlovalFunction();
                 // txtPoint.Text is passed as the points used, and its value must parse as a
-                // decimal. A non-numeric entry throws at Convert.ToDecimal above before the server
-                // is reached.
+                // decimal. A non-numeric entry is reported at Convert.ToDecimal above before the
+                // server is reached.
                 string msg = gf.AddServerConsum(m_PhoneNumber, txtPoint.Text, "0", dPOINT.ToString(), "赠送积分");
                 // A server error stops the grant before any local write.
                 if (msg != "")
