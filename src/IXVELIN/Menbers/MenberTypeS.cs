@@ -390,7 +390,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 				{
 					txtName0.Text = "";
 					txtName1.Text = "";
-					txtIsPoint.Text = "1";
+					txtIsPoint.Text = "0";
 					txtIsPoint.Enabled = false;
 					txtDefaultPoint.Text = "1";
 					txtDefaultPoint.Enabled = false;
@@ -432,9 +432,8 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 							chkIsPoint.Checked = true;
 						}
 						// IsDiscount also works as both flag and reference: "0" means no discount,
-						// and any other value is the DiscountID saved from cmbIsDiscount. Only the
-						// checkbox and the enabled state are restored here, and the combo keeps
-						// whichever row it selected after binding.
+						// and any other value is the DiscountID saved from cmbIsDiscount. The
+						// checkbox, the enabled state and the selected scheme are restored here.
 						if(dt.Rows[0]["IsDiscount"].ToString() == "0")
 						{
 							cmbIsDiscount.Enabled = false;
@@ -443,6 +442,13 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
 						}
 						else
 						{
+							// SelectedValue matches only a value of the bound column's type (DiscountID is Int64).
+							// A scheme deleted since leaves no row selected, so the first one is shown instead.
+							cmbIsDiscount.SelectedValue = Convert.ToInt64(dt.Rows[0]["IsDiscount"]);
+							if(cmbIsDiscount.SelectedIndex < 0 && cmbIsDiscount.Items.Count > 0)
+							{
+								cmbIsDiscount.SelectedIndex = 0;
+							}
 							cmbIsDiscount.Enabled = true;
 							chkIsDiscount.Checked = true;
 							btnIsDiscount.Enabled = true;
