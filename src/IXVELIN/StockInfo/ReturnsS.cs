@@ -792,6 +792,30 @@ namespace TortaVo.RENRONIX.IXVELIN.StockInfo
 
         private void gvGoods1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            try
+            {
+                if (flag != 0 || e.RowIndex < 0 || e.ColumnIndex < 0)
+                {
+                    return;
+                }
+                string colName = gvGoods1.Columns[e.ColumnIndex].Name;
+                if (colName != "CPrice0" && colName != "Amount")
+                {
+                    return;
+                }
+                DataGridViewRow row = gvGoods1.Rows[e.RowIndex];
+                row.Cells["Price"].Value = Convert.ToDecimal(Convert.ToDecimal(row.Cells["CPrice0"].Value) * Convert.ToDecimal(row.Cells["Amount"].Value)).ToString("0.0");
+                decimal cost = 0;
+                for (int i = 0; i < gvGoods1.Rows.Count; i++)
+                {
+                    cost += Convert.ToDecimal(gvGoods1.Rows[i].Cells["Price"].Value);
+                }
+                txtReceivables.Text = cost.ToString("0.0");
+            }
+            catch (System.Exception ex)
+            {
+                MessageBox.Show(ex.Message, "系统错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
         }
 
