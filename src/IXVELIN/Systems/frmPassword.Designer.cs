@@ -47,6 +47,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Systems
             this.txtPW2.Name = "txtPW2";
             this.txtPW2.Size = new System.Drawing.Size(155, 21);
             this.txtPW2.TabIndex = 161;
+            this.txtPW2.UseSystemPasswordChar = true;
             this.txtPW2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtPW2_KeyPress);
             // 
             // lbPW2
@@ -65,6 +66,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Systems
             this.txtPW1.Name = "txtPW1";
             this.txtPW1.Size = new System.Drawing.Size(155, 21);
             this.txtPW1.TabIndex = 159;
+            this.txtPW1.UseSystemPasswordChar = true;
             this.txtPW1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtPW1_KeyPress);
             // 
             // lbPW1
