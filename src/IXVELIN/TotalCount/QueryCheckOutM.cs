@@ -235,13 +235,13 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
             }
             else if (lb.Name == "lbMonth2")
             {
-                this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-01 01:00:00"));
+                this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-01 00:00:00"));
                 this.dtDate2.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd 23:00:00"));
                 GetConsumMain();
             }
             else if (lb.Name == "lbMonth3")
             {
-                this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.AddMonths(-1).ToString("yyyy-MM-01 01:00:00"));
+                this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.AddMonths(-1).ToString("yyyy-MM-01 00:00:00"));
                 // Hour 23 of the first of this month, minus one day, gives hour 23 of the last day
                 // of the previous month, whatever that month's length.
                 this.dtDate2.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-01 23:00:00")).AddDays(-1);
