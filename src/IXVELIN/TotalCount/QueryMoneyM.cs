@@ -1056,12 +1056,12 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
                     GetConsumMain();
                     break;
                 case "lbMonth2":
-                    this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM" + "-01" + " 01:00:00"));
+                    this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM" + "-01" + " 00:00:00"));
                     this.dtDate2.Value = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd 23:00:00"));
                     GetConsumMain();
                     break;
                 case "lbMonth3":
-                    this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.AddMonths(-1).ToString("yyyy-MM" + "-01" + " 01:00:00"));
+                    this.dtDate1.Value = Convert.ToDateTime(DateTime.Now.AddMonths(-1).ToString("yyyy-MM" + "-01" + " 00:00:00"));
                     // The end is 23:00 on the first of this month minus one day, which is the last
                     // day of the previous month whatever its length.
                     this.dtDate2.Value = Convert.ToDateTime(Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM" + "-01" + " 23:00:00")).AddDays(-1));
