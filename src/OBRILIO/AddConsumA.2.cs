@@ -124,8 +124,8 @@ namespace TortaVo.RENRONIX.OBRILIO
         //选中某张单据
         private void gvMain_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            // Header clicks give RowIndex -1, so they are ignored.
-            if (e.RowIndex < 0) return;
+            // Header clicks give RowIndex or ColumnIndex -1, so they are ignored.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (this.gvMain.Columns[e.ColumnIndex].Name == "IsSettle")
             {
                 if (this.gvMain.Rows[e.RowIndex].Cells["IsSettle"].Value.ToString() == "已结账")
