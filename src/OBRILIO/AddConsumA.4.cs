@@ -21,6 +21,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 return;
             }
+            if (gvConsum.CurrentCell != null && gvConsum.CurrentRow != gvConsum.SelectedRows[0])
+            {
+                gvConsum.CurrentCell = gvConsum.SelectedRows[0].Cells[gvConsum.CurrentCell.ColumnIndex];
+            }
             if (gvConsum.SelectedRows[0].Cells["InFlag"].Value.ToString() == "0")
             {
                 if (new AddMemoS("1", gvConsum.SelectedRows[0].Cells["Counts"].Value.ToString()).ShowDialog() == DialogResult.OK)
@@ -92,7 +96,6 @@ namespace TortaVo.RENRONIX.OBRILIO
                             }
                             dt2.Rows.RemoveAt(0);
                         }
-                        else
                         {
 
                             DsReport.AddConsumDataTable dtp = new DsReport.AddConsumDataTable();
