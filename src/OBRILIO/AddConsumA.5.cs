@@ -123,7 +123,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                         // Each shift's window runs from its own start today to the next shift's
                         // start on the following day. The last shift wraps round to the first one.
                         // Windows can overlap, and the loop does not stop, so the last matching
-                        // shift in StartTime order wins.
+                        // shift in StartTime order wins. A time before every start today falls
+                        // to the last shift.
+                        parameters[10] = new SQLiteParameter("@StrOrderID", dt.Rows[dt.Rows.Count - 1]["OrderID"].ToString());
                         for (int j = 0; j < dt.Rows.Count; j++)
                         {
                             if (j == dt.Rows.Count - 1)
@@ -247,8 +249,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         // ISROUNDING 1 rounds up, 2 rounds down and 3 rounds to the nearest whole
                         // unit. Any other value keeps the exact amount. Take sum 100 and discount
                         // 16.4, giving 83.6: mode 1 yields 84, mode 2 yields 83, and mode 3 yields
-                        // 84. Mode 3 uses Decimal.Round's default banker's rounding, so 56.5
-                        // becomes 56.
+                        // 84. Mode 3 rounds halves away from zero, so 56.5 becomes 57.
                         sTotal = Decimal.Ceiling(Convert.ToDecimal(sum) - Convert.ToDecimal(parameters[17].Value.ToString()));
                     }
                     else if (ParamInfo.ISROUNDING == "2")
@@ -257,7 +258,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else if (ParamInfo.ISROUNDING == "3")
                     {
-                        sTotal = Decimal.Round(Convert.ToDecimal(sum) - Convert.ToDecimal(parameters[17].Value.ToString()), 0);
+                        sTotal = Decimal.Round(Convert.ToDecimal(sum) - Convert.ToDecimal(parameters[17].Value.ToString()), 0, MidpointRounding.AwayFromZero);
                     }
                     else
                     {
@@ -461,6 +462,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else
                     {
+                        parameters[10] = new SQLiteParameter("@StrOrderID", dt.Rows[dt.Rows.Count - 1]["OrderID"].ToString());
                         for (int j = 0; j < dt.Rows.Count; j++)
                         {
                             if (j == dt.Rows.Count - 1)
