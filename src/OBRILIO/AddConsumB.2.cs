@@ -465,7 +465,8 @@ namespace TortaVo.RENRONIX.OBRILIO
 		{
 			{
 				pnlNum.Visible = false;
-				txtMenu.Text = gvList.CurrentRow.Cells["MenuName0"].Value.ToString();
+				if (gvList.CurrentRow != null)
+					txtMenu.Text = gvList.CurrentRow.Cells["MenuName0"].Value.ToString();
 				txtID.Focus();
 				txtID.Select(0, txtID.Text.Length);
 			}
@@ -498,7 +499,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 				}
 				else if (e.KeyValue == 40)//下箭头
 				{
-					if (gvList.Rows.Count > gvList.SelectedRows[0].Index + 1)
+					if (gvList.SelectedRows.Count > 0 && gvList.Rows.Count > gvList.SelectedRows[0].Index + 1)
 					{
 						gvList.Rows[gvList.SelectedRows[0].Index + 1].Selected = true;
 						txtMenu.Text = gvList.SelectedRows[0].Cells["MenuName0"].Value.ToString();
