@@ -15,6 +15,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 return;
             }
+            if (gvConsum.CurrentCell != null && gvConsum.CurrentRow != gvConsum.SelectedRows[0])
+            {
+                gvConsum.CurrentCell = gvConsum.SelectedRows[0].Cells[gvConsum.CurrentCell.ColumnIndex];
+            }
 
             if (gvConsum.SelectedRows[0].Cells["InFlag"].Value.ToString() == "0")  //退菜功能--买回来的
             {
@@ -106,7 +110,6 @@ namespace TortaVo.RENRONIX.OBRILIO
                             dt.Rows.RemoveAt(0);
                         }
                         #endregion
-                        else
                         {
                             #region 单菜消单
                             DsReport.AddConsumDataTable dt1 = new DsReport.AddConsumDataTable();
