@@ -126,13 +126,15 @@ namespace TortaVo.RENRONIX.OBRILIO
                     // Shifts are checked in StartTime order. A shift matches when the time is at
                     // or after its start today and before the next shift's start tomorrow. The
                     // loop never breaks, so the last matching shift wins. The last shift wraps
-                    // around to the first shift's start.
+                    // around to the first shift's start, and also takes times before the first
+                    // shift's start today.
                     for (int i = 0; i < orderTable.Rows.Count; i++)
                     {
                         if (i == orderTable.Rows.Count - 1)
                         {
                             if (Convert.ToDateTime(time.ToString("yyyy-MM-dd ") + orderTable.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" + orderTable.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00")
-                                <= time && time < Convert.ToDateTime(time.AddDays(1).ToString("yyyy-MM-dd ") + orderTable.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + orderTable.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                <= time && time < Convert.ToDateTime(time.AddDays(1).ToString("yyyy-MM-dd ") + orderTable.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + orderTable.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")
+                                || time < Convert.ToDateTime(time.ToString("yyyy-MM-dd ") + orderTable.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + orderTable.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 parameters[10] = new SQLiteParameter("@StrOrderID", orderTable.Rows[i]["OrderID"].ToString());
                             }
@@ -244,8 +246,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 parameters[29] = new SQLiteParameter("@ICCardNO", "");
                 // ISROUNDING sets how the amount due (total minus discount) is rounded to whole
                 // units: 1 rounds up, 2 rounds down, and 3 rounds to the nearest. Any other value
-                // keeps the decimals. For example, 37.4 becomes 38, 37 or 37. decimal.Round uses
-                // banker's rounding, so 12.5 becomes 12.
+                // keeps the decimals. For example, 37.4 becomes 38, 37 or 37. Halves round away
+                // from zero, so 12.5 becomes 13.
                 if (ParamInfo.ISROUNDING == "1")
                 {
                     RoundingAmount = decimal.Ceiling(Convert.ToDecimal(m_ConsumPrice) - Convert.ToDecimal(parameters[17].Value.ToString()));
@@ -257,7 +259,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    RoundingAmount = decimal.Round(Convert.ToDecimal(m_ConsumPrice) - Convert.ToDecimal(parameters[17].Value.ToString()), 0);
+                    RoundingAmount = decimal.Round(Convert.ToDecimal(m_ConsumPrice) - Convert.ToDecimal(parameters[17].Value.ToString()), 0, MidpointRounding.AwayFromZero);
 
                 }
                 else
@@ -290,8 +292,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 parameters[40] = new SQLiteParameter("@EndUserID", ParamInfo.USER_ID);
                 parameters[41] = new SQLiteParameter("@EndPlaceID", ParamInfo.PLACE_ID);
                 parameters[42] = new SQLiteParameter("@EndCounterID", ParamInfo.COUNTER_ID);
-                // This reads the shift chosen above. If no shift matched, the slot is still null
-                // and reading it throws.
+                // This reads the shift chosen above.
                 parameters[43] = new SQLiteParameter("@EndOrderID", parameters[10].Value.ToString());
 
                 parameters[44] = new SQLiteParameter("Invoice", "0");
