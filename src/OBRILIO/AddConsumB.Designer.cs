@@ -516,7 +516,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             decimal deGz = 0;
             if (txtPriceF.Text.Trim() != "")
             {
-                deGz = Convert.ToDecimal(txtPriceF.Text);
+                decimal.TryParse(txtPriceF.Text, out deGz);
             }
             txtPriceL.Text = Convert.ToDecimal(deGz + Convert.ToDecimal(txtYajin.Text) - Convert.ToDecimal(txtPriceY.Text)).ToString("0.0");
         }
