@@ -146,8 +146,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 pnlNum.Visible = false;
                 txtTable.Text = id_;
-                // Must be set before any control is bound. Line 155 clears it only after every
-                // load step has finished.
+                // Must be set before any control is bound. It is cleared when the load ends,
+                // even if a step fails.
                 strFlag = 1;
                 btnMemo.Tag = "";
                 GetConsumMain();
@@ -176,6 +176,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                strFlag = 0;
             }
         }
 
@@ -225,7 +229,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 return;
             }
-            else if (gvMain.Columns[e.ColumnIndex].Name == "DelMenu")
+            else if (e.ColumnIndex >= 0 && gvMain.Columns[e.ColumnIndex].Name == "DelMenu")
             {
                 if (MessageBox.Show("您确定要删除此单据的开单信息吗？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
