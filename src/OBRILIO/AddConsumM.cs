@@ -870,7 +870,8 @@ namespace TortaVo.RENRONIX.OBRILIO
         private void gvList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             pnlNum.Visible = false;
-            txtMenu.Text = gvList.CurrentRow.Cells["MenuName0"].Value.ToString();
+            if (gvList.CurrentRow != null)
+                txtMenu.Text = gvList.CurrentRow.Cells["MenuName0"].Value.ToString();
             txtID.Focus();
             txtID.Select(0, txtNum.Text.Length);
         }
@@ -911,7 +912,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (e.KeyValue == 40)
                 {
-                    if (gvList.Rows.Count > gvList.SelectedRows[0].Index + 1)
+                    if (gvList.SelectedRows.Count > 0 && gvList.Rows.Count > gvList.SelectedRows[0].Index + 1)
                     {
                         gvList.Rows[gvList.SelectedRows[0].Index + 1].Selected = true;
                         txtMenu.Text = gvList.SelectedRows[0].Cells["MenuName0"].Value.ToString();
@@ -1361,9 +1362,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 {
                                     // The window compares MMdd as inclusive integers, so 0315 to
                                     // 0410 covers 0402. A window whose start is later than its
-                                    // end, such as 1220 to 0105, matches no day. The check uses
-                                    // the local clock, not server time.
-                                    if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                                    // end, such as 1220 to 0105, runs across the year end. The
+                                    // check uses the local clock, not server time.
+                                    if (Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())
+                                        ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                                        : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())))
                                     {
                                         return zprice;
                                     }
@@ -2412,6 +2415,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             TreeNode tnCur;
             // Expects the selected node to be a dish one or two levels below a root. The root
             // holding it stays open and every other root collapses.
+            if (tvClass.SelectedNode == null || tvClass.SelectedNode.Parent == null)
+            {
+                return;
+            }
             if (tvClass.SelectedNode.Parent.Parent == null)
             {
                 tnCur = tvClass.SelectedNode.Parent;
@@ -2570,7 +2577,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                         }
                         else if (dt.Rows[0]["DiscountFlag"].ToString() == "2")
                         {
-                            if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                            if (Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())
+                                ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                                : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())))
                             {
                                 for (i = 0; i < dtConsum.Rows.Count; i++)
                                 {
@@ -2643,8 +2652,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                             }
                             else
                             {
-                                // Only lines with IsDiscount "1" that have a range row for their
-                                // class are recalculated in this branch.
+                                // Lines start at list price; only lines with IsDiscount "1" that
+                                // have a range row for their class are discounted in this branch.
+                                dtConsum.Rows[i]["ZPrice"] = dtConsum.Rows[i]["SPrice"].ToString();
+                                dtConsum.Rows[i]["Price"] = Convert.ToDecimal(Convert.ToDecimal(dtConsum.Rows[i]["SPrice"].ToString()) * Convert.ToDecimal(dtConsum.Rows[i]["Counts"].ToString())).ToString("0");
                                 if (dtConsum.Rows[i]["IsDiscount"].ToString() == "1")
                                 {
                                     dr1 = dt3.Select("ClassID=" + dtConsum.Rows[i]["ClassID"].ToString());
@@ -2652,16 +2663,16 @@ namespace TortaVo.RENRONIX.OBRILIO
                                     {
                                         dtConsum.Rows[i]["ZPrice"] = Convert.ToDecimal(Convert.ToDecimal(dtConsum.Rows[i]["SPrice"].ToString()) * Convert.ToDecimal(dr1[0]["DiscountValue"].ToString())).ToString("0");
                                         dtConsum.Rows[i]["Price"] = Convert.ToDecimal(Convert.ToDecimal(dtConsum.Rows[i]["ZPrice"].ToString()) * Convert.ToDecimal(dtConsum.Rows[i]["Counts"].ToString())).ToString("0");
-                                        txtPriceX.Text = Convert.ToDecimal(Convert.ToDecimal(txtPriceX.Text) + Convert.ToDecimal(dtConsum.Rows[i]["Price"])).ToString("0.0");
-                                        if (txtPriceS.Text.Trim() != "")
-                                        {
-                                            txtPriceF.Text = Convert.ToDecimal(Convert.ToDecimal(txtPriceX.Text) + Convert.ToDecimal(txtPriceS.Text)).ToString("0.0");
-                                        }
-                                        else
-                                        {
-                                            txtPriceF.Text = txtPriceX.Text;
-                                        }
                                     }
+                                }
+                                txtPriceX.Text = Convert.ToDecimal(Convert.ToDecimal(txtPriceX.Text) + Convert.ToDecimal(dtConsum.Rows[i]["Price"])).ToString("0.0");
+                                if (txtPriceS.Text.Trim() != "")
+                                {
+                                    txtPriceF.Text = Convert.ToDecimal(Convert.ToDecimal(txtPriceX.Text) + Convert.ToDecimal(txtPriceS.Text)).ToString("0.0");
+                                }
+                                else
+                                {
+                                    txtPriceF.Text = txtPriceX.Text;
                                 }
                             }
                         }
@@ -2834,6 +2845,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 param[10] = new SQLiteParameter("@StrOrderID", dt1.Rows[i]["OrderID"].ToString());
                             }
                         }
+                    }
+                    // Before the first shift's start, the sale still belongs to the last shift.
+                    if (param[10] == null)
+                    {
+                        param[10] = new SQLiteParameter("@StrOrderID", dt1.Rows[dt1.Rows.Count - 1]["OrderID"].ToString());
                     }
                 }
                 //GroupID
