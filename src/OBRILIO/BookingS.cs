@@ -1133,10 +1133,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             if (e.Control is DataGridViewTextBoxEditingControl)
             {
                 // Column index counts the grid's columns in order (MenuName, Counts, Price, ...).
-                if (((DataGridView)sender).CurrentCell.ColumnIndex == 2)//数字
+                if (((DataGridView)sender).CurrentCell.ColumnIndex == 1)//数字
                 {
                     // Copies the style of the hidden textBox1 and adds or removes ES_NUMBER, so
-                    // the grid's shared editing control takes digits only in column index 2 and
+                    // the grid's shared editing control takes digits only in column index 1 and
                     // any text elsewhere. The editing control is reused across cells, so the flag
                     // has to be cleared again for the other columns.
                     SetWindowLong(e.Control.Handle, GWL_STYLE, GetWindowLong(textBox1.Handle, GWL_STYLE) | ES_NUMBER);
@@ -1154,9 +1154,9 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 if (e.RowIndex < 0)
                     return;
-                // Double-clicks on columns 2 and 4 are ignored; any other cell removes the whole
+                // Double-clicks on columns 1 and 3 are ignored; any other cell removes the whole
                 // line for that dish.
-                if (e.ColumnIndex == 2 ||e.ColumnIndex==4)
+                if (e.ColumnIndex == 1 ||e.ColumnIndex==3)
                     return;
                 DataRow[] r = TB_MENU.Select("MenuID='" + gvMenu.CurrentRow.Cells["MenuID"].Value.ToString() + "'");
                 if (r.Length == 0)
