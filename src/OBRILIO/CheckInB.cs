@@ -222,16 +222,20 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Shift windows are ordered by StartTime. Each window runs from its
                             // start on today's date up to the next row's start on tomorrow's date,
-                            // and the last row wraps to the first row's start. With several rows,
-                            // a later matching window overwrites StrOrderID.
+                            // and the last row wraps to the first row's start; it also takes
+                            // times before the first row's start today. With several rows, a
+                            // later matching window overwrites StrOrderID.
                             for (int i = 0; i < dtOrder.Rows.Count; i++)
                             {
                                 if (i == dtOrder.Rows.Count - 1)
                                 {
-                                    if (Convert.ToDateTime(dt.ToString("yyyy-MM-dd ")
+                                    if ((Convert.ToDateTime(dt.ToString("yyyy-MM-dd ")
                                         + dtOrder.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":"
                                         + dtOrder.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= dt
                                         && dt < Convert.ToDateTime(dt.AddDays(1).ToString("yyyy-MM-dd ")
+                                            + dtOrder.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":"
+                                            + dtOrder.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                        || dt < Convert.ToDateTime(dt.ToString("yyyy-MM-dd ")
                                             + dtOrder.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":"
                                             + dtOrder.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
@@ -389,9 +393,9 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                             SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr_, jopar);
 
-                            // Ticket lines are collected only while j is 0, so the booked dishes
+                            // Ticket lines are collected only for the first checked table, so the booked dishes
                             // appear once on the tickets however many tables are opened.
-                            if (j == 0)
+                            if (newID == GroupID)
                             {
                                 DataRow newRow = dtConsum.NewRow();
                                 newRow["PlaceID"] = outPlaceID;
@@ -413,7 +417,8 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                                 for (int k = 0; k < dtCompo.Rows.Count; k++)
                                 {
-                                    if (j == 0)
+                                    compPlaceID = dtCompo.Rows[k]["PlaceID"].ToString().Split(',').Length > 1 ? ParamInfo.PLACE_ID : dtCompo.Rows[k]["PlaceID"].ToString().Split(',')[0];
+                                    if (newID == GroupID)
                                     {
                                         DataRow newRow = dtConsum.NewRow();
 
