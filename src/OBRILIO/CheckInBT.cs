@@ -287,11 +287,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                             // Shifts are sorted by start time. A shift matches when today's start
                             // time is at or before now and now is before the next shift's start
                             // time on the following day. The last shift wraps to the first shift's
-                            // start time tomorrow.
+                            // start time tomorrow and also takes times before the first shift's
+                            // start today.
                             for (int j = 0; j < dtOrder.Rows.Count; j++)
                             {
-                                // If no shift matches, slot 10 stays null, and the null entry is
-                                // passed into the insert unchanged.
                                 if (j == dtOrder.Rows.Count - 1)
                                 {
                                     // StartTime is read as HHmm: characters 0-1 give the hour and
@@ -299,6 +298,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                     if (Convert.ToDateTime(now.ToString("yyyy-MM-dd ") + dtOrder.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":"
                                         + dtOrder.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= now &&
                                         now < Convert.ToDateTime(now.AddDays(1).ToString("yyyy-MM-dd ") + dtOrder.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":"
+                                        + dtOrder.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00") ||
+                                        now < Convert.ToDateTime(now.ToString("yyyy-MM-dd ") + dtOrder.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":"
                                         + dtOrder.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         parm[10] = new SQLiteParameter("@StrOrderID", dtOrder.Rows[j]["OrderID"].ToString());
@@ -421,7 +422,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                             SqlHelper.ExecuteNonQuery(CommandType.Text,sql_, parm1);
 
                             //Get print msg
-                            if (i == 0)
+                            if (inputID == groupID)
                             {
                                 DataRow drPrintMsg = dtPrintMsg.NewRow();
                                 drPrintMsg["PlaceID"] = placeID;
@@ -436,8 +437,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                             if (dt1.Rows[0]["IsCompo"].ToString() == "1")
                             {
                                 // This holds the place of the component handled most recently. It
-                                // is set only inside the i == 0 branch, so for later tables it
-                                // keeps the value left from the first pass.
+                                // is set for each component before its print row and stock are
+                                // handled.
                                 string ReplacePlaceID = "";
 
                                 sql_ = "SELECT A.SubMenuID SubMenuID,A.Nums Nums,B.MenuName0 MenuName,B.PlaceID PlaceID,B.IsStock IsStock,C.UnitName0 UnitName " +
@@ -451,7 +452,9 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                                 for (int composeIndex = 0; composeIndex < dtCompose.Rows.Count; composeIndex++)
                                 {
-                                    if (i == 0)
+                                    ReplacePlaceID = dtCompose.Rows[composeIndex]["PlaceID"].ToString().Split(',').Length > 1
+                                        ? ParamInfo.PLACE_ID : dtCompose.Rows[composeIndex]["PlaceID"].ToString().Split(',')[0];
+                                    if (inputID == groupID)
                                     {
                                         DataRow drPrintMsg = dtPrintMsg.NewRow();
                                         if (dtCompose.Rows[composeIndex]["PlaceID"].ToString().Split(',').Length > 1)
