@@ -290,7 +290,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
                     // Each period runs from its own start today until the next period's start on
                     // the following day. When several windows match, the later row overwrites the
-                    // earlier one.
+                    // earlier one. Before the first period's start, the last period is kept.
+                    arr[10] = new SQLiteParameter("@StrOrderID", dtOrderList.Rows[dtOrderList.Rows.Count - 1]["OrderID"].ToString());
                     for (int i = 0; i < dtOrderList.Rows.Count; i++)
                     {
                         //最后一个餐别
