@@ -227,7 +227,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
                     // A shift matches when its start today is at or before now and the next
                     // shift's start tomorrow is after now; later matching rows overwrite earlier
-                    // ones, so the last match wins. If none matches, slot 10 stays null.
+                    // ones, so the last match wins. If none matches, the last shift is used.
                     for (int i = 0; i < dtTmp.Rows.Count; i++)
                     {
                         if (i == dtTmp.Rows.Count - 1)
@@ -252,6 +252,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 }
                             }
                         }
+                    }
+                    if (ParmCheckin[10] == null)
+                    {
+                        ParmCheckin[10] = new SQLiteParameter("@StrOrderID", dtTmp.Rows[dtTmp.Rows.Count - 1]["OrderID"].ToString());
                     }
                 }
                 ParmCheckin[11] = new SQLiteParameter("@GroupID", "");
@@ -520,6 +524,18 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 }
                             }
                         }
+                    }
+                }
+                // Dishes not matched to a single consume place above are still written.
+                foreach (DataRow drLeft in dtConsum.Rows)
+                {
+                    if (drLeft["MenuType"].ToString().Trim() == "0" && drLeft["InputID"].ToString() != inputID)
+                    {
+                        ordernums++;
+                        drLeft["InputID"] = inputID;
+                        drLeft["OrderNo"] = ordernums.ToString();
+                        drLeft["BuyTime"] = inTime;
+                        InsertConsum(drLeft);
                     }
                 }
                 sql_ = "";
