@@ -144,7 +144,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
 
-                if (txtDisCount.Tag.ToString().Trim() != "")
+                else if (txtDisCount.Tag.ToString().Trim() != "")
                 {
                     GetDiscoutInfo(txtDisCount.Tag.ToString().Trim());
 
@@ -181,7 +181,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    txtPriceY.Text = (decimal.Round(Convert.ToDecimal(txtPriceY.Text), 0)).ToString("0.0");
+                    txtPriceY.Text = (decimal.Round(Convert.ToDecimal(txtPriceY.Text), 0, MidpointRounding.AwayFromZero)).ToString("0.0");
                 }
 
                 //调用找零
@@ -218,7 +218,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else if (dtType.Rows[0]["DiscountFlag"].ToString() == "2")
                     {
-                        if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dtType.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dtType.Rows[0]["EndDate"].ToString())) { return; }
+                        if (Convert.ToInt32(dtType.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(dtType.Rows[0]["EndDate"].ToString())
+                            ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dtType.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dtType.Rows[0]["EndDate"].ToString()))
+                            : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dtType.Rows[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dtType.Rows[0]["EndDate"].ToString()))) { return; }
                     }
                     else
                     {
@@ -493,7 +495,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }
 
-                if (txtZFCC.Text.Trim() == "" || Convert.ToDecimal(txtZFCC.Text.Trim()) == 0)
+                decimal zfccValue;
+                if (txtZFCC.Text.Trim() == "" || !decimal.TryParse(txtZFCC.Text.Trim(), out zfccValue) || zfccValue == 0)
                 {
                     ShowMessge(1, "请正确输入支付金额！");
                     lbMsgCC.Text = "请正确输入支付金额！";
