@@ -113,6 +113,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         if (txtDisCount.Tag.ToString().Trim() == "" || txtDisCount.Tag.ToString().Trim() == "0")
                         {
+                            par[7] = new SQLiteParameter("@DisCountCard", "");
                         }
                         else
                         {
@@ -415,8 +416,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // StartTime text is split into hour and minute, so it must be at least
                             // four characters in "HHmm" form.
-                            if (Convert.ToDateTime(today.ToString("yyyy-MM-dd ") + tb.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" + tb.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= today
+                            if ((Convert.ToDateTime(today.ToString("yyyy-MM-dd ") + tb.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" + tb.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= today
                                 && today < Convert.ToDateTime(today.AddDays(1).ToString("yyyy-MM-dd ") + tb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + tb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                || today < Convert.ToDateTime(today.ToString("yyyy-MM-dd ") + tb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + tb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 par[31] = new SQLiteParameter("@EndOrderID", tb.Rows[i]["OrderID"].ToString());
                             }
