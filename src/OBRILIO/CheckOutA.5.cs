@@ -259,11 +259,14 @@ namespace TortaVo.RENRONIX.OBRILIO
                         // the 1700 order.
                         if (i == dtOrder.Rows.Count - 1)
                         {
-                            // The date part comes from newTime, so a close at 03:00 sits before
-                            // today's 17:00 start and does not match the last order's span.
-                            if (Convert.ToDateTime(newTime.ToString("yyyy-MM-dd ") + dtOrder.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":"
+                            // The date part comes from newTime, so a close at 03:00, before
+                            // today's first order start, belongs to the last order's span that
+                            // began the previous day.
+                            if ((Convert.ToDateTime(newTime.ToString("yyyy-MM-dd ") + dtOrder.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":"
                                 + dtOrder.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= newTime
                                 && newTime < Convert.ToDateTime(newTime.AddDays(1).ToString("yyyy-MM-dd ")
+                                + dtOrder.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtOrder.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                || newTime < Convert.ToDateTime(newTime.ToString("yyyy-MM-dd ")
                                 + dtOrder.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtOrder.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 param[31] = new SQLiteParameter("@EndOrderID", dtOrder.Rows[i]["OrderID"].ToString());
@@ -400,7 +403,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
-                throw ex;
+                ShowMessge((int)MsgState.系统, ex.Message);
             }
         }
 
