@@ -326,7 +326,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Dates compare as integers with both bounds inclusive. For example, 5
                             // March is 305, which falls inside StrDate 301 and EndDate 331.
-                            if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dataRow1[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dataRow1[0]["EndDate"].ToString()))
+                            if (Convert.ToInt32(dataRow1[0]["StrDate"].ToString()) <= Convert.ToInt32(dataRow1[0]["EndDate"].ToString())
+                                ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dataRow1[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dataRow1[0]["EndDate"].ToString()))
+                                : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dataRow1[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dataRow1[0]["EndDate"].ToString())))
                             {
                                 txtSale.Text = "0.0";
                                 isValid = false;
@@ -396,9 +398,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    // Math.Round on decimal rounds halves to even, so 160.5 becomes 160.0 and
-                    // 161.5 becomes 162.0.
-                    txtPriceY.Text =Math.Round(Convert.ToDecimal(txtPriceY.Text) ).ToString("0.0");
+                    // Halves round away from zero, so 160.5 becomes 161.0 and 161.5 becomes 162.0.
+                    txtPriceY.Text =Math.Round(Convert.ToDecimal(txtPriceY.Text), MidpointRounding.AwayFromZero).ToString("0.0");
                 }
                 // Table rows are matched to grid rows by index, so this relies on the grid showing
                 // dataTable1 in its own order.
@@ -492,7 +493,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             decimal level = 0;
             if (txtPriceF.Text.Trim()!="")
             {
-               level= Convert.ToDecimal(txtPriceF.Text);
+               decimal.TryParse(txtPriceF.Text, out level);
             }
             txtPriceL.Text = Convert.ToDecimal(level + Convert.ToDecimal(txtCard.Text) + Convert.ToDecimal(txtCoupon.Text) + Convert.ToDecimal(txtBank.Text) + Convert.ToDecimal(txtGua.Text) + Convert.ToDecimal(txtSy.Text) - Convert.ToDecimal(txtPriceY.Text)).ToString("0.0");
         }
