@@ -138,7 +138,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         if (txtDisCount.Tag.ToString().Trim() == "" || txtDisCount.Tag.ToString().Trim() == "0")
                         {
-
+                            paraList[7] = new SQLiteParameter("@DisCountCard", "");
                         }
                         else
                         {
@@ -519,9 +519,12 @@ namespace TortaVo.RENRONIX.OBRILIO
                             // The last shift wraps past midnight. Its upper bound uses Rows[0]
                             // with tomorrow's date. Example: shifts start at 0600 and 1800, so
                             // 1800 today up to 0600 tomorrow belongs to the second shift.
-                            if (Convert.ToDateTime(dateTime.ToString("yyyy-MM-dd ") + dtTables.Rows[i]["StartTime"].ToString().Substring(0, 2)
+                            if ((Convert.ToDateTime(dateTime.ToString("yyyy-MM-dd ") + dtTables.Rows[i]["StartTime"].ToString().Substring(0, 2)
                                     + ":" + dtTables.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= dateTime
                                 && dateTime < Convert.ToDateTime(dateTime.AddDays(1).ToString("yyyy-MM-dd ")
+                                                                    + dtTables.Rows[0]["StartTime"].ToString().Substring(0, 2)
+                                                                    + ":" + dtTables.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                || dateTime < Convert.ToDateTime(dateTime.ToString("yyyy-MM-dd ")
                                                                     + dtTables.Rows[0]["StartTime"].ToString().Substring(0, 2)
                                                                     + ":" + dtTables.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
