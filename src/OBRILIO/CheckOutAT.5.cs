@@ -248,12 +248,15 @@ namespace TortaVo.RENRONIX.OBRILIO
                         if (i == dt.Rows.Count - 1)
                         {
                             // The last shift wraps past midnight. Its window runs from its own
-                            // start today to the first shift's start tomorrow. With shifts
+                            // start to the first shift's start on the next day, so times after
+                            // midnight but before the first start also take it. With shifts
                             // starting at "0800", "1600" and "2200", a checkout at 23:30 falls
                             // from 22:00 today to 08:00 tomorrow, so it takes the last OrderID.
-                            if (Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") + dt.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":"
+                            if ((Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") + dt.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":"
                                 + dt.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtTime
                                 && dtTime < Convert.ToDateTime(dtTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2)
+                                + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                || dtTime < Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2)
                                 + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 p[31] = new SQLiteParameter("@EndOrderID", dt.Rows[i]["OrderID"].ToString());
@@ -390,8 +393,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
-                // Errors are rethrown to the caller. Any writes already made are left in place.
-                throw ex;
+                // Errors are shown to the cashier. Any writes already made are left in place.
+                ShowMessge(1, ex.Message);
             }
 
         }
