@@ -334,6 +334,11 @@ namespace TortaVo.RENRONIX.OBRILIO
 
         private void button28_Click(object sender, EventArgs e)
         {
+            if (txt == null)
+            {
+                MessageBox.Show("请选择要输入信息的文本框！");
+                return;
+            }
             // Text that is empty or only whitespace is left unchanged.
             if (txt.Text.Trim() == "")
             {
@@ -344,6 +349,11 @@ namespace TortaVo.RENRONIX.OBRILIO
 
         private void button25_Click(object sender, EventArgs e)
         {
+            if (txt == null)
+            {
+                MessageBox.Show("请选择要输入信息的文本框！");
+                return;
+            }
             txt.Text = "";
         }
 
