@@ -208,6 +208,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else
                 {
+                    parameters[10] = new SQLiteParameter("@StrOrderID", dt.Rows[dt.Rows.Count - 1]["OrderID"].ToString());
                     // Shifts are sorted by start time. Each one runs from its own start to the
                     // next shift's start, and the last one runs until the first shift's start on
                     // the following day.
@@ -597,6 +598,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else
                 {
+                    parameters[43] = new SQLiteParameter("@EndOrderID", dt.Rows[dt.Rows.Count - 1]["OrderID"].ToString());
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         if (i == dt.Rows.Count - 1)
