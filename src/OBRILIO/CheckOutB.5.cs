@@ -221,9 +221,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // StartTime must hold at least four characters, HHmm. Substring throws
                             // on anything shorter.
-                            if (Convert.ToDateTime(WorkTime.ToString("yyyy-MM-dd ") + tableTmp.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" +
+                            if ((Convert.ToDateTime(WorkTime.ToString("yyyy-MM-dd ") + tableTmp.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" +
                                 tableTmp.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= WorkTime &&
                                     WorkTime < Convert.ToDateTime(WorkTime.AddDays(1).ToString("yyyy-MM-dd ") + tableTmp.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
+                                    tableTmp.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")) ||
+                                    WorkTime < Convert.ToDateTime(WorkTime.ToString("yyyy-MM-dd ") + tableTmp.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
                                     tableTmp.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 sqlParam[10] = new SQLiteParameter("@StrOrderID", tableTmp.Rows[i]["OrderID"].ToString());
@@ -357,9 +359,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         if (i == tableTmp.Rows.Count - 1)
                         {
-                            if (Convert.ToDateTime(WorkTime.ToString("yyyy-MM-dd ") + tableTmp.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" +
+                            if ((Convert.ToDateTime(WorkTime.ToString("yyyy-MM-dd ") + tableTmp.Rows[i]["StartTime"].ToString().Substring(0, 2) + ":" +
                                 tableTmp.Rows[i]["StartTime"].ToString().Substring(2, 2) + ":00") <= WorkTime &&
                                     WorkTime < Convert.ToDateTime(WorkTime.AddDays(1).ToString("yyyy-MM-dd ") + tableTmp.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
+                                    tableTmp.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")) ||
+                                    WorkTime < Convert.ToDateTime(WorkTime.ToString("yyyy-MM-dd ") + tableTmp.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
                                     tableTmp.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 sqlParam[43] = new SQLiteParameter("@EndOrderID", tableTmp.Rows[i]["OrderID"].ToString());
@@ -505,9 +509,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
-                // Errors go to the caller. Nothing here shows a message, unlike btnPrint_Click
-                // below.
-                throw ex;
+                // Errors are shown to the user, as in btnPrint_Click below.
+                ShowMessge(1, ex.Message.ToString());
             }
         }
 
