@@ -207,7 +207,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
                 //判断是否是会员折扣
-                if (txtDisCount.Tag.ToString().Trim() != "")
+                else if (txtDisCount.Tag.ToString().Trim() != "")
                 {
                     GetDiscoutInfo(txtDisCount.Tag.ToString().Trim());
                     if (ParamInfo.ISCOUPON == "0")
@@ -238,7 +238,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    txtPriceY.Text = Math.Round(Convert.ToDecimal(txtPriceY.Text), 0).ToString("0.0");
+                    txtPriceY.Text = Math.Round(Convert.ToDecimal(txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
                 ZhaoLing();
                 txtPriceF.Focus();
@@ -268,8 +268,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else if (dt.Rows[0]["DiscountFlag"].ToString() == "2")
                     {
-                        if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) ||
-                            Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())
+                        if (Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())
+                            ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) ||
+                               Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                            : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) &&
+                               Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
                             ) { return; }
                     }
                     else { return; }
@@ -538,7 +541,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txt.BackColor = Color.LightYellow;
                     return;
                 }
-                if (txtZFCC.Text.Trim() == "" || Convert.ToDecimal(txtZFCC.Text.Trim()) == 0)
+                decimal zfccValue;
+                if (txtZFCC.Text.Trim() == "" || !decimal.TryParse(txtZFCC.Text.Trim(), out zfccValue) || zfccValue == 0)
                 {
                     ShowMessge(1, "请正确输入支付金额！");
                     lbMsgCC.Text = "请正确输入支付金额！";
