@@ -228,13 +228,17 @@ namespace TortaVo.RENRONIX.OBRILIO
                         else
                         {
                             // For the other shifts, the window ends at the next shift's start on
-                            // the following day. If no window matches, @StrOrderID is left unset.
+                            // the following day. If no window matches, the last shift is used.
                             if (Convert.ToDateTime(dtmNow.ToString("yyyy-MM-dd ") + (dt.Rows[i]["StartTime"].ToString()).Substring(0, 2) + ":" + (dt.Rows[i]["StartTime"].ToString()).Substring(2, 2) + ":00") <= dtmNow
                                                             && (dtmNow < Convert.ToDateTime(dtmNow.AddDays(1).ToString("yyyy-MM-dd ") + (dt.Rows[i + 1]["StartTime"].ToString()).Substring(0, 2) + ":" + (dt.Rows[i + 1]["StartTime"].ToString()).Substring(2, 2) + ":00")))
                             {
                                 pmsOrderCheckIn[10] = new SQLiteParameter("@StrOrderID", dt.Rows[i]["OrderID"].ToString());
                             }
                         }
+                    }
+                    if (pmsOrderCheckIn[10] == null)
+                    {
+                        pmsOrderCheckIn[10] = new SQLiteParameter("@StrOrderID", dt.Rows[dt.Rows.Count - 1]["OrderID"].ToString());
                     }
                 }
 
@@ -635,6 +639,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 pmsOrderCheckIn[43] = new SQLiteParameter("@EndOrderID", dt.Rows[i]["OrderID"].ToString());
                             }
                         }
+                    }
+                    if (pmsOrderCheckIn[43] == null)
+                    {
+                        pmsOrderCheckIn[43] = new SQLiteParameter("@EndOrderID", dt.Rows[dt.Rows.Count - 1]["OrderID"].ToString());
                     }
                 }
 
