@@ -246,7 +246,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         if (n == dt.Rows.Count - 1)
                         {
-                            if (Convert.ToDateTime(dtSerTime.ToString("yyyy-MM-dd ") + dt.Rows[n]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[n]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtSerTime)
+                            if (Convert.ToDateTime(dtSerTime.ToString("yyyy-MM-dd ") + dt.Rows[n]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[n]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtSerTime || dtSerTime < Convert.ToDateTime(dtSerTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 if (dtSerTime < Convert.ToDateTime(dtSerTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                 {
@@ -388,7 +388,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         if (n == dt.Rows.Count - 1)
                         {
-                            if (Convert.ToDateTime(dtSerTime.ToString("yyyy-MM-dd ") + dt.Rows[n]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[n]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtSerTime)
+                            if (Convert.ToDateTime(dtSerTime.ToString("yyyy-MM-dd ") + dt.Rows[n]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[n]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtSerTime || dtSerTime < Convert.ToDateTime(dtSerTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                             {
                                 if (dtSerTime < Convert.ToDateTime(dtSerTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                 {
