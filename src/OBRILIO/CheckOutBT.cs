@@ -434,9 +434,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Date-range schemes compare month-and-day as a four-digit number, so
                             // StrDate and EndDate must be stored as MMdd. A range that wraps the
-                            // year end, such as 1220 to 0105, never matches, because no day is
-                            // both at least 1220 and at most 105.
-                            if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drDefault[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drDefault[0]["EndDate"].ToString()))
+                            // year end, such as 1220 to 0105, takes days from 1220 or up to 105.
+                            if (Convert.ToInt32(drDefault[0]["StrDate"].ToString()) <= Convert.ToInt32(drDefault[0]["EndDate"].ToString())
+                                ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drDefault[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drDefault[0]["EndDate"].ToString()))
+                                : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drDefault[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drDefault[0]["EndDate"].ToString())))
                             {
                                 this.txtSale.Text = "0.0";
                                 isInRange = false;
@@ -509,8 +510,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
                     // Rounding works on whole currency units only, and the result is still shown
                     // with one decimal. For example, 90.3 becomes 91.0 with ceiling, 90.0 with
-                    // floor, and 90.0 with Math.Round. Math.Round uses banker's rounding here, so
-                    // 90.5 becomes 90.0 and 91.5 becomes 92.0.
+                    // floor, and 90.0 with Math.Round. Math.Round rounds halves away from zero here, so
+                    // 90.5 becomes 91.0 and 91.5 becomes 92.0.
                     this.txtPriceY.Text = Math.Ceiling(Convert.ToDecimal(this.txtPriceY.Text)).ToString("0.0");
                 }
                 else if (ParamInfo.ISROUNDING == "2")
@@ -521,7 +522,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 else if (ParamInfo.ISROUNDING == "3")
                 {
                     //四舍五入
-                    this.txtPriceY.Text = Math.Round(Convert.ToDecimal(this.txtPriceY.Text), 0).ToString("0.0");
+                    this.txtPriceY.Text = Math.Round(Convert.ToDecimal(this.txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
 
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -609,7 +610,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             decimal txtF = 0;
             if (this.txtPriceF.Text.Trim() != "")
             {
-                txtF = Convert.ToDecimal(this.txtPriceF.Text);
+                decimal.TryParse(this.txtPriceF.Text, out txtF);
             }
             this.txtPriceL.Text = Convert.ToDecimal(txtF + Convert.ToDecimal(this.txtCard.Text) + Convert.ToDecimal(this.txtCoupon.Text) + Convert.ToDecimal(this.txtBank.Text) + Convert.ToDecimal(this.txtGua.Text) + Convert.ToDecimal(this.txtSy.Text) - Convert.ToDecimal(this.txtPriceY.Text)).ToString("0.0");
         }
