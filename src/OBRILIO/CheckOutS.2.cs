@@ -199,7 +199,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 "Counts,(SELECT UnitName" + ParamInfo.LANGUAGE_FLAG + " FROM TBUnit WHERE UnitID=TBConsumList.UnitID) UnitName,SPrice*Counts*CountFlag Price," +
                                 "(SELECT ItemText" + ParamInfo.LANGUAGE_FLAG + " ItemText FROM TBComboList WHERE ListName='BuyFlag' AND ItemValue=SUBSTR(BuyFlag,1,1)) BuyFlagName," +
                                 "(SELECT UserName" + ParamInfo.LANGUAGE_FLAG + " FROM TBUserInfo WHERE UserID=TBConsumList.InUser) InUser,BuyTime InTime," +
-                                "MenuID,ClassID,(SELECT IsDiscount FROM TBMenuList WHERE MenuID=TBConsumList.MenuID) IsDiscount,BuyFlag,CountFlag,CPrice,MPrice,InputID,OrderNo FROM TBConsumList WHERE ";
+                                "MenuID,ClassID,(SELECT IsDiscount FROM TBMenuList WHERE MenuID=TBConsumList.MenuID) IsDiscount,BuyFlag,CountFlag,CPrice,MPrice,InputID,OrderNo FROM TBConsumList WHERE (";
 
                             for (int i = 0; i < dtTables.Rows.Count; i++)
                             {
@@ -225,7 +225,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                             // Cuts the trailing "OR " the same way before the BuyFlag filter and
                             // the ordering are added.
-                            strSql = strSql.Substring(0, strSql.Length - 3) + "  AND (BuyFlag=1 OR BuyFlag=3 OR BuyFlag=5) ORDER BY InputID,OrderNo";
+                            strSql = strSql.Substring(0, strSql.Length - 3) + ")  AND (BuyFlag=1 OR BuyFlag=3 OR BuyFlag=5) ORDER BY InputID,OrderNo";
                             txtPrice.Text = tPrice.ToString("0.0");
                             txtService.Text = tService.ToString("0.0");
                             txtMin.Text = tBaseConsume.ToString("0.0");
@@ -361,7 +361,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Today is turned into an MMdd integer, so 5 March becomes 305.
                             // StrDate and EndDate are compared as integers in the same form.
-                            if ((Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drsDiscount[0]["StrDate"].ToString())) || (Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drsDiscount[0]["EndDate"].ToString())))
+                            if (Convert.ToInt32(drsDiscount[0]["StrDate"].ToString()) <= Convert.ToInt32(drsDiscount[0]["EndDate"].ToString())
+                                ? ((Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drsDiscount[0]["StrDate"].ToString())) || (Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drsDiscount[0]["EndDate"].ToString())))
+                                : ((Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drsDiscount[0]["StrDate"].ToString())) && (Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drsDiscount[0]["EndDate"].ToString()))))
                             {
                                 txtSale.Text = "0.0";
                                 goto end;
@@ -448,9 +450,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    // Decimal.Round with no mode rounds a midpoint to the even number, so 94.5
-                    // becomes 94.0 and 95.5 becomes 96.0.
-                    txtPriceY.Text = Decimal.Round(Convert.ToDecimal(txtPriceY.Text), 0).ToString("0.0");
+                    // Halves round away from zero, so 94.5 becomes 95.0 and 95.5 becomes 96.0.
+                    txtPriceY.Text = Decimal.Round(Convert.ToDecimal(txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
 
                 // This matches data rows to grid rows by index. That holds only while the grid
@@ -549,11 +550,11 @@ namespace TortaVo.RENRONIX.OBRILIO
         private void ZhaoLing()
         {
             decimal tSF = 0;
-            // An empty cash field counts as 0. The other fields must hold numbers or Convert
-            // throws.
+            // An empty or half-typed cash field ("." or "-") counts as 0. The other fields must
+            // hold numbers or Convert throws.
             if (txtPriceF.Text.Trim() != "")
             {
-                tSF = Convert.ToDecimal(txtPriceF.Text);
+                decimal.TryParse(txtPriceF.Text, out tSF);
             }
             txtPriceL.Text = Convert.ToDecimal(tSF + Convert.ToDecimal(txtCard.Text) + Convert.ToDecimal(txtCoupon.Text) + Convert.ToDecimal(txtBank.Text) + Convert.ToDecimal(txtGua.Text) + Convert.ToDecimal(txtSy.Text) - Convert.ToDecimal(txtPriceY.Text)).ToString("0.0");
 
