@@ -383,9 +383,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                 #endregion
 
                 #region 折扣卡扣判断
-                // If a VIP level and a discount card are both set, both discounts are applied in
-                // turn, and txtSale sums both, because each pass prices from SPrice.
-                if (this.txtDisCount.Tag.ToString().Trim() != "")
+                // If a VIP level and a discount card are both set, only the VIP level applies,
+                // because each pass prices from SPrice and would replace the other's line prices.
+                if (this.txtDisCount.Tag.ToString().Trim() != "" && this.cmbDisCount.SelectedValue.ToString() == "0")
                 {
                     this.GetDiscoutInfo(this.txtDisCount.Tag.ToString().Trim());
                     if (ParamInfo.ISCOUPON == "0")
@@ -413,8 +413,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     this.txtPriceY.Text = Convert.ToDecimal(Convert.ToDecimal(this.txtMin.Text) + Convert.ToDecimal(this.txtService.Text) - Convert.ToDecimal(this.txtSale.Text) - Convert.ToDecimal(this.txtDeposit.Text)).ToString("0.0");
                 }
                 // ISROUNDING 1 rounds up, 2 rounds down and 3 rounds to the nearest whole unit
-                // with banker's rounding. For example, 12.5 becomes 12 and 13.5 becomes 14. Any
-                // other value keeps one decimal.
+                // with halves rounded away from zero. For example, 12.5 becomes 13 and 13.5
+                // becomes 14. Any other value keeps one decimal.
                 if (ParamInfo.ISROUNDING == "1")
                 {
                     this.txtPriceY.Text = Math.Ceiling(Convert.ToDecimal(this.txtPriceY.Text)).ToString("0.0");
@@ -425,7 +425,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 { 
-                    this.txtPriceY.Text= Math.Round(Convert.ToDecimal(this.txtPriceY.Text), 0).ToString("0.0"); 
+                    this.txtPriceY.Text= Math.Round(Convert.ToDecimal(this.txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0"); 
                 }
                 // The change is recomputed only after txtPriceY holds its final rounded value.
                 this.ZhaoLing();
@@ -469,8 +469,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         // The window is compared as month-day integers, with StrDate and EndDate
                         // stored as MMdd. For example, 0315 through 0420 accepts 0401. A window
-                        // that wraps past the year end (StrDate above EndDate) never matches.
-                        if (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dtblClass.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dtblClass.Rows[0]["EndDate"].ToString()))
+                        // that wraps past the year end (StrDate above EndDate) runs into the new year.
+                        if (Convert.ToInt32(dtblClass.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(dtblClass.Rows[0]["EndDate"].ToString())
+                            ? (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dtblClass.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dtblClass.Rows[0]["EndDate"].ToString()))
+                            : (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dtblClass.Rows[0]["StrDate"].ToString()) && Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dtblClass.Rows[0]["EndDate"].ToString())))
                         {
                             return;
                         }
@@ -499,8 +501,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 // "6.8", to txtSale.
                                 this.gvConsum.Rows[i].Cells["Price"].Value = Convert.ToDecimal(Convert.ToDecimal(this.gvConsum.Rows[i].Cells["SPrice"].Value.ToString()) * Convert.ToDecimal(this.gvConsum.Rows[i].Cells["Counts"].Value.ToString()) * Convert.ToDecimal(this.gvConsum.Rows[i].Cells["CountFlag"].Value.ToString()) * Convert.ToDecimal(rowArr[0]["DiscountValue"].ToString())).ToString("0");
                                 // txtSale accumulates across lines and across calls.
-                                // CheckDosCoutInfo resets it to 0.0 first, so both the VIP and the
-                                // discount-card pass can add to it.
+                                // CheckDosCoutInfo resets it to 0.0 first and runs either the VIP
+                                // or the discount-card pass, not both.
                                 this.txtSale.Text = Convert.ToDecimal(Convert.ToDecimal(this.txtSale.Text) + Convert.ToDecimal(this.gvConsum.Rows[i].Cells["SPrice"].Value.ToString()) * Convert.ToDecimal(this.gvConsum.Rows[i].Cells["Counts"].Value.ToString()) * Convert.ToDecimal(this.gvConsum.Rows[i].Cells["CountFlag"].Value.ToString()) * (1 - Convert.ToDecimal(rowArr[0]["DiscountValue"].ToString()))).ToString("0.0");
                             }
                         }
@@ -754,7 +756,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }
 
-                if (this.txtZFCC.Text.Trim() == "" || Convert.ToDecimal(this.txtZFCC.Text.Trim()) == 0)
+                decimal zfccValue;
+                if (this.txtZFCC.Text.Trim() == "" || !decimal.TryParse(this.txtZFCC.Text.Trim(), out zfccValue) || zfccValue == 0)
                 {
                     ShowMessge(1, "请正确输入支付金额！");
                     this.lbMsgCC.Text = "请正确输入支付金额！";
