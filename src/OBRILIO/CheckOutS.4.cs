@@ -17,6 +17,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // While strGZ is 1, text set by code (picking a list entry) does not run a new
                 // search and reopen the list.
                 if (strGZ == 1) return;
+                txtCompanyGZ.Tag = "";
                 if (txtCompanyGZ.Text.Trim() == "")
                 {
                     // Clearing the search text hides the suggestions without querying.
