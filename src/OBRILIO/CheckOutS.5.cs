@@ -281,7 +281,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                             else
                             {
                                 if (this.txtDisCount.Tag.ToString().Trim() == "" || this.txtDisCount.Tag.ToString().Trim() == "0")
-                                { }
+                                {
+                                    prm[7] = new SQLiteParameter("@DisCountCard", "");
+                                }
                                 else
                                 {
                                     prm[7] = new SQLiteParameter("@DisCountCard", this.btnFind.Tag.ToString().Trim());
@@ -632,7 +634,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 if (j == dtb.Rows.Count - 1)
                                 {
                                     if (Convert.ToDateTime(dt.ToString("yyyy-MM-dd ") + dtb.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= dt
-                                        && dt < Convert.ToDateTime(dt.AddDays(1).ToString("yyyy-MM-dd ") + dtb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                        && dt < Convert.ToDateTime(dt.AddDays(1).ToString("yyyy-MM-dd ") + dtb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")
+                                        || dt < Convert.ToDateTime(dt.ToString("yyyy-MM-dd ") + dtb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         prm[31] = new SQLiteParameter("@EndOrderID", dtb.Rows[j]["OrderID"].ToString());
                                     }
@@ -747,7 +750,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 if (j == dtb.Rows.Count - 1)
                                 {
                                     if (Convert.ToDateTime(dt.ToString("yyyy-MM-dd ") + dtb.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= dt
-                                        && dt < Convert.ToDateTime(dt.AddDays(1).ToString("yyyy-MM-dd ") + dtb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                        && dt < Convert.ToDateTime(dt.AddDays(1).ToString("yyyy-MM-dd ") + dtb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")
+                                        || dt < Convert.ToDateTime(dt.ToString("yyyy-MM-dd ") + dtb.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dtb.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         prm[31] = new SQLiteParameter("@EndOrderID", dtb.Rows[j]["OrderID"].ToString());
                                     }
