@@ -321,10 +321,13 @@ public partial class CheckOutS : TortaVo.RENRONIX.Common.Controls.BaseForm
                                 // This depends on StartTime having at least four characters.
                                 // Substring throws on shorter values, and the catch below then
                                 // reports the error.
-                                if (Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") +
+                                if ((Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") +
                                     dtCLass.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":" +
                                     dtCLass.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtTime
                                     && dtTime < Convert.ToDateTime(dtTime.AddDays(1).ToString("yyyy-MM-dd ") +
+                                    dtCLass.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
+                                    dtCLass.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                    || dtTime < Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") +
                                     dtCLass.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
                                     dtCLass.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                 {
@@ -446,10 +449,13 @@ public partial class CheckOutS : TortaVo.RENRONIX.Common.Controls.BaseForm
                         {
                             if (j == dtCLass.Rows.Count - 1)
                             {
-                                if (Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") +
+                                if ((Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") +
                                     dtCLass.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":" +
                                     dtCLass.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= dtTime
                                     && dtTime < Convert.ToDateTime(dtTime.AddDays(1).ToString("yyyy-MM-dd ") +
+                                    dtCLass.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
+                                    dtCLass.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                    || dtTime < Convert.ToDateTime(dtTime.ToString("yyyy-MM-dd ") +
                                     dtCLass.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" +
                                     dtCLass.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                 {
