@@ -345,6 +345,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                                             sqlParam[31] = new SQLiteParameter("@EndOrderID", dt.Rows[j]["OrderID"].ToString());
                                         }
                                     }
+                                    else if (ldtTime < Convert.ToDateTime(ldtTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                    {
+                                        sqlParam[31] = new SQLiteParameter("@EndOrderID", dt.Rows[j]["OrderID"].ToString());
+                                    }
                                 }
                                 else
                                 {
@@ -450,6 +454,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                                         {
                                             sqlParam[31] = new SQLiteParameter("@EndOrderID", dt.Rows[j]["OrderID"].ToString());
                                         }
+                                    }
+                                    else if (ldtTime < Convert.ToDateTime(ldtTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                    {
+                                        sqlParam[31] = new SQLiteParameter("@EndOrderID", dt.Rows[j]["OrderID"].ToString());
                                     }
                                 }
                                 else
