@@ -172,7 +172,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                             // branch, then the BuyFlag filter and ordering are appended. The
                             // result is ordered by InputID and then OrderNo, so lines from each
                             // linked table stay together.
-                            strSQL = strSQL.Substring(0, strSQL.Length - 3) + "  AND (BuyFlag=1 OR BuyFlag=3 OR BuyFlag=5) ORDER BY InputID,OrderNo";
+                            strSQL = strSQL.Substring(0, strSQL.Length - 3).Replace("FROM TBConsumList WHERE ", "FROM TBConsumList WHERE (") + ")  AND (BuyFlag=1 OR BuyFlag=3 OR BuyFlag=5) ORDER BY InputID,OrderNo";
                             txtPrice.Text = deAmountAll.ToString("0.0");
                             txtService.Text = deServiceAll.ToString("0.0");
                             txtMin.Text = deMinAll.ToString("0.0");
@@ -297,9 +297,12 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Dates are compared as MMdd integers, so 5 March is 305, and 305
                             // falls inside StrDate 301 to EndDate 331. Both ends of the range are
-                            // inclusive. StrDate and EndDate must hold digits only, or
+                            // inclusive, and a range past the year end, such as 1220 to 105, takes days
+                            // from 1220 or up to 105. StrDate and EndDate must hold digits only, or
                             // Convert.ToInt32 throws and the whole load ends in the catch block.
-                            if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drsTemp[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drsTemp[0]["EndDate"].ToString()))
+                            if (Convert.ToInt32(drsTemp[0]["StrDate"].ToString()) <= Convert.ToInt32(drsTemp[0]["EndDate"].ToString())
+                                ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drsTemp[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drsTemp[0]["EndDate"].ToString()))
+                                : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drsTemp[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drsTemp[0]["EndDate"].ToString())))
                             {
                                 isValid = false;
                             }
@@ -381,9 +384,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    // Math.Round on a decimal rounds midpoints to the even number, so 12.5 becomes
-                    // 12 and 13.5 becomes 14.
-                    txtPriceY.Text = Math.Round(Convert.ToDecimal(txtPriceY.Text), 0).ToString("0.0");
+                    // Halves round away from zero, so 12.5 becomes 13 and 13.5 becomes 14.
+                    txtPriceY.Text = Math.Round(Convert.ToDecimal(txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
                 // Row i of dt is coloured through grid row i. This relies on the grid being bound
                 // to dt in the same order, with no sorting or filtering in between.
@@ -485,11 +487,11 @@ namespace TortaVo.RENRONIX.OBRILIO
 		private void ZhaoLing()
 		{
             decimal deTemp = 0;
-            // An empty cash box counts as zero. The other payment boxes must hold numbers, or the
-            // conversion throws.
+            // An empty or half-typed cash box ("." or "-") counts as zero. The other payment boxes
+            // must hold numbers, or the conversion throws.
             if (txtPriceF.Text.Trim() != "")
             {
-               deTemp = Convert.ToDecimal(txtPriceF.Text);
+               decimal.TryParse(txtPriceF.Text, out deTemp);
             }
             txtPriceL.Text = Convert.ToDecimal(deTemp + Convert.ToDecimal(txtCard.Text) + Convert.ToDecimal(txtCoupon.Text) + Convert.ToDecimal(txtBank.Text) + Convert.ToDecimal(txtGua.Text) + Convert.ToDecimal(txtSy.Text) - Convert.ToDecimal(txtPriceY.Text)).ToString("0.0");
 		}
