@@ -274,7 +274,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
 
                 }
-                if (txtDisCount.Tag.ToString().Trim() != "")
+                else if (txtDisCount.Tag.ToString().Trim() != "")
                 {
                     GetDiscoutInfo(txtDisCount.Tag.ToString().Trim());
 
@@ -308,7 +308,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    txtPriceY.Text = Math.Round(Convert.ToDecimal(txtPriceY.Text), 0).ToString("0.0");
+                    txtPriceY.Text = Math.Round(Convert.ToDecimal(txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
                 ZhaoLing();
                 txtPriceF.Focus();
@@ -340,7 +340,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                     else if (dt.Rows[0]["DiscountFlag"].ToString() == "2")
                     {
-                        if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                        if (Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())
+                            ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) || Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString()))
+                            : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(dt.Rows[0]["StrDate"].ToString()) && Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(dt.Rows[0]["EndDate"].ToString())))
                         {
                             return;
                         }
@@ -620,7 +622,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txt.BackColor = Color.LightYellow;
                     return;
                 }
-                if (txtZFCC.Text.Trim() == "" || Convert.ToDecimal(txtZFCC.Text.Trim()) == 0)
+                decimal zfccValue;
+                if (txtZFCC.Text.Trim() == "" || !decimal.TryParse(txtZFCC.Text.Trim(), out zfccValue) || zfccValue == 0)
                 {
                     ShowMessge(1, "请正确输入支付金额！");
                     lbMsgCC.Text = "请正确输入支付金额！";
