@@ -278,7 +278,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                             {
                                 if (this.txtDisCount.Tag.ToString().Trim() == "" || this.txtDisCount.Tag.ToString().Trim() == "0")
                                 {
-
+                                    arrParam[7] = new SQLiteParameter("@DisCountCard", "");
                                 }
                                 else
                                 {
@@ -594,7 +594,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 if (j == dt.Rows.Count - 1)
                                 {
                                     if (Convert.ToDateTime(theTime.ToString("yyyy-MM-dd ") + dt.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= theTime
-                                        && theTime < Convert.ToDateTime(theTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                        && theTime < Convert.ToDateTime(theTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")
+                                        || theTime < Convert.ToDateTime(theTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         arrParam[31] = new SQLiteParameter("@EndOrderID", dt.Rows[j]["OrderID"].ToString());
                                     }
@@ -712,7 +713,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 if (j == dt.Rows.Count - 1)
                                 {
                                     if (Convert.ToDateTime(theTime.ToString("yyyy-MM-dd ") + dt.Rows[j]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[j]["StartTime"].ToString().Substring(2, 2) + ":00") <= theTime
-                                        && theTime < Convert.ToDateTime(theTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                        && theTime < Convert.ToDateTime(theTime.AddDays(1).ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")
+                                        || theTime < Convert.ToDateTime(theTime.ToString("yyyy-MM-dd ") + dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         arrParam[31] = new SQLiteParameter("@EndOrderID", dt.Rows[j]["OrderID"].ToString());
                                     }
