@@ -263,7 +263,8 @@ if (Convert.ToDecimal(list[i].ToString().Split(',')[3]) > 0)
                             // the next shift's start, and the last one runs until the first
                             // shift's start on the next day. For example, with shifts 0600, 1400
                             // and 2200, 23:00 falls in the 2200 shift. A time before today's first
-                            // start matches no range here, and slot 31 is then left unset.
+                            // start falls in the last shift, which began on the previous day.
+                            parameter[31] = new SQLiteParameter("@EndOrderID", table.Rows[table.Rows.Count - 1]["OrderID"].ToString());
                             for (int j = 0; j < table.Rows.Count; j++)
                             {
                                 if (j == table.Rows.Count - 1)
@@ -365,6 +366,7 @@ parameter[26] = new SQLiteParameter("@EndTime", serverDate.ToString("yyyy-MM-dd 
                         }
                         else
                         {
+                            parameter[31] = new SQLiteParameter("@EndOrderID", table.Rows[table.Rows.Count - 1]["OrderID"].ToString());
                             for (int j = 0; j < table.Rows.Count; j++)
                             {
                                 if (j == table.Rows.Count - 1)
