@@ -373,7 +373,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 // midnight still matches.
                                 if (k1 == Dt.Rows.Count - 1)
                                 {
-                                    if (Convert.ToDateTime(t.ToString("yyyy-MM-dd ") + Dt.Rows[k1]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[k1]["StartTime"].ToString().Substring(2, 2) + ":00") <= t && t < Convert.ToDateTime(t.AddDays(1).ToString("yyyy-MM-dd ") + Dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                    if ((Convert.ToDateTime(t.ToString("yyyy-MM-dd ") + Dt.Rows[k1]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[k1]["StartTime"].ToString().Substring(2, 2) + ":00") <= t && t < Convert.ToDateTime(t.AddDays(1).ToString("yyyy-MM-dd ") + Dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")) || t < Convert.ToDateTime(t.ToString("yyyy-MM-dd ") + Dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         sqlparams[31] = new SQLiteParameter("@EndOrderID", Dt.Rows[k1]["OrderID"].ToString());
                                     }
@@ -480,7 +480,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                             {
                                 if (k1 == Dt.Rows.Count - 1)
                                 {
-                                    if (Convert.ToDateTime(t.ToString("yyyy-MM-dd ") + Dt.Rows[k1]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[k1]["StartTime"].ToString().Substring(2, 2) + ":00") <= t && t < Convert.ToDateTime(t.AddDays(1).ToString("yyyy-MM-dd ") + Dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
+                                    if ((Convert.ToDateTime(t.ToString("yyyy-MM-dd ") + Dt.Rows[k1]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[k1]["StartTime"].ToString().Substring(2, 2) + ":00") <= t && t < Convert.ToDateTime(t.AddDays(1).ToString("yyyy-MM-dd ") + Dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00")) || t < Convert.ToDateTime(t.ToString("yyyy-MM-dd ") + Dt.Rows[0]["StartTime"].ToString().Substring(0, 2) + ":" + Dt.Rows[0]["StartTime"].ToString().Substring(2, 2) + ":00"))
                                     {
                                         sqlparams[31] = new SQLiteParameter("@EndOrderID", Dt.Rows[k1]["OrderID"].ToString());
                                     }
