@@ -154,6 +154,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
                     return;
                 }
+                // Typing changes the company, so any earlier pick no longer applies.
+                txtCompanyGZ.Tag = "";
                 if (txtCompanyGZ.Text.Trim() == "")
                 {
                     listGZ.DataSource = null;
