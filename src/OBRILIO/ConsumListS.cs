@@ -674,7 +674,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
 
                     //删除会员卡消费记录
-                    this.strSql = "DELETE FROM TBCardBusiness WHERE Flag=3 AND " + strInputID;
+                    this.strSql = "DELETE FROM TBCardBusiness WHERE Flag=3 AND (" + strInputID + ")";
                     SqlHelper.ExecuteNonQuery(CommandType.Text, strSql);
 
 
@@ -683,7 +683,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     // and CreditAmount of the company.
                     if (dtCheckIn.Rows[0]["ReceivedCredit"].ToString().Trim() != "0")
                     {
-                        this.strSql = "SELECT Amount,CreditAmount FROM TBCreditList WHERE CompanyID='" + gvManifest.CurrentRow.Cells["CompanyID"].Value.ToString().Trim().Replace("'", "''") + "' AND " + strInputID;
+                        this.strSql = "SELECT Amount,CreditAmount FROM TBCreditList WHERE CompanyID='" + gvManifest.CurrentRow.Cells["CompanyID"].Value.ToString().Trim().Replace("'", "''") + "' AND (" + strInputID + ")";
                         DataTable dtCreditInfo = SqlHelper.ExecuteTables(CommandType.Text, strSql);
 
                         if (dtCreditInfo.Rows.Count > 0)
@@ -694,7 +694,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                                                             new SQLiteParameter("@CreditAmount", dtCreditInfo.Rows[0]["CreditAmount"].ToString()),
                                                             new SQLiteParameter("@CompanyID", gvManifest.CurrentRow.Cells["CompanyID"].Value.ToString().Trim()) });
 
-                            this.strSql = "DELETE FROM TBCreditList WHERE CompanyID=@CompanyID AND " + strInputID;
+                            this.strSql = "DELETE FROM TBCreditList WHERE CompanyID=@CompanyID AND (" + strInputID + ")";
                             SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@CompanyID", gvManifest.CurrentRow.Cells["CompanyID"].Value.ToString().Trim()) });
                         }
                     }
@@ -1045,7 +1045,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 {
 
                     //取得所有TableID
-                    this.strSql = "SELECT InputID,TableID,ConsumPrice,StrTime FROM TBCheckIn WHERE GroupID='" + gvManifest.CurrentRow.Cells["GroupID"].Value.ToString().Trim().Replace("'", "''") + "'";
+                    this.strSql = "SELECT InputID,TableID,ConsumPrice,StrTime,GuestCount FROM TBCheckIn WHERE GroupID='" + gvManifest.CurrentRow.Cells["GroupID"].Value.ToString().Trim().Replace("'", "''") + "'";
                     DataTable dtGroupChek = SqlHelper.ExecuteTables(CommandType.Text, this.strSql);
 
                     string strInputID = "";
@@ -1075,13 +1075,13 @@ namespace TortaVo.RENRONIX.OBRILIO
                     // The table line starts with the main bill's table and appends every other
                     // table in the group, separated by commas.
                     string strTable = dt.Rows[0]["TableID"].ToString().Trim();
-                    int GuestCount = 0;
+                    int GuestCount = Convert.ToInt32(dt.Rows[0]["GuestCount"].ToString().Trim());
                     for (int n = 0; n < dtGroupChek.Rows.Count; n++)
                     {
                         if (dt.Rows[0]["TableID"].ToString().Trim() != dtGroupChek.Rows[n]["TableID"].ToString().Trim())
                         {
                             strTable = strTable + "," + dtGroupChek.Rows[n]["TableID"].ToString().Trim();
-                            GuestCount = GuestCount + Convert.ToInt32(dt.Rows[0]["GuestCount"].ToString().Trim());
+                            GuestCount = GuestCount + Convert.ToInt32(dtGroupChek.Rows[n]["GuestCount"].ToString().Trim());
                         }
 
                     }
