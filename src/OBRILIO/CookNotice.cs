@@ -132,9 +132,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                 DsReport.AddConsumDataTable dt = new DsReport.AddConsumDataTable();
                 DataRow dr;
                 DataRow[] drr;
-                // Rows with ClassID 2 are set meals. Each one is split into its component dishes
-                // so every component reaches its own station's slip.
-                DataRow[] drrCall = dtCons.Select("ClassID=2");
+                // Rows with ClassID 2 are set meals. Each ticked one is split into its component
+                // dishes so every component reaches its own station's slip.
+                DataRow[] drrCall = dtCons.Select("ClassID=2 AND States=1");
                 DataTable DtComboMenu = new DataTable();
                 if (drrCall.Length > 0)
                 {
