@@ -358,6 +358,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                             }
                         }
                     }
+                    lvTable.Items.Clear();
                     lvTable.Items.AddRange(lisCon);
                     if (iSel != -1)
                     {
