@@ -372,6 +372,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                             //get inputid
                             sql = "SELECT  InputID FROM TBTableList WHERE TableID=" + QuoteLiteral(id_);
                             object objInputid = SqlHelper.ExecuteScalar(CommandType.Text, sql);
+                            if (objInputid == null || objInputid.ToString().Trim() == "")
+                            {
+                                ShowMessge(1, "合并餐台的开单信息发生错误！");
+                                return;
+                            }
                             //get merger list
                             sql = "SELECT InputID,TableID FROM TBCheckIn WHERE  GroupID=" + QuoteLiteral(objInputid.ToString().Trim());
                             DataTable dtChange = SqlHelper.ExecuteTables(CommandType.Text, sql);
