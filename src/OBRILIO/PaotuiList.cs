@@ -524,13 +524,16 @@ namespace TortaVo.RENRONIX.OBRILIO
                         // order's state and uDate are left unchanged.
                         byte[] resBytes = client.UploadValues("http://www.foodnet.example/WeChat/Qiangdan/0", "POST", postValues);
                         string res = System.Text.Encoding.UTF8.GetString(resBytes);
-                        if (res != "OK")
+                        if (res == "OK")
                         {
-                            // A reply other than the exact text OK sets the order to state 1 and
+                            // A reply of exactly the text OK sets the order to state 1 and
                             // stamps uDate with the current time. That timestamp starts the
                             // 600-second window checked above.
                             SqlHelper.ExecuteNonQuery(CommandType.Text,
                                 "update TBWaimaiList set states=1, uDate='" + System.DateTime.Now + "' where guid='" + gv.Rows[e.RowIndex].Cells["guid"].Value.ToString().Replace("'", "''") + "'");
+                        }
+                        else
+                        {
                             MessageBox.Show("参与抢单过程中发生异常：" + res);
                         }
                     }
