@@ -49,7 +49,7 @@ namespace TortaVo.RENRONIX
 
                     // A NULL IsUseTouch opens the standard main window, the same as "0"; any other
                     // value opens the touch-screen window.
-                    if (objUseTouch is System.DBNull)
+                    if (objUseTouch == null || objUseTouch is System.DBNull)
                     {
                         Main frm_OBRILIOMain = new Main();
                         context.MainForm = frm_OBRILIOMain;
