@@ -396,6 +396,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                             }
                         }
                     }
+                    // A time before the first shift's start today belongs to the last shift.
+                    if (p[10] == null) { p[10] = new SQLiteParameter("@StrOrderID", dtOrder.Rows[dtOrder.Rows.Count - 1]["OrderID"].ToString()); }
                 }
             }
 
