@@ -726,6 +726,23 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void HandsetOrdersBeforeTheFirstShiftTakeTheLastShift()
+        {
+            Setup();
+            // Now lies before the first shift's start today (unless it is 23:58 itself).
+            Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+            string last = DateTime.Now.ToString("HHmm") == "2358" ? "1" : "2";
+            // A pay-first table, then a quick-sale table settled at once and later paid later.
+            Order("A1", "↕101↓1↓0↓");
+            Assert.Equal(1, new TouchInfo().AddConsum("M1↕101↓1↓0↓"));
+            Sql("update TBSystemConfig set IsDirectly=1");
+            new GlovalFunction().SetSystemConfig();
+            Assert.Equal(1, new TouchInfo().AddConsum("M1↕102↓1↓0↓"));
+            DataTable bills = SqlHelper.ExecuteTables(CommandType.Text, "select TableID,StrOrderID from TBCheckIn order by InputID");
+            Assert.Equal(new[] { "A1|" + last, "M1|" + last, "M1|" + last }, bills.Rows.Cast<DataRow>().Select(r => r["TableID"] + "|" + r["StrOrderID"]));
+        }
+
+        [Fact]
         public void ATakeawayIsHandedToACourierInTheDeliveryList()
         {
             Setup();
