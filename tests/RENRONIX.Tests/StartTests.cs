@@ -41,6 +41,10 @@ namespace RENRONIX.Tests
             SqlHelper.ExecuteNonQuery(CommandType.Text, "drop table TBWaimaiList; update TBSystemConfig set SysVersion='1.0.4.0'");
             Assert.True(new DBUpdate().checkDB());
             Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from TBWaimaiList")));
+
+            // A config table without a row has no version, and the start goes on.
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "delete from TBSystemConfig");
+            Assert.True(new DBUpdate().checkDB());
         }
 
         [Fact]
