@@ -63,7 +63,16 @@ namespace RENRONIX.Tests
             {
                 Assert.True(C<TreeView>(f, "tvPower").Nodes[0].Nodes.Find("010100", false)[0].Checked);
                 Assert.Equal("1|01|1", C<ComboBox>(f, "cmbSex").SelectedValue + "|" + C<ComboBox>(f, "cmbPlaceID").SelectedValue + "|" + C<ComboBox>(f, "cmbUseYN").SelectedValue);
+                // A click on the unticked parent's label, not its box, leaves the children ticked.
+                TreeView tv = C<TreeView>(f, "tvPower");
+                tv.TopNode = tv.Nodes[0];
+                System.Drawing.Rectangle label = tv.Nodes[0].Bounds;
+                MouseEventArgs at = new MouseEventArgs(MouseButtons.Left, 1, label.X + 2, label.Y + label.Height / 2, 0);
+                Ui.Call(tv, "OnMouseDown", at);
+                Ui.Call(tv, "OnMouseUp", at);
+                Click(f, "btnSave_Click");
             }
+            Assert.Equal("010100", Scalar("select group_concat(MenuTire) from TBUserPower where UserID='0101'"));
             ParamInfo.USER_ID = "0101";
             MenuStrip menu = new MenuStrip();
             MainT.FillMenu(menu);
