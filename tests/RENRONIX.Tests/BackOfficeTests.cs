@@ -113,6 +113,13 @@ namespace RENRONIX.Tests
                 main.LoadFloor();
                 Assert.Equal(new[] { "A1" }, C<FlowLayoutPanel>(main, "lpTable").Controls.Cast<Control>().Select(c => c.Name));
             }
+
+            // A stored counter that is no longer a front counter is passed over when the area is reopened.
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "update TBTableArea set PlaceID='02,01'");
+            using (AreaS f = Open(new AreaS("1")))
+            {
+                Assert.Equal(new[] { 0 }, C<CheckedListBox>(f, "cmbPlace").CheckedIndices.Cast<int>());
+            }
         }
 
         [Fact]
