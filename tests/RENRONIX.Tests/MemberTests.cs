@@ -108,6 +108,25 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void MemberTypeEditKeepsItsDiscountScheme()
+        {
+            Ui.NewDb();
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (1,'九折','九折',0.9,0,1,0,0),(2,'八折','八折',0.8,0,2,0,0)");
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into TBMenberType (MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values ('银卡','银卡',0,1,2,0)");
+            Form f = Open(new MenberTypeS("1"));
+            Assert.Equal(new[] { "会员类型信息保存成功！" }, Ui.Answering(() => Click(f, "btnSave_Click")));
+            Assert.Equal("2", Scalar("select IsDiscount from TBMenberType").ToString());
+
+            // A new type saved with points left off is not a points card.
+            f = Open(new MenberTypeS(""));
+            Set(f, "txtName0", "储值卡");
+            Ui.Get<ComboBox>(f, "cmbIsDeposit").SelectedIndex = 0;
+            Assert.Single(Ui.Answering(() => Click(f, "btnSave_Click")));
+            Assert.Equal(0m, Convert.ToDecimal(Scalar("select IsPoint from TBMenberType where MenberTypeName0='储值卡'")));
+            f.Close();
+        }
+
+        [Fact]
         public void MemberRecordIsRegisteredOffline()
         {
             Ui.NewDb();
