@@ -241,6 +241,15 @@ namespace RENRONIX.Tests
             Assert.Equal(45.25m, Amount("10000002"));
             Assert.Equal("6|10000002|40.25|59.75", string.Join("|", SqlHelper.ExecuteTables(CommandType.Text, "select Flag,MenberIDMobile,AmountMobile,AmountBalance from TBCardBusiness where MenberID='10000001'").Rows[0].ItemArray));
             Assert.Equal("7|10000001|40.25|45.25", string.Join("|", SqlHelper.ExecuteTables(CommandType.Text, "select Flag,MenberIDMobile,AmountMobile,AmountBalance from TBCardBusiness where MenberID='10000002'").Rows[0].ItemArray));
+
+            // A card number typed with a trailing space still adds to the receiver's balance.
+            Set(f, "txtPassWord", "000000");
+            Click(f, "btnPassWord_Click");
+            Set(f, "txtInCardID", "C2 ");
+            Set(f, "txtInAmount", "10");
+            Ui.Answering(() => Click(f, "btnSave_Click"));
+            Assert.Equal(49.75m, Amount("10000001"));
+            Assert.Equal(55.25m, Amount("10000002"));
             f.Close();
         }
 
