@@ -40,9 +40,9 @@ namespace TortaVo.RENRONIX.OBRILIO
         private void gvList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             this.pnlNum.Visible = false;
-            // This reads CurrentRow without a null check, so it relies on a row being current
-            // whenever a cell is clicked.
-            this.txtMenu.Text = gvList.CurrentRow.Cells["MenuName0"].Value.ToString();
+            // A header click on an empty list leaves no current row.
+            if (gvList.CurrentRow != null)
+                this.txtMenu.Text = gvList.CurrentRow.Cells["MenuName0"].Value.ToString();
             txtID.Focus();
             txtID.Select(0, txtID.Text.Length);
         }
@@ -75,8 +75,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 else if (e.KeyValue == 40)
                 {
                     // Down arrow moves the list selection one row down and stops at the last row.
-                    // This needs a selected row, since it reads SelectedRows[0].
-                    if (this.gvList.Rows.Count > this.gvList.SelectedRows[0].Index + 1)
+                    // With no selected row (an empty list) it does nothing.
+                    if (this.gvList.SelectedRows.Count > 0 && this.gvList.Rows.Count > this.gvList.SelectedRows[0].Index + 1)
                     {
                         this.gvList.Rows[this.gvList.SelectedRows[0].Index + 1].Selected = true;
                         this.txtMenu.Text = this.gvList.SelectedRows[0].Cells["MenuName0"].Value.ToString();
