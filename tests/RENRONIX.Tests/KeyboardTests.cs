@@ -349,6 +349,38 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void OrderingBeforeTheFirstShiftOfTheDayIsSavedToTheLastShift()
+        {
+            // Both shifts start just before midnight, so the time now comes before either start today.
+            foreach (string directly in new[] { "1", "0" })
+            {
+                Setup();
+                Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+                ParamInfo.ISDIRECTLY = directly;
+                AddConsumA order = new AddConsumA("M1");
+                Assert.Empty(Ui.Answering(() =>
+                {
+                    order.Show();
+                    Order(order, "101", "2");
+                    Click(order, "btnAddConsum_Click");
+                }));
+                order.Close();
+                Assert.Equal("2|56", string.Join("|", Row("select StrOrderID,ConsumPrice from TBCheckIn").ItemArray));
+            }
+            Setup();
+            Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+            AddConsumB payFirst = new AddConsumB("M1");
+            Assert.Empty(Ui.Answering(() =>
+            {
+                payFirst.Show();
+                Order(payFirst, "101", "2");
+                Click(payFirst, "btnAddConsum_Click");
+            }));
+            payFirst.Close();
+            Assert.Equal("2|2|56", string.Join("|", Row("select StrOrderID,EndOrderID,ConsumPrice from TBCheckIn").ItemArray));
+        }
+
+        [Fact]
         public void OrderingPayFirstAndPayingAtOnce()
         {
             Setup();
