@@ -381,6 +381,41 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void ReturningASetMealChosenByRightClickGivesBackItsComponentsStock()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "1";
+            // Set meal 201 (class 2) is one 宫保鸡丁 and two 米饭.
+            Sql("insert into TBMenuList (MenuID,MenuName0,MenuName1,QueryID,ClassID,UnitID,SPrice,CPrice,MPrice,Rate,OrderID,RemarkName0,RemarkName1,IsSale,PlaceID,IsCompo,IsStock,AlarmStock,IsDiscount,IsStop,IsSeason,IsService,IsMCount,IsShowClient,UseYn,Stock,IsHotMenu) values " +
+                "(201,'双人套餐','双人套餐','TC',2,1,40,20,40,0,3,'','',1,'01',1,0,0,1,0,0,0,0,0,0,0,0)");
+            Sql("insert into TBMenuCompose (MenuID,SubMenuID,Nums) values (201,101,1),(201,102,2)");
+            Sql("insert into TBPlaceGoods (PlaceID,MenuID,IsSale,Stock,AlarmStock,OrderID) values ('01',201,0,0,0,3)");
+            AddConsumA order = new AddConsumA("M1");
+            Ui.Answering(() =>
+            {
+                order.Show();
+                Order(order, "201", "1");
+                Order(order, "MF", "1");
+                Click(order, "btnAddConsum_Click");
+            });
+            Assert.Equal(19m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+            ClickBill(order, "InputID", 0);
+            // The set meal is right-clicked while the rice stays the current row.
+            DataGridView dishes = Ui.Get<DataGridView>(order, "gvConsum");
+            dishes.CurrentCell = dishes.Rows[1].Cells["MenuName"];
+            dishes.Rows[0].Selected = true;
+            Ui.Answering(() => Assert.Equal(1, When<AddMemoS>(memo =>
+            {
+                Ui.Get<NumericUpDown>(memo, "upBack").Value = 1;
+                Click(memo, "btnMemo_Click");
+            }, () => Ui.Call(order, "cMenu_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("顾客退菜") { Tag = "1" })))));
+            order.Close();
+            // The set meal is returned and the rice kept; the set's 宫保鸡丁 is back in stock.
+            Assert.Equal(2m, Dec("select sum(SPrice*Counts*CountFlag) from TBConsumList"));
+            Assert.Equal(20m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
         public void OrderingPayFirstAndPayingAtOnce()
         {
             Setup();
