@@ -822,7 +822,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
                 //加载卡的类型
-                if (txtDisCount.Tag.ToString().Trim() != "")
+                else if (txtDisCount.Tag.ToString().Trim() != "")
                 {
                     GetDiscoutInfo(txtDisCount.Tag.ToString().Trim());
                     //不允许代金券
