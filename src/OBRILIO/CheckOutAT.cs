@@ -401,8 +401,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Dates are compared as MMdd integers, so 15 March becomes 315. A
                             // range of StrDate 301 to EndDate 331 therefore covers all of March.
-                            if (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(r3[0]["StrDate"].ToString()) ||
-                                Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(r3[0]["EndDate"].ToString()))
+                            if (Convert.ToInt32(r3[0]["StrDate"].ToString()) <= Convert.ToInt32(r3[0]["EndDate"].ToString())
+                                ? (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(r3[0]["StrDate"].ToString()) ||
+                                   Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(r3[0]["EndDate"].ToString()))
+                                : (Convert.ToInt32(DateTime.Now.ToString("MMdd")) < Convert.ToInt32(r3[0]["StrDate"].ToString()) &&
+                                   Convert.ToInt32(DateTime.Now.ToString("MMdd")) > Convert.ToInt32(r3[0]["EndDate"].ToString())))
                             {
                                 txtSale.Text = "0.0";
                                 useDiscount = false;

@@ -47,8 +47,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                     else if (objTable.Rows[0]["DiscountFlag"].ToString() == "2")
                     {
                         //自定义打折日期
-                        if (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(objTable.Rows[0]["StrDate"].ToString())
+                        if (Convert.ToInt32(objTable.Rows[0]["StrDate"].ToString()) <= Convert.ToInt32(objTable.Rows[0]["EndDate"].ToString())
+                            ? (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(objTable.Rows[0]["StrDate"].ToString())
                             || Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(objTable.Rows[0]["EndDate"].ToString()))
+                            : (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(objTable.Rows[0]["StrDate"].ToString())
+                            && Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(objTable.Rows[0]["EndDate"].ToString())))
                         {
                             return;
                         }

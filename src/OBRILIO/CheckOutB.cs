@@ -281,7 +281,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                         {
                             // Today and both bounds are compared as MMdd integers, so 15 March
                             // becomes 315. Both ends of the range are inclusive.
-                            if ((Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drD[0]["StrDate"].ToString())) || (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drD[0]["EndDate"].ToString())))
+                            if (Convert.ToInt32(drD[0]["StrDate"].ToString()) <= Convert.ToInt32(drD[0]["EndDate"].ToString())
+                                ? ((Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drD[0]["StrDate"].ToString())) || (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drD[0]["EndDate"].ToString())))
+                                : ((Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) < Convert.ToInt32(drD[0]["StrDate"].ToString())) && (Convert.ToInt32(System.DateTime.Now.ToString("MMdd")) > Convert.ToInt32(drD[0]["EndDate"].ToString()))))
                                 inPeriod = false;
                         }
                         else
