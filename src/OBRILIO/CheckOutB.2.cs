@@ -342,7 +342,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }
 
-                if (txtZFCC.Text.Trim() == "" || Convert.ToDecimal(txtZFCC.Text.Trim()) == 0)
+                decimal zfccValue;
+                if (txtZFCC.Text.Trim() == "" || !decimal.TryParse(txtZFCC.Text.Trim(), out zfccValue) || zfccValue == 0)
                 {
                     ShowMessge(1, "请正确输入支付金额！");
                     lbMsgCC.Text = "请正确输入支付金额！";
