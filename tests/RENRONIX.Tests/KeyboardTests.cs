@@ -416,6 +416,29 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void PayingABillBeforeTheFirstShiftStartsCountsItInTheLastShift()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "1";
+            AddConsumA order = new AddConsumA("M1");
+            Ui.Answering(() =>
+            {
+                order.Show();
+                Order(order, "101", "2");
+                Click(order, "btnAddConsum_Click");
+                // Shifts from 23:58 and 23:59: the checkout comes before today's first start.
+                Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+                Assert.Equal(1, When<CheckOutA>(pay =>
+                {
+                    Set(pay, "txtPriceF", "56");
+                    Click(pay, "btnOK_Click");
+                }, () => ClickBill(order, "IsSettle", 0)));
+            });
+            order.Close();
+            Assert.Equal("2|56|2", string.Join("|", Row("select IsSettle,ReceivedCash,EndOrderID from TBCheckIn").ItemArray));
+        }
+
+        [Fact]
         public void OrderingPayFirstAndPayingAtOnce()
         {
             Setup();
