@@ -439,6 +439,52 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void ASchemeWithAMemberCardIsTakenOnceAndAPointsOnlyCardPays()
+        {
+            Setup();
+            ParamInfo.ISDIRECTLY = "1";
+            ParamInfo.ISPOINT = "1";
+            Sql("insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (1,'八折','八折',0.8,0,1,0,0),(2,'会员价','会员价',0.5,0,2,0,0)");
+            Sql("insert into TBDiscountRange (DiscountID,ClassID,DiscountValue) values (1,3,0.8),(2,3,0.5)");
+            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',0,0,2,0),(2,'积分卡','积分卡',1,0,0,0)");
+            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',0,0,'0','00000000','N')," +
+                "('10000002','李四','李四','9999',2,'000000','0','1990-01-01','13800000002',0,0,'0','00000000','N')");
+            AddConsumA order = new AddConsumA("M1");
+            Ui.Answering(() =>
+            {
+                order.Show();
+                Order(order, "101", "2");
+                Click(order, "btnAddConsum_Click");
+                Assert.Equal(1, When<CheckOutA>(pay =>
+                {
+                    Ui.Get<ComboBox>(pay, "cmbDisCount").SelectedValue = 1L;
+                    Set(pay, "txtDisCount", "8888");
+                    Click(pay, "btnFind_Click");
+                    // 八折 on 56; the card's own rate is not added on top.
+                    Assert.Equal("11.2|44.8", Ui.Get<Control>(pay, "txtSale").Text + "|" + Ui.Get<Control>(pay, "txtPriceY").Text);
+                    Set(pay, "txtPriceF", "44.8");
+                    Click(pay, "btnOK_Click");
+                }, () => ClickBill(order, "IsSettle", 0)));
+                // A points-only card (no discount of its own) with the scheme: the bill is paid.
+                Order(order, "101", "1");
+                Click(order, "btnAddConsum_Click");
+                Assert.Equal(1, When<CheckOutA>(pay =>
+                {
+                    Ui.Get<ComboBox>(pay, "cmbDisCount").SelectedValue = 1L;
+                    Set(pay, "txtDisCount", "9999");
+                    Click(pay, "btnFind_Click");
+                    Set(pay, "txtPriceF", "22.4");
+                    Click(pay, "btnOK_Click");
+                }, () => ClickBill(order, "IsSettle", 0)));
+            });
+            order.Close();
+            DataRow bill = Row("select * from TBCheckIn where ConsumPrice=56");
+            Assert.Equal("2|11.2|1|8888|44.8", string.Join("|", bill["IsSettle"], Convert.ToDecimal(bill["CardDisCount"]), bill["DisCountType"], bill["DisCountCard"], Convert.ToDecimal(bill["ReceivedCash"])));
+            bill = Row("select * from TBCheckIn where ConsumPrice=28");
+            Assert.Equal("2|5.6||10000002|22.4", string.Join("|", bill["IsSettle"], Convert.ToDecimal(bill["CardDisCount"]), bill["DisCountCard"], bill["PointCard"], Convert.ToDecimal(bill["ReceivedCash"])));
+        }
+
+        [Fact]
         public void OrderingPayFirstAndPayingAtOnce()
         {
             Setup();
