@@ -150,6 +150,26 @@ namespace RENRONIX.Tests
             Assert.Equal(2m, Dec("select sum(Counts) from TBConsumList where MenuID=101 and InputID='" + table["InputID"] + "'"));
             Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
         }
+
+        [Fact]
+        public void OpeningATableBeforeTheFirstShiftStartsPutsItInTheLastShift()
+        {
+            Setup();
+            Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+            MainT main = Floor();
+            Assert.Empty(Steps(() => Touch(main, "A1"),
+                f =>
+                {
+                    Assert.IsType<CheckInST>(f);
+                    Click(f, "btnOK_Click");
+                    // A refused check-in leaves the window open.
+                    if (f.Visible) f.Close();
+                }));
+            DataRow table = Row("select * from TBTableList where TableID='A1'");
+            Assert.Equal(2L, table["TableState"]);
+            string shift = Scalar("select StrOrderID from TBCheckIn where InputID='" + table["InputID"] + "'").ToString();
+            Assert.Equal(DateTime.Now.ToString("HHmm").CompareTo("2358") < 0 ? "2" : shift, shift);
+        }
     
         [Fact]
         public void BookingATableThenSeatingItOpensTheBookedBill()
