@@ -243,6 +243,27 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void SeatingASetDishBookingOnTwoTablesTakesTheComponentsFromStockForEach()
+        {
+            Setup();
+            Sql("insert into TBMenuList (MenuID,MenuName0,MenuName1,QueryID,ClassID,UnitID,SPrice,CPrice,MPrice,Rate,OrderID,RemarkName0,RemarkName1,IsSale,PlaceID,IsCompo,IsStock,AlarmStock,IsDiscount,IsStop,IsSeason,IsService,IsMCount,IsShowClient,UseYn,Stock,IsHotMenu) values " +
+                "(201,'鸡丁套餐','鸡丁套餐','JDTC',3,1,50,20,50,0,3,'','',1,'01',1,0,0,1,0,0,0,0,0,0,0,0)");
+            Sql("insert into TBMenuCompose (MenuID,SubMenuID,Nums) values (201,101,2)");
+            Sql("insert into TBBookingMain (BookingID,CheckInFlag,GuestName,GuestCount,Tel,StrTime,BookingFlag,Deposit,Tables) values ('B1',1,'张三',8,'13800000001','2026-01-01 18:00:00',1,0,'A1,M1')");
+            Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',201,1,'0')");
+            Sql("update TBTableList set TableState=3,BookingID='B1' where TableID in ('A1','M1')");
+            CheckInB seat = new CheckInB("A1");
+            Ui.Answering(() =>
+            {
+                seat.Show();
+                Click(seat, "btnOK_Click");
+            });
+            Assert.Equal(2L, Scalar("select count(*) from TBTableList where TableState=2"));
+            // Each table's set takes 2 of 宫保鸡丁: 20 - 2 - 2.
+            Assert.Equal(16m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
         public void BookingFromMainReservesTheTableWithItsDishes()
         {
             Setup();
