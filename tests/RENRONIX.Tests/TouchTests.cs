@@ -549,6 +549,31 @@ namespace RENRONIX.Tests
             Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
         }
 
+        [Fact]
+        public void APayFirstTablePaysBeforeTheFirstShiftOfTheDayInTheLastShift()
+        {
+            Setup();
+            // Shifts from 23:58 and 23:59: earlier in the day still belongs to the last one.
+            Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+            string shift = DateTime.Now.ToString("HHmm") == "2358" ? "1" : "2";
+            MainT main = Floor();
+            Assert.Empty(Steps(() => Touch(main, "M1"),
+                f =>
+                {
+                    Type(f, "101", "2");
+                    Click(f, "btnCardAdd_Click");
+                    f.Close();
+                },
+                f =>
+                {
+                    Ui.Call(f, "CheckOutBT_Activated", null, EventArgs.Empty);
+                    Set(f, "txtPriceF", "56");
+                    Click(f, "btnOK_Click");
+                    if (f.Visible) f.Close();
+                }));
+            Assert.Equal(shift + "|" + shift, string.Join("|", Row("select StrOrderID,EndOrderID from TBCheckIn").ItemArray.Select(Convert.ToString)));
+        }
+
         /// <summary>LoginT as the next operator uses it: user 0000, password 0000, 确定.</summary>
         static void LogIn(Form f)
         {
