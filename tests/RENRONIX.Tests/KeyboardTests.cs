@@ -586,6 +586,21 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void SettlingBeforeTheFirstShiftOfTheDayBooksTheLastShift()
+        {
+            Setup();
+            SeatBooking(20);
+            // Shifts from 23:58 and 23:59: earlier in the day still belongs to the last one.
+            Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+            string shift = DateTime.Now.ToString("HHmm") == "2358" ? "1" : "2";
+            CheckOutS pay = new CheckOutS("A1");
+            Ui.Answering(() => pay.Show());
+            Set(pay, "txtPriceF", "50");
+            Assert.Empty(Ui.Answering(() => Click(pay, "btnOK_Click")));
+            Assert.Equal("1|" + shift, string.Join("|", Row("select IsSettle,EndOrderID from TBCheckIn").ItemArray));
+        }
+
+        [Fact]
         public void TakeawayFromMainIsSavedAndSettled()
         {
             Setup();
