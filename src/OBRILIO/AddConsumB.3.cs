@@ -236,14 +236,14 @@ namespace TortaVo.RENRONIX.OBRILIO
             priceAll -= Discount;
             
             // ISROUNDING 1 rounds up, 2 rounds down, 3 rounds to the nearest whole unit with
-            // banker's rounding (2.5 becomes 2), and any other value keeps the total as it is.
+            // halves away from zero (2.5 becomes 3), and any other value keeps the total as it is.
             // Every result is shown with one decimal.
             if (ParamInfo.ISROUNDING == "1")
                 txtPriceY.Text = Math.Ceiling(priceAll).ToString("0.0");
             else if (ParamInfo.ISROUNDING == "2")
                 txtPriceY.Text = Math.Floor(priceAll).ToString("0.0");
             else if (ParamInfo.ISROUNDING == "3")
-                txtPriceY.Text = Math.Round(priceAll).ToString("0.0");
+                txtPriceY.Text = Math.Round(priceAll, MidpointRounding.AwayFromZero).ToString("0.0");
             else
                 txtPriceY.Text = priceAll.ToString("0.0");
             zhaoLing();

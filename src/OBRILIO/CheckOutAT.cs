@@ -487,9 +487,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    // Decimal.Round with no mode uses banker's rounding, so 160.5 gives 160 and
-                    // 161.5 gives 162.
-                    txtPriceY.Text = Decimal.Round(Convert.ToDecimal(txtPriceY.Text), 0).ToString("0.0");
+                    // Halves round away from zero, so 160.5 gives 161 and 161.5 gives 162.
+                    txtPriceY.Text = Decimal.Round(Convert.ToDecimal(txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
 
 

@@ -368,10 +368,9 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 else if (ParamInfo.ISROUNDING == "3")
                 {
-                    // decimal.Round with no MidpointRounding rounds halves to even, so 102.5
-                    // becomes 102.0 and 103.5 becomes 104.0.
+                    // Halves round away from zero, so 102.5 becomes 103.0 and 103.5 becomes 104.0.
                     this.txtPriceY.Text = decimal.Round(
-                        Convert.ToDecimal(this.txtPriceY.Text), 0).ToString("0.0");
+                        Convert.ToDecimal(this.txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
 
                 for (int i = 0; i < dtConsum.Rows.Count; i++)
@@ -863,7 +862,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 else if (ParamInfo.ISROUNDING == "3")
                 {
                     this.txtPriceY.Text = decimal.Round(
-                        Convert.ToDecimal(this.txtPriceY.Text), 0).ToString("0.0");
+                        Convert.ToDecimal(this.txtPriceY.Text), 0, MidpointRounding.AwayFromZero).ToString("0.0");
                 }
                 //找零
                 ZhaoLing();
