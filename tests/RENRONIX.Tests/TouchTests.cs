@@ -412,7 +412,7 @@ namespace RENRONIX.Tests
             Assert.Equal("1|1|58|100|10|110|0.5|109.5", string.Join("|", row["IsSettle"], row["SettleType"], Convert.ToDecimal(row["ConsumPrice"]), Convert.ToDecimal(row["BaseConsume"]),
                 Convert.ToDecimal(row["Service"]), Convert.ToDecimal(row["SumShould"]), Convert.ToDecimal(row["DJDisCount"]), Convert.ToDecimal(row["ReceivedCash"])));
 
-            // Above the minimum the service is 10% of the bill: 140 + 14 - 20.5 = 133.5, rounded down (2), up (1) or to the even unit (3).
+            // Above the minimum the service is 10% of the bill: 140 + 14 - 20.5 = 133.5, rounded down (2), up (1) or to the nearest unit, halves up (3).
             foreach (var round in new[] { ("2", "133.0"), ("1", "134.0"), ("3", "134.0") })
             {
                 Sql("update TBSystemConfig set IsRounding=" + round.Item1);
