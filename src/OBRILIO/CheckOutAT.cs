@@ -587,7 +587,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             decimal f = 0;
             if (txtPriceF.Text.Trim() != "")
             {
-                f = Convert.ToDecimal(txtPriceF.Text);
+                decimal.TryParse(txtPriceF.Text, out f);
             }
 
             txtPriceL.Text = Convert.ToDecimal(f + Convert.ToDecimal(

@@ -469,7 +469,7 @@ namespace TortaVo.RENRONIX.OBRILIO
         {
             Decimal PriceF = 0;
             if (this.txtPriceF.Text.Trim() != "")
-                PriceF = Convert.ToDecimal(this.txtPriceF.Text);
+                Decimal.TryParse(this.txtPriceF.Text, out PriceF);
             this.txtPriceL.Text = Convert.ToDecimal(
                         PriceF
                         + Convert.ToDecimal(txtCard.Text)
