@@ -384,6 +384,37 @@ namespace RENRONIX.Tests
             Assert.Equal(18m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
             Assert.Equal(0L, Scalar("select count(*) from TBTableList where TableState<>1"));
         }
+
+        [Fact]
+        public void CheckoutsBeforeTheFirstShiftOfTheDayFallInTheLastShift()
+        {
+            Setup();
+            Sql("insert into TBTableList (TableID,TableName0,TableName1,AreaID,TableType,TableState,InputID,BookingID,Amount,Deposit,OrderID,UserID) values ('A3','A3','A3',1,1,1,'','',0,0,4,'')");
+            Order("A1", "↕101↓2↓0↓");
+            Order("A2", "↕101↓1↓0↓");
+            Order("A3", "↕102↓1↓0↓");
+            // Shifts from 23:58 and 23:59: earlier in the day is still the last shift, begun yesterday.
+            Sql("insert into TBOrderList (OrderID,StartTime,EndTime) values ('1','2358','2359'),('2','2359','2358')");
+            Assert.Empty(Pay("A1", f =>
+            {
+                Set(f, "txtPriceF", "56");
+                Click(f, "btnOK_Click");
+            }));
+            Assert.Empty(Pay("A2", f =>
+            {
+                Set(f, "txtMemo", "老板请客");
+                Click(f, "btnMian_Click");
+            }));
+            Assert.Empty(Pay("A3", f =>
+            {
+                Set(f, "txtMemo", "客人取消");
+                Click(f, "btnBack_Click");
+            }));
+            string shift = DateTime.Now.ToString("HHmm") == "2358" ? "1" : "2";
+            Assert.Equal(3L, Scalar("select count(*) from TBCheckIn where IsSettle=1 and EndOrderID='" + shift + "'"));
+            Assert.Equal(0L, Scalar("select count(*) from TBConsumList"));
+            Assert.Equal(0L, Scalar("select count(*) from TBTableList where TableState<>1"));
+        }
     
         [Fact]
         public void AmountDueIsTheMinimumChargePlusServiceLessDepositRoundedAsConfigured()
