@@ -354,6 +354,35 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void WithPointsOnTheDefaultSchemeAloneDiscountsAMemberCardsBill()
+        {
+            Setup();
+            Sql("update TBSystemConfig set IsPoint=1");
+            new GlovalFunction().SetSystemConfig();
+            Sql("insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (1,'八折','八折',0.8,0,1,1,0),(2,'半价','半价',0.5,0,2,0,0)");
+            Sql("insert into TBDiscountRange (DiscountID,ClassID,DiscountValue) values (1,3,0.8),(2,3,0.5)");
+            // 积分卡 earns points and gives no discount; 折扣卡 gives scheme 2.
+            Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'积分卡','积分卡',1,0,0,0),(2,'折扣卡','折扣卡',0,0,2,0)");
+            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values " +
+                "('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',0,0,'0','00000000','N'),('10000002','李四','李四','9999',2,'000000','0','1990-01-01','13800000002',0,0,'0','00000000','N')");
+            string points = Order("A1", "↕101↓2↓0↓↕102↓1↓0↓");
+            string discount = Order("A2", "↕101↓1↓0↓");
+            foreach (string[] way in new[] { new[] { "A1", "8888", "46.4" }, new[] { "A2", "9999", "22.4" } })
+            {
+                Assert.Empty(Pay(way[0], f =>
+                {
+                    Set(f, "txtDisCount", way[1]);
+                    Click(f, "btnFind_Click");
+                    Assert.Equal(way[2], Ui.Get<Control>(f, "txtPriceY").Text);
+                    Set(f, "txtPriceF", way[2]);
+                    Click(f, "btnOK_Click");
+                }));
+            }
+            Assert.Equal("1|11.6|46.4", string.Join("|", Row("select IsSettle,CardDisCount,ReceivedCash from TBCheckIn where InputID='" + points + "'").ItemArray.Select(v => Convert.ToDecimal(v))));
+            Assert.Equal("1|5.6|22.4", string.Join("|", Row("select IsSettle,CardDisCount,ReceivedCash from TBCheckIn where InputID='" + discount + "'").ItemArray.Select(v => Convert.ToDecimal(v))));
+        }
+
+        [Fact]
         public void FreeAndVoidedBillsAreClosedWithoutTakingsAndAVoidReturnsTheStock()
         {
             Setup();
