@@ -2,7 +2,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     partial class AddConsumA
     {
-        // btnPrint is wired to btnPrint_Click (AddConsumA.4.cs); the other controls are declared in AddConsumA.cs.
+        // btnPrint is wired to btnPrint_Click (AddConsumA.ConsumMenu.cs); the other controls are declared in AddConsumA.cs.
         private TortaVo.RENRONIX.Common.Controls.ImageButton btnPrint;
 
         #region Windows 窗体设计器生成的代码

@@ -2,7 +2,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 {
     partial class AddConsumB
     {
-        // btnPrint is wired to btnPrint_Click (AddConsumB.4.cs); the other controls are declared in AddConsumB.cs.
+        // btnPrint is wired to btnPrint_Click (AddConsumB.ConsumMenu.cs); the other controls are declared in AddConsumB.cs.
         private TortaVo.RENRONIX.Common.Controls.ImageButton btnPrint;
 
         #region Windows 窗体设计器生成的代码
