@@ -7,8 +7,9 @@ using System.Windows.Forms;
 namespace TortaVo.RENRONIX.Common.Function
 {
     /// <summary>
-    /// SQLite access to record.db in the program folder. Each call opens its own connection; a
-    /// missing file is created from the embedded record.sql (schema and seed).
+    /// SQLite access to record.db in the program folder. Each call opens its own connection, or
+    /// runs on the open transaction's; a missing file is created from the embedded record.sql
+    /// (schema and seed).
     /// </summary>
     public static class SqlHelper
     {
@@ -24,8 +25,50 @@ namespace TortaVo.RENRONIX.Common.Function
             SQLiteFunction.RegisterFunction(typeof(Len));
         }
 
+        /// <summary>
+        /// The transaction that BeginTransaction opened on this thread, until EndTransaction.
+        /// </summary>
+        [ThreadStatic]
+        private static SQLiteTransaction tran;
+
+        /// <summary>
+        /// Until EndTransaction, every call of this thread runs in one transaction.
+        /// </summary>
+        public static void BeginTransaction()
+        {
+            tran = OpenConnection().BeginTransaction();
+        }
+
+        /// <summary>
+        /// Commits or rolls back the open transaction; without one it does nothing.
+        /// </summary>
+        public static void EndTransaction(bool commit)
+        {
+            if (tran == null)
+            {
+                return;
+            }
+            SQLiteTransaction t = tran;
+            tran = null;
+            using (SQLiteConnection conn = t.Connection)
+            {
+                if (commit)
+                {
+                    t.Commit();
+                }
+                else
+                {
+                    t.Rollback();
+                }
+            }
+        }
+
         private static SQLiteConnection OpenConnection()
         {
+            if (tran != null)
+            {
+                return tran.Connection;
+            }
             bool isNew = !File.Exists(DBPath);
             SQLiteConnection conn = new SQLiteConnection("Data Source=" + DBPath);
             conn.Open();
@@ -53,7 +96,8 @@ namespace TortaVo.RENRONIX.Common.Function
 
         public static DataTable ExecuteTables(CommandType cmdType, string cmdText, params SQLiteParameter[] commandParameters)
         {
-            using (SQLiteConnection conn = OpenConnection())
+            SQLiteConnection conn = OpenConnection();
+            using (tran == null ? conn : null)
             using (SQLiteCommand cmd = CreateCommand(conn, cmdType, cmdText, commandParameters))
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(cmd))
             {
@@ -65,7 +109,8 @@ namespace TortaVo.RENRONIX.Common.Function
 
         public static int ExecuteNonQuery(CommandType cmdType, string cmdText, params SQLiteParameter[] commandParameters)
         {
-            using (SQLiteConnection conn = OpenConnection())
+            SQLiteConnection conn = OpenConnection();
+            using (tran == null ? conn : null)
             using (SQLiteCommand cmd = CreateCommand(conn, cmdType, cmdText, commandParameters))
             {
                 return cmd.ExecuteNonQuery();
@@ -77,7 +122,8 @@ namespace TortaVo.RENRONIX.Common.Function
         /// </summary>
         public static object ExecuteScalar(CommandType cmdType, string cmdText, params SQLiteParameter[] commandParameters)
         {
-            using (SQLiteConnection conn = OpenConnection())
+            SQLiteConnection conn = OpenConnection();
+            using (tran == null ? conn : null)
             using (SQLiteCommand cmd = CreateCommand(conn, cmdType, cmdText, commandParameters))
             {
                 return cmd.ExecuteScalar();
@@ -85,13 +131,14 @@ namespace TortaVo.RENRONIX.Common.Function
         }
 
         /// <summary>
-        /// The reader owns the connection, which closes when the reader is disposed.
+        /// The reader owns the connection, which closes when the reader is disposed; a
+        /// transaction's connection stays open.
         /// </summary>
         public static SQLiteDataReader ExecuteReader(CommandType cmdType, string cmdText, params SQLiteParameter[] commandParameters)
         {
             SQLiteConnection conn = OpenConnection();
             SQLiteCommand cmd = CreateCommand(conn, cmdType, cmdText, commandParameters);
-            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            return cmd.ExecuteReader(tran == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
         }
 
         /// <summary>
