@@ -227,7 +227,7 @@ namespace RENRONIX.Tests
             Checkout("01", f => Cash(f, "50"));
             string b = Order("02", "1002↓3↓0↓");
             Checkout("02", f => Cash(f, "24"));
-            Order("03", "1002↓1↓0↓");
+            string c = Order("03", "1002↓1↓0↓");
             ParamInfo.COUNTER_ID = "02";                  // settled at another counter
             Checkout("03", f => Cash(f, "8"));
             ParamInfo.COUNTER_ID = "01";
@@ -245,6 +245,14 @@ namespace RENRONIX.Tests
                 Ui.Get<Control>(f, "txtID").Text = b;
                 Ui.Call(f, "btnFind_Click", null, EventArgs.Empty);
                 GridViewSummaryCheck(f, new[] { b }, 24m);
+
+                // The other counter's bill is listed when that counter is picked in 收银台.
+                ComboBox counter = Ui.Get<ComboBox>(f, "cmbCount");
+                Assert.True(counter.Visible);
+                counter.SelectedIndex = 1;
+                Ui.Get<Control>(f, "txtID").Text = "";
+                Ui.Call(f, "btnFind_Click", null, EventArgs.Empty);
+                GridViewSummaryCheck(f, new[] { c }, 8m);
             }
         }
 
@@ -305,11 +313,24 @@ namespace RENRONIX.Tests
             Checkout("04", f => Cash(f, "8"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "update TBCheckIn set StrTime=@t where InputID=@id",
                 new SQLiteParameter("@t", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd 12:00:00")), new SQLiteParameter("@id", old));
+            // 8 due, settled at another counter.
+            Order("05", "1002↓1↓0↓");
+            ParamInfo.COUNTER_ID = "02";
+            Checkout("05", f => Cash(f, "8"));
+            ParamInfo.COUNTER_ID = "01";
             using (QueryMoneyM f = new QueryMoneyM())
             {
                 Assert.Empty(Ui.Answering(() => f.Show()));
                 Assert.Equal("消费金额：64.0  现金：40.0  优惠券：10.0  会员卡：0.0  IC卡：5.0  挂账：0.0  折扣：1.0  免单：0.0  发票：0.0", Ui.Get<Label>(f, "lbMsg").Text);
                 Assert.Equal(3, Rows(Ui.Get<DataGridView>(f, "gvManifest")).Rows.Count);
+
+                // The other counter's takings are shown when that counter is picked in 收银台.
+                ComboBox counter = Ui.Get<ComboBox>(f, "cmbCount");
+                Assert.True(counter.Visible);
+                counter.SelectedIndex = 1;
+                Click(f, "btnFind_Click");
+                Assert.StartsWith("消费金额：8.0  现金：8.0", Ui.Get<Label>(f, "lbMsg").Text);
+                counter.SelectedIndex = 0;
 
                 // 昨天 picks yesterday's bill only.
                 Ui.Call(f, "label_Click", Ui.Get<Label>(f, "lbYesterday"), EventArgs.Empty);

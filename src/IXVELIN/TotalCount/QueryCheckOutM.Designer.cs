@@ -157,7 +157,7 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
             this.lbCount.TabIndex = 135;
             this.lbCount.Text = "收银台";
             this.lbCount.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.lbCount.Visible = false;
+            this.lbCount.Visible = true;
             // 
             // cmbCount
             // 
@@ -167,7 +167,7 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
             this.cmbCount.Name = "cmbCount";
             this.cmbCount.Size = new System.Drawing.Size(99, 20);
             this.cmbCount.TabIndex = 136;
-            this.cmbCount.Visible = false;
+            this.cmbCount.Visible = true;
             // 
             // lbID
             // 

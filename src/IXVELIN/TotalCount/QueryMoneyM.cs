@@ -275,7 +275,7 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
             this.cmbCount.Name = "cmbCount";
             this.cmbCount.Size = new System.Drawing.Size(95, 20);
             this.cmbCount.TabIndex = 161;
-            this.cmbCount.Visible = false;
+            this.cmbCount.Visible = true;
             // 
             // lbCount
             // 
@@ -285,7 +285,7 @@ namespace TortaVo.RENRONIX.IXVELIN.TotalCount
             this.lbCount.TabIndex = 160;
             this.lbCount.Text = "收银台";
             this.lbCount.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.lbCount.Visible = false;
+            this.lbCount.Visible = true;
             // 
             // label1
             // 
