@@ -108,10 +108,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    // Convert.ToDecimal throws on text that is not a number. Here in the key
-                    // handler nothing catches it, while through btnOK the message is shown to
-                    // staff.
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    // Text that is not a number is refused like a count of zero or less.
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();
@@ -168,7 +166,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();
@@ -298,7 +296,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();
@@ -337,7 +335,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();

@@ -528,7 +528,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 						txtNum.Focus();
 						txtNum.Select(0, txtNum.Text.Length);
 					}
-					else if (Convert.ToDecimal(txtNum.Text) <= 0)
+					else if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
 					{
 						ShowMessge(1, "请正确输入要增加的商品数量！");
 						txtNum.Focus();
@@ -586,7 +586,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 						txtNum.Select(0, txtNum.Text.Length);
 						return;
 					}
-					else if (Convert.ToDecimal(txtNum.Text) <= 0)
+					else if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
 					{
 						ShowMessge(1, "请正确输入要增加的商品数量！");
 						txtNum.Focus();
@@ -711,7 +711,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 						txtNum.Select(0, txtNum.Text.Length);
 						return;
 					}
-					else if (Convert.ToDecimal(txtNum.Text) <= 0)
+					else if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
 					{
 						ShowMessge(1, "请正确输入要增加的商品数量！");
 						txtNum.Focus();
@@ -751,7 +751,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 						txtNum.Select(0, txtNum.Text.Length);
 						return;
 					}
-					else if (Convert.ToDecimal(txtNum.Text) <= 0)
+					else if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
 					{
 						ShowMessge(1, "请正确输入要增加的商品数量！");
 						txtNum.Focus();

@@ -945,7 +945,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         return;
                     }
                     // The count must be positive; fractions such as 0.5 are accepted.
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();
@@ -999,7 +999,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();
@@ -1098,7 +1098,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();
@@ -1137,7 +1137,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         txtNum.Select(0, txtNum.Text.Length);
                         return;
                     }
-                    if (Convert.ToDecimal(txtNum.Text) <= 0)
+                    if (!decimal.TryParse(txtNum.Text, out decimal num) || num <= 0)
                     {
                         ShowMessge(1, "请正确输入要增加的商品数量！");
                         txtNum.Focus();

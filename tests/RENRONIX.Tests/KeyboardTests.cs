@@ -349,6 +349,8 @@ namespace RENRONIX.Tests
             Main main = Floor("M1");
             Ui.Answering(() => Assert.Equal(1, When<AddConsumA>(f =>
             {
+                // A count that is not a number is refused with a message and adds nothing.
+                Order(f, "101", "二");
                 Order(f, "101", "2");
                 Order(f, "MF", "3");
                 Click(f, "btnAddConsum_Click");
@@ -513,6 +515,8 @@ namespace RENRONIX.Tests
             Main main = Floor("M1");
             Ui.Answering(() => Assert.Equal(1, When<AddConsumB>(f =>
             {
+                // A count that is not a number is refused with a message and adds nothing.
+                Order(f, "101", "二");
                 Order(f, "101", "2");
                 Order(f, "MF", "3");
                 Assert.Equal(1, When<CheckOutB>(pay =>
