@@ -233,10 +233,13 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         // Both totals are read from the row before Delete. Delete on a row added
                         // in this session takes it out of the table and the grid, so its values
-                        // cannot be read afterwards.
-                        this.txtPriceY.Text = (Convert.ToDecimal(this.txtPriceY.Text) - Convert.ToDecimal(this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index]["Price"])).ToString("0.0");
-                        this.txtPrice.Text = (Convert.ToDecimal(this.txtPrice.Text) - Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index]["SPrice"]) * Convert.ToDecimal(this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index]["Counts"]))).ToString("0.0");
-                        this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index].Delete();
+                        // cannot be read afterwards. With no order line selected nothing is removed.
+                        if (this.gvConsum.SelectedRows.Count > 0)
+                        {
+                            this.txtPriceY.Text = (Convert.ToDecimal(this.txtPriceY.Text) - Convert.ToDecimal(this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index]["Price"])).ToString("0.0");
+                            this.txtPrice.Text = (Convert.ToDecimal(this.txtPrice.Text) - Convert.ToDecimal(Convert.ToDecimal(this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index]["SPrice"]) * Convert.ToDecimal(this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index]["Counts"]))).ToString("0.0");
+                            this.dtConsum.Rows[this.gvConsum.SelectedRows[0].Index].Delete();
+                        }
                         if (this.gvConsum.Rows.Count > 0)
                         {
                             this.gvConsum.Rows[0].Selected = true;

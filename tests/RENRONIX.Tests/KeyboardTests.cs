@@ -307,6 +307,9 @@ namespace RENRONIX.Tests
             Main main = new Main();
             List<string> boxes = Ui.Answering(() => When<AddConsumS>(f =>
             {
+                // Delete while the search list shows and the order is still empty removes nothing.
+                Set(f, "txtID", "101");
+                Ui.Call(f, "txtID_KeyDown", null, new KeyEventArgs(Keys.Delete));
                 Order(f, "101", "2");
                 Assert.Equal(1, When<Member>(m =>
                 {
