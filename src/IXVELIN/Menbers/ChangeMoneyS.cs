@@ -201,6 +201,7 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                     orderID = shopID + System.DateTime.Now.ToString("yyyyMM") + (Convert.ToInt32(Convert.ToInt32(orderID.Substring(orderID.Length - 4)) + 1)).ToString("0000");
                 } 
                 
+                SqlHelper.BeginTransaction();
                 //会员卡转出
                 SQLiteParameter[] parm;
                 parm = new SQLiteParameter[25];
@@ -349,9 +350,10 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
                 //修改会员余额
                 strSql = "UPDATE TBMenberInfo SET Amount=@Amount,States='U' WHERE MenberID=@MenberID";
                 // The receiver's balance is set from parm[17].Value, so the stored balance matches
-                // the incoming row. The four writes run as separate statements, so an exception
-                // partway through leaves the earlier writes in place.
+                // the incoming row. The four writes run in one transaction, so an exception
+                // partway through undoes the earlier writes.
                 SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@Amount", parm[17].Value), new SQLiteParameter("@MenberID", toMenberID) });
+                SqlHelper.EndTransaction(true);
 
                 ShowMessge(38, "会员卡金额转帐成功！");
                 // Reloading the form resets the inputs and disables btnSave again, so the next
@@ -361,6 +363,10 @@ namespace TortaVo.RENRONIX.IXVELIN.Menbers
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "系统错误", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 
