@@ -149,6 +149,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     newID = dt.ToString("yyyyMMdd") + "0000";
                 }
 
+                SqlHelper.BeginTransaction();
                 for (int j = 0; j < gvCheckIn.Rows.Count; j++)
                 {
                     // The amount is computed per table. Each checked table gets the sum of SPrice
@@ -494,6 +495,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr_, par);
                     }
                 }
+                SqlHelper.EndTransaction(true);
                 // Tickets are printed after all database writes, once for the whole click.
                 PrintTag(dtConsum, tableIDs, dtPlace);
                 // No is returned when no row was checked, so the caller can tell that nothing was
@@ -512,6 +514,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
         /// <summary>

@@ -158,6 +158,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     inputID = now.ToString("yyyyMMdd") + "0000";
                 }
 
+                SqlHelper.BeginTransaction();
                 for (int i = 0; i < gvCheckIn.Rows.Count; i++)
                 {
                     // sumShould is reset per table because each table's Amount is the total of the
@@ -332,7 +333,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                                 " FROM TBMenuList WHERE MenuID=@MenuID";
 
                             // Rows[0] assumes every booked MenuID still exists in TBMenuList; if
-                            // it does not, the indexer throws and the catch shows the message.
+                            // it does not, the indexer throws, the click's writes are rolled back
+                            // and the catch shows the message.
                             DataTable dt1 = SqlHelper.ExecuteTables(CommandType.Text, sql_,
                                 new SQLiteParameter[] { new SQLiteParameter("@MenuID", dtMenuID.Rows[j]["MenuID"].ToString()) });
 
@@ -547,6 +549,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         #endregion
                     }
                 }
+                SqlHelper.EndTransaction(true);
 
                 //Print
                 PrintTag(dtPrintMsg, tableIDs, dtPlace);
@@ -567,6 +570,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

@@ -355,6 +355,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 arr[44] = new SQLiteParameter("Invoice", "0");
 
                 //客单类
+                SqlHelper.BeginTransaction();
                 SqlHelper.ExecuteNonQuery(CommandType.Text, GetInserTBCheckInQuery(), arr);
                 #endregion
 
@@ -409,6 +410,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 sqlStr = "UPDATE TBTableList SET TableState=@TableState,InputID=@InputID,Amount=@Amount,Deposit=@Deposit,CheckInTime=@CheckInTime,UserID=@UserID WHERE TableID=@TableID";
                 SqlHelper.ExecuteNonQuery(CommandType.Text, sqlStr, arr);
+                SqlHelper.EndTransaction(true);
                 // The form is closed only after both the bill header and the table row have been
                 // written.
                 Close();
@@ -419,6 +421,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             {
                 // The exception is passed up to btnOK_Click, which shows its message.
                 throw ex;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

@@ -292,8 +292,10 @@ namespace TortaVo.RENRONIX.OBRILIO
                 ParmCheckin[42] = new SQLiteParameter("@EndCounterID", "0");
                 ParmCheckin[43] = new SQLiteParameter("@EndOrderID", "0");
                 ParmCheckin[44] = new SQLiteParameter("Invoice", "0");
-                // The check-in row is written before the banquet dishes are copied, so a failure
-                // while copying leaves a check-in without a matching table update.
+                // The check-in row is written before the banquet dishes are copied, in one
+                // transaction with them and the table update, so a failure while copying writes
+                // nothing.
+                SqlHelper.BeginTransaction();
                 SqlHelper.ExecuteNonQuery(CommandType.Text, GetInserTBCheckInQuery(), ParmCheckin);
                 decimal sumSales = 0;
                 // For a banquet opening, every paid or flag-3 dish on the source table's open
@@ -341,11 +343,16 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 sql_ = "UPDATE TBTableList SET TableState=@TableState,InputID=@InputID,Amount=@Amount,Deposit=@Deposit,CheckInTime=@CheckInTime,UserID=@UserID WHERE TableID=@TableID";
                 SqlHelper.ExecuteNonQuery(CommandType.Text, sql_, ParmTable);
+                SqlHelper.EndTransaction(true);
                 Close();
             }
             catch (Exception myex)
             {
                 throw myex;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

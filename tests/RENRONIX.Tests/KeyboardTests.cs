@@ -175,6 +175,28 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void BanquetOpeningFromATableWithADishSinceDeletedFromTheMenuWritesNothing()
+        {
+            foreach (Func<Form> open in new Func<Form>[] { () => new CheckInS("A1", "1"), () => new CheckInST("A1", "1") })
+            {
+                Setup();
+                Sql("update TBTableList set TableState=2,InputID='202601010001' where TableID='M1'");
+                // Dish 103 was ordered on M1, then deleted from the menu.
+                Sql("insert into TBConsumList (InputID,OrderNo,MenuID,SPrice,CPrice,MPrice,Rate,Counts,CountFlag,BuyFlag,BuyType,BuyTime,PlaceID,MenuType,UnitID,ClassID) values ('202601010001',1,103,10,5,10,0,1,1,1,0,'2026-01-01 12:00:00','01',0,1,3)");
+                Form f = open();
+                Assert.Single(Ui.Answering(() =>
+                {
+                    f.Show();
+                    Ui.Get<CheckBox>(f, "chkGroup").Checked = true;
+                    Set(f, "txtGroup", "M1");
+                    Click(f, "btnOK_Click");
+                }));
+                f.Close();
+                Assert.Equal("0|1|1", Scalar("select count(*) from TBCheckIn") + "|" + Scalar("select count(*) from TBConsumList") + "|" + Scalar("select TableState from TBTableList where TableID='A1'"));
+            }
+        }
+
+        [Fact]
         public void EveryFrontDeskMenuEntryOpensItsForm()
         {
             Setup();
@@ -261,6 +283,27 @@ namespace RENRONIX.Tests
             Assert.Equal(2L, Scalar("select count(*) from TBTableList where TableState=2"));
             // Each table's set takes 2 of 宫保鸡丁: 20 - 2 - 2.
             Assert.Equal(16m, Dec("select Stock from TBPlaceGoods where MenuID=101"));
+        }
+
+        [Fact]
+        public void SeatingABookingWithADishSinceDeletedFromTheMenuWritesNothing()
+        {
+            foreach (Func<Form> open in new Func<Form>[] { () => new CheckInB("A1"), () => new CheckInBT("A1") })
+            {
+                Setup();
+                Sql("insert into TBBookingMain (BookingID,CheckInFlag,GuestName,GuestCount,Tel,StrTime,BookingFlag,Deposit,Tables) values ('B1',1,'张三',4,'13800000001','2026-01-01 18:00:00',1,0,'A1')");
+                // Dish 103 was booked, then deleted from the menu.
+                Sql("insert into TBBookingList (BookingID,MenuID,Counts,Remark) values ('B1',101,2,'0'),('B1',103,1,'0')");
+                Sql("update TBTableList set TableState=3,BookingID='B1' where TableID='A1'");
+                Form seat = open();
+                Assert.Single(Ui.Answering(() =>
+                {
+                    seat.Show();
+                    Click(seat, "btnOK_Click");
+                }));
+                seat.Close();
+                Assert.Equal("0|0|20", Scalar("select count(*) from TBCheckIn") + "|" + Scalar("select count(*) from TBConsumList") + "|" + Dec("select Stock from TBPlaceGoods where MenuID=101"));
+            }
         }
 
         [Fact]
