@@ -58,6 +58,8 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
 
+                SqlHelper.BeginTransaction();
+
                 // There are 33 slots, filled in whatever order the branches reach them. Slot 13
                 // (MenberID) is set to an empty default first and may be overwritten several
                 // times. The card payer set last takes precedence over the discount or points
@@ -569,6 +571,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 strSql = "UPDATE TBTableList SET Amount=Amount+@Amount, Deposit=Deposit-@Deposit WHERE TableID=@TableID";
 
                 SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, paras);
+                SqlHelper.EndTransaction(true);
 
                 ReportParameter[] parameters = new ReportParameter[7];
 
@@ -757,6 +760,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

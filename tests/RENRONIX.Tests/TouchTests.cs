@@ -581,6 +581,46 @@ namespace RENRONIX.Tests
         }
 
         [Fact]
+        public void ACheckOutATThatFailsMidwayChargesTheCardOnceWhenPaidAgain()
+        {
+            Setup();
+            CardAndCredit();
+            Sql("update TBSystemConfig set IsDirectly=1");
+            new GlovalFunction().SetSystemConfig();
+            MainT main = Floor();
+            Steps(() => Touch(main, "M1"),
+                f =>
+                {
+                    Type(f, "101", "2");
+                    Click(f, "btnAddConsum_Click");
+                    DataGridView bills = Ui.Get<DataGridView>(f, "gvMain");
+                    Ui.Call(f, "gvMain_CellMouseClick", bills, new DataGridViewCellMouseEventArgs(bills.Columns["IsSettle"].Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                    f.Close();
+                },
+                f =>
+                {
+                    Ui.Call(f, "CheckOutAT_Activated", null, EventArgs.Empty);
+                    Check(f, "chkCard");
+                    Set(f, "txtCardCC", "8888");
+                    Set(f, "txtPWCC", "000000");
+                    Click(f, "btnCC_Click");
+                    Ui.Get<RadioButton>(f, "rdoCC").Checked = true;
+                    Set(f, "txtZFCC", "56");
+                    Click(f, "btnOKCC_Click");
+                    // The card pays it all and the cash box is cleared: the first 确定 fails on the
+                    // empty cash, and the cashier types 0 and settles again.
+                    Set(f, "txtPriceF", "");
+                    Click(f, "btnOK_Click");
+                    if (f.Visible)
+                    {
+                        Set(f, "txtPriceF", "0");
+                        Click(f, "btnOK_Click");
+                    }
+                });
+            Assert.Equal("444|1|2", Dec("select Amount from TBMenberInfo") + "|" + Scalar("select count(*) from TBCardBusiness") + "|" + Scalar("select IsSettle from TBCheckIn"));
+        }
+
+        [Fact]
         public void APayFirstTablePaysBeforeOrderingInCheckOutBT()
         {
             Setup();
