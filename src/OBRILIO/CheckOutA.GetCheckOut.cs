@@ -49,6 +49,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
 
+                SqlHelper.BeginTransaction();
                 SQLiteParameter[] par = new SQLiteParameter[33];
 
                 par[0] = new SQLiteParameter("InputID", txtInputID.Text);
@@ -454,6 +455,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // for this bill, which includes the deposit.
                 strSql = "UPDATE TBTableList SET Amount=Amount+@Amount, Deposit=Deposit-@Deposit WHERE TableID=@TableID";
                 SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, pars); //面台信息
+                SqlHelper.EndTransaction(true);
                 ReportParameter[] parameters = new ReportParameter[7];
                 parameters[0] = new ReportParameter("InputID", "账单号：" + txtInputID.Text.Trim());
 
@@ -587,6 +589,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

@@ -58,6 +58,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
 
                 svDate = d.GetServerTime();
+                SqlHelper.BeginTransaction();
                 //Insert TBCheckIn
                 strSQL = "SELECT MAX(InputID) FROM TBCheckIn WHERE SUBSTR(InputID,1,8)='" + svDate.ToString("yyyyMMdd") + "'";
                 // MAX over the day's ids returns an empty string when today has no bills yet. That
@@ -659,6 +660,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // figure.
                 strSQL = "UPDATE TBTableList SET Amount=Amount+@Amount, Deposit=Deposit-@Deposit WHERE TableID=@TableID";
                 SqlHelper.ExecuteNonQuery(CommandType.Text, strSQL, ioParameter);
+                SqlHelper.EndTransaction(true);
 
                 ReportParameter[] Paras = new ReportParameter[7];
                 Paras[0] = new ReportParameter("InputID", "账单号：" + txtInputID.Text.Trim());
@@ -825,6 +827,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception E)
             {
                 throw E;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
     }

@@ -60,6 +60,7 @@ namespace TortaVo.RENRONIX.OBRILIO
 
                 //生成帐单号
                 dtmNow = svrTime.GetServerTime();
+                SqlHelper.BeginTransaction();
                 // A bill number is the server date (yyyyMMdd) followed by a four-digit daily
                 // sequence. The highest number for today is looked up and then incremented.
                 sqlStr = "SELECT MAX(InputID) FROM TBCheckIn WHERE SUBSTR(InputID,1,8)='" + dtmNow.ToString("yyyyMMdd") + "'";
@@ -674,6 +675,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // cash recorded on this bill.
                 sqlStr = "UPDATE TBTableList SET Amount=Amount+@Amount, Deposit=Deposit-@Deposit WHERE TableID=@TableID";
                 SqlHelper.ExecuteNonQuery(CommandType.Text, sqlStr, parms);
+                SqlHelper.EndTransaction(true);
 
                 //打印账单
                 ReportParameter[] rpts = new ReportParameter[7];
@@ -827,9 +829,13 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception err)
             {
-                // Any failure is passed on to the caller. Records written before the failure stay
-                // written, since no transaction wraps these steps here.
+                // Any failure is passed on to the caller. Records written before the failure are
+                // rolled back, since one transaction wraps these steps.
                 throw err;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

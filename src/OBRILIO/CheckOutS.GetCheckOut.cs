@@ -58,6 +58,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
                 
+                SqlHelper.BeginTransaction();
                 string strSqlDel = "";
                 string strCheckInID = "";
                 // An empty btnOK.Tag means a single table. Otherwise the tag holds a GroupID, and
@@ -819,6 +820,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                         SqlHelper.ExecuteNonQuery(System.Data.CommandType.Text, strSql, prm);
                     }
                 }
+                SqlHelper.EndTransaction(true);
                 
                 //打印收款小票
                 ReportParameter[] prms = new ReportParameter[7];
@@ -991,6 +993,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 

@@ -66,6 +66,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
 
+                SqlHelper.BeginTransaction();
                 #region 单台结账
                 // An empty btnOK.Tag means a single table. Otherwise it holds the GroupID of
                 // joined tables.
@@ -776,6 +777,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     }
                 }
                 #endregion
+                SqlHelper.EndTransaction(true);
 
                 #region 打印小票（账单号，桌台号，消费金额，服务费，折扣，应付，实收，找零）
                 // The receipt is built from the screen's figures, not from the rows just written.
@@ -936,6 +938,10 @@ namespace TortaVo.RENRONIX.OBRILIO
             catch (Exception theE)
             {
                 throw theE;
+            }
+            finally
+            {
+                SqlHelper.EndTransaction(false);
             }
         }
 
