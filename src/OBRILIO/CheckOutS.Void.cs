@@ -46,6 +46,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txtMemo.Focus();
                     return;
                 }
+                SqlHelper.BeginTransaction();
                 // The server clock, not the local one, supplies the close time, business date and
                 // shift for every bill in this settlement, so all of them get the same timestamp.
                 DateTime ldtTime = d.GetServerTime();
@@ -488,6 +489,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     strSql = "UPDATE TBTableList SET TableState=@TableState,InputID=@InputID,Amount=@Amount,CheckInTime=@CheckInTime,Deposit=@Deposit WHERE TableID=@TableID";
                     SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, sqlParam);
                 }
+                SqlHelper.EndTransaction(true);
 
                 //****************************************打印部分
                 ReportParameter[] reportParam = new ReportParameter[7];
@@ -592,8 +594,9 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
-                // Any failure only shows its message. Statements that already ran stay applied,
-                // and the form stays open.
+                // A failure before the commit undoes every statement that already ran. Any
+                // failure shows its message, and the form stays open.
+                SqlHelper.EndTransaction(false);
                 MessageBox.Show(ex.Message);
                 return;
             }

@@ -37,6 +37,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txt.BackColor = Color.LightYellow;
                     return;
                 }
+                SqlHelper.BeginTransaction();
                 // The server clock is used for every timestamp, the business day and the shift, so
                 // all terminals agree on them.
                 DateTime t = d.GetServerTime();
@@ -517,6 +518,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     query = "UPDATE TBTableList SET TableState=@TableState,InputID=@InputID,Amount=@Amount,CheckInTime=@CheckInTime,Deposit=@Deposit WHERE TableID=@TableID";
                     SqlHelper.ExecuteNonQuery(CommandType.Text, query, sqlparams);
                 }
+                SqlHelper.EndTransaction(true);
                 #endregion
 
                 #region
@@ -622,11 +624,12 @@ namespace TortaVo.RENRONIX.OBRILIO
                 #endregion
 
                 // The form closes only after everything has succeeded. An exception shows its
-                // message and leaves the form open. Writes made before the failure remain.
+                // message and leaves the form open; one before the commit undoes every write.
                 this.Close();
             }
             catch (Exception ex)
             {
+                SqlHelper.EndTransaction(false);
                 MessageBox.Show(ex.Message);
             }
         }
