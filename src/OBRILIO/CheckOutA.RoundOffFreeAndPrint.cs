@@ -120,6 +120,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txtMemo.Focus();
                     return;
                 }
+                SqlHelper.BeginTransaction();
                 #region 计算数据的初始化
                 //收银时间
                 DateTime newTime = d.GetServerTime();
@@ -297,6 +298,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 //结账操作
                 SqlHelper.ExecuteNonQuery(CommandType.Text, GetUpdateTBCheckInQuery(), param);
+                SqlHelper.EndTransaction(true);
                 #endregion
                 #region 打印免单结账小票
                 ReportParameter[] reportParam = new ReportParameter[7];
@@ -403,6 +405,7 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
+                SqlHelper.EndTransaction(false);
                 ShowMessge((int)MsgState.系统, ex.Message);
             }
         }

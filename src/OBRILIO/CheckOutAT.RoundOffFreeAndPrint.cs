@@ -118,6 +118,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txt.BackColor = System.Drawing.Color.LightYellow;
                     return;
                 }
+                SqlHelper.BeginTransaction();
 
                 //计算报表数据
                 DateTime dtTime = dMem.GetServerTime();
@@ -290,6 +291,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 // The check-in update runs after the commission insert and the price zeroing, and
                 // before any printing.
                 SqlHelper.ExecuteNonQuery(CommandType.Text, GetUpdateTBCheckInQuery(), p);
+                SqlHelper.EndTransaction(true);
                 //打印请客卡
                 ReportParameter[] rptList5 = new ReportParameter[7];
                 rptList5[0] = new ReportParameter("InputID", "账单号：" + txtInputID.Text.Trim());
@@ -393,7 +395,8 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
-                // Errors are shown to the cashier. Any writes already made are left in place.
+                // Errors are shown to the cashier. One before the commit first undoes every write.
+                SqlHelper.EndTransaction(false);
                 ShowMessge(1, ex.Message);
             }
 

@@ -39,6 +39,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     txtMemo.Focus();
                     return;
                 }
+                SqlHelper.BeginTransaction();
 
                 // The server clock is used, not the local one, so the bill number, business day
                 // and shift agree across counters. The same WorkTime stamps the items, the bill
@@ -393,6 +394,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 SQLiteParameter[] tableParam = new SQLiteParameter[1];
                 tableParam[0] = new SQLiteParameter("@TableID", txtTable.Text);
                 SqlHelper.ExecuteNonQuery(CommandType.Text, this.sql, tableParam);
+                SqlHelper.EndTransaction(true);
 
                 #endregion 检查信息
 
@@ -509,7 +511,9 @@ namespace TortaVo.RENRONIX.OBRILIO
             }
             catch (Exception ex)
             {
-                // Errors are shown to the user, as in btnPrint_Click below.
+                // Errors are shown to the user, as in btnPrint_Click below. One before the commit
+                // first undoes every write.
+                SqlHelper.EndTransaction(false);
                 ShowMessge(1, ex.Message.ToString());
             }
         }

@@ -53,6 +53,11 @@ namespace TortaVo.RENRONIX.OBRILIO
                 }
                 //获取当前服务器时间
                 DateTime dtSerTime = _dal.GetServerTime();
+                // The writes run in one transaction: an exception before the commit undoes them
+                // all before it leaves this method.
+                SqlHelper.BeginTransaction();
+                try
+                {
 
                 //获取账单号
                 strQuery = "SELECT MAX(InputID) FROM TBCheckIn WHERE SUBSTR(InputID,1,8)='" + dtSerTime.ToString("yyyyMMdd") + "'";
@@ -422,6 +427,12 @@ namespace TortaVo.RENRONIX.OBRILIO
                     new SQLiteParameter("@TableID", txtTable.Text)
                 };
                 SqlHelper.ExecuteNonQuery(CommandType.Text, strQuery, _ParamsTable);
+                SqlHelper.EndTransaction(true);
+                }
+                finally
+                {
+                    SqlHelper.EndTransaction(false);
+                }
 
 
 

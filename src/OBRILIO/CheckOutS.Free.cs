@@ -42,6 +42,7 @@ public partial class CheckOutS : TortaVo.RENRONIX.Common.Controls.BaseForm
                 txtMemo.Focus();
                 return;
             }
+            SqlHelper.BeginTransaction();
 
             // One server timestamp is used for every time written below and for the receipt, so
             // all records of this settlement share the same instant.
@@ -506,6 +507,7 @@ public partial class CheckOutS : TortaVo.RENRONIX.Common.Controls.BaseForm
                 SqlHelper.ExecuteNonQuery(CommandType.Text, sSql, arParms);
 
             }
+            SqlHelper.EndTransaction(true);
 
             //打印
 
@@ -622,12 +624,13 @@ public partial class CheckOutS : TortaVo.RENRONIX.Common.Controls.BaseForm
             }
 
             // The form closes only after everything above has succeeded. On an exception, the
-            // message is shown and the form stays open.
+            // message is shown and the form stays open; one before the commit undoes every write.
             Close();
 
         }
         catch (Exception ex)
         {
+            SqlHelper.EndTransaction(false);
             MessageBox.Show(ex.Message);
         }
     }

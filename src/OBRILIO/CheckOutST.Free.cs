@@ -48,6 +48,7 @@ string strId = "";
                     txt.BackColor = Color.LightYellow;
                     return;
                 }
+                SqlHelper.BeginTransaction();
                 // One server timestamp is used for every row written and for the receipt, so all
                 // bills closed together share the same EndTime, work day and shift.
                 DateTime serverDate = d.GetServerTime();              
@@ -408,6 +409,7 @@ parameter[0] = new SQLiteParameter("@TableID",strTableId);
                     sql = "UPDATE TBTableList SET TableState=@TableState,InputID=@InputID,Amount=@Amount,CheckInTime=@CheckInTime,Deposit=@Deposit WHERE TableID=@TableID";
                     SqlHelper.ExecuteNonQuery(CommandType.Text, sql, parameter);
                 }
+                SqlHelper.EndTransaction(true);
 // Indices come from the Key enum. The report expects all seven parameters to be set.
 Microsoft.Reporting.WinForms.ReportParameter[] param = new Microsoft.Reporting.WinForms.ReportParameter[7];
 param[(int)Key.InputID] = new Microsoft.Reporting.WinForms.ReportParameter("InputID", "账单号：" + txtInputID.Text.Trim());
@@ -501,6 +503,7 @@ if (gvConsum.Rows[i].Cells["BuyFlag"].Value.ToString() == "1" || gvConsum.Rows[i
                 }
                 this.Close();
             }catch(Exception ex){
+            SqlHelper.EndTransaction(false);
             MessageBox.Show(ex.Message);
 }
         }
