@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SQLite;
 using System.Drawing;
 using System.Windows.Forms;
 using TortaVo.RENRONIX.Common.Function;
@@ -23,7 +24,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                     ParamInfo.ADMIN_CHANGE = "0";
                     // btnTime.Tag holds the AreaID of the current area and is used in every table
                     // query below. It is cleared first, so it stays empty when no area belongs to
-                    // this place.
+                    // this place, and the floor then shows no tables.
                     btnTime.Tag = "";
                     lbUser2.Text = ParamInfo.USER_NAME;
                     btnTime.Text = System.DateTime.Now.ToString("<< yyyy-MM-dd HH:mm:ss <<");
@@ -101,42 +102,42 @@ namespace TortaVo.RENRONIX.OBRILIO
                     // table type.
                     strCom = "SELECT TableID,TableName" + ParamInfo.LANGUAGE_FLAG + " TableName,InputID,Amount,(select GuestCount from TBCheckIn where InputID=TBTableList.InputID) GuestCount,(select StrTime from TBBookingMain where BookingID=TBTableList.BookingID) Booking,TableType,TableState,(SELECT ItemText"
                            + ParamInfo.LANGUAGE_FLAG + " FROM TBComboList WHERE ListName='TableState' AND ItemValue=TableState) StateName, CheckInTime,"
-                           + "(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType FROM TBTableList WHERE AreaID="
-                           + btnTime.Tag.ToString() + " ORDER BY OrderID";
+                           + "(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType FROM TBTableList WHERE AreaID=@AreaID"
+                           + " ORDER BY OrderID";
                 }
                 else if (stateIdx == 1)
                 {
                     strCom = "SELECT TableID,TableName" + ParamInfo.LANGUAGE_FLAG + " TableName,InputID,Amount,(select GuestCount from TBCheckIn where InputID=TBTableList.InputID) GuestCount,(select StrTime from TBBookingMain where BookingID=TBTableList.BookingID) Booking,TableType,TableState,(SELECT ItemText"
                            + ParamInfo.LANGUAGE_FLAG + " FROM TBComboList WHERE ListName='TableState' AND ItemValue=TableState) StateName,CheckInTime,"
-                           + "(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID="
-                           + btnTime.Tag.ToString() + " AND TableState=1 ORDER BY OrderID";
+                           + "(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID=@AreaID"
+                           + " AND TableState=1 ORDER BY OrderID";
                 }
                 else if (stateIdx == 2)
                 {
                     strCom = "SELECT TableID,TableName" + ParamInfo.LANGUAGE_FLAG + " TableName,InputID,Amount,(select GuestCount from TBCheckIn where InputID=TBTableList.InputID) GuestCount,(select StrTime from TBBookingMain where BookingID=TBTableList.BookingID) Booking,TableType,TableState,(SELECT ItemText"
                         + ParamInfo.LANGUAGE_FLAG + " FROM TBComboList WHERE ListName='TableState' AND ItemValue=TableState) StateName,CheckInTime,"
-                        + "(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID="
-                        + btnTime.Tag.ToString() + " AND  TableState=2 ORDER BY OrderID";
+                        + "(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID=@AreaID"
+                        + " AND  TableState=2 ORDER BY OrderID";
 
                 }
                 else if (stateIdx == 3)
                 {
                     strCom = "SELECT TableID,TableName" + ParamInfo.LANGUAGE_FLAG + " TableName,InputID,Amount,(select GuestCount from TBCheckIn where InputID=TBTableList.InputID) GuestCount,(select StrTime from TBBookingMain where BookingID=TBTableList.BookingID) Booking,TableType,TableState,(SELECT ItemText"
                         + ParamInfo.LANGUAGE_FLAG + " FROM TBComboList WHERE ListName='TableState' AND ItemValue=TableState) StateName,CheckInTime,"
-                        +"(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID="
-                        + btnTime.Tag.ToString() + " AND TableState=3 ORDER BY OrderID";
+                        +"(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID=@AreaID"
+                        + " AND TableState=3 ORDER BY OrderID";
 
                 }
                 else
                 {
                     strCom = "SELECT TableID,TableName" + ParamInfo.LANGUAGE_FLAG + " TableName,InputID,Amount,(select GuestCount from TBCheckIn where InputID=TBTableList.InputID) GuestCount,(select StrTime from TBBookingMain where BookingID=TBTableList.BookingID) Booking,TableType,TableState,(SELECT ItemText"
                            + ParamInfo.LANGUAGE_FLAG + " FROM TBComboList WHERE ListName='TableState' AND ItemValue=TableState) StateName,CheckInTime,"
-                           +"(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID="
-                           + btnTime.Tag.ToString() + " AND TableState=4 ORDER BY OrderID";
+                           +"(SELECT  OpenType FROM TBTableType WHERE TypeID=TableType) OpenType  FROM TBTableList WHERE AreaID=@AreaID"
+                           + " AND TableState=4 ORDER BY OrderID";
                 }
                 // Every view below reads this one result, so the counts and totals always match
                 // the filter in use.
-                DataTable tb = SqlHelper.ExecuteTables(CommandType.Text, strCom);
+                DataTable tb = SqlHelper.ExecuteTables(CommandType.Text, strCom, new SQLiteParameter("@AreaID", btnTime.Tag.ToString()));
 
                 // 卓台显示
                 int iUnUse, iUse, iBooking, iStop;

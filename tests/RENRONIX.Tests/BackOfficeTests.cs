@@ -83,6 +83,12 @@ namespace RENRONIX.Tests
         public void AreasAndTablesShowOnTheFloor()
         {
             Ui.NewDb();
+            // Before any area is set up for this place, the floor is drawn empty.
+            using (MainT main = new MainT())
+            {
+                main.LoadFloor();
+                Assert.Equal("0", C<Control>(main, "txtAll").Text);
+            }
             using (AreaS f = Open(new AreaS("")))
             {
                 C<TextBox>(f, "txtName0").Text = "大厅";
