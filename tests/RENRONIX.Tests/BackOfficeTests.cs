@@ -289,6 +289,10 @@ namespace RENRONIX.Tests
                 Assert.Equal(4L, C<ComboBox>(f, "cmbClass2").SelectedValue);
                 C<TextBox>(f, "txtName0").Text = "宫保鸡丁";
                 Assert.Single(Click(f, "btnSave_Click"));
+                // A code that is not a number is refused, and the dish's picture stays shown.
+                C<TextBox>(f, "txtID").Text = "A1";
+                Assert.Single(Click(f, "btnSave_Click"));
+                Assert.NotEqual(0, C<PictureBox>(f, "pbMenuPic").Image.Width);
                 C<TextBox>(f, "txtID").Text = "1001";
                 C<ComboBox>(f, "cmbUnitID").SelectedIndex = 1;
                 C<Control>(f, "txtSPrice").Text = "28";

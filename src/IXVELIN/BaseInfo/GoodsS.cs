@@ -430,9 +430,9 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     param[1] = new SQLiteParameter("@MenuName0", txtName0.Text);
                     param[2] = new SQLiteParameter("@MenuName1", txtName0.Text);
                     param[3] = new SQLiteParameter("@QueryID", txtQueryID.Text);
-                    // MakeThumbnailImage disposes the current picture, so it is called only once
-                    // per save. The insert then shows NoPic again.
-                    param[4] = new SQLiteParameter("@MenuImage", MakeThumbnailImage(pbMenuPic.Image));
+                    // MakeThumbnailImage disposes the image it is given, so it gets a copy and the
+                    // picture stays shown if the save fails. The insert then shows NoPic again.
+                    param[4] = new SQLiteParameter("@MenuImage", MakeThumbnailImage((Image)pbMenuPic.Image.Clone()));
                     param[5] = new SQLiteParameter("@ClassID", cmbClass2.SelectedValue.ToString());
                     param[6] = new SQLiteParameter("@UnitID", cmbUnitID.SelectedValue);
                     param[7] = new SQLiteParameter("@SPrice", txtSPrice.Text);
@@ -481,7 +481,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
                     param[1] = new SQLiteParameter("@MenuName0", txtName0.Text);
                     param[2] = new SQLiteParameter("@MenuName1", txtName0.Text);
                     param[3] = new SQLiteParameter("@QueryID", txtQueryID.Text);
-                    param[4] = new SQLiteParameter("@MenuImage", MakeThumbnailImage(pbMenuPic.Image));
+                    param[4] = new SQLiteParameter("@MenuImage", MakeThumbnailImage((Image)pbMenuPic.Image.Clone()));
                     param[5] = new SQLiteParameter("@ClassID", cmbClass2.SelectedValue.ToString());
                     param[6] = new SQLiteParameter("@UnitID", cmbUnitID.SelectedValue);
                     param[7] = new SQLiteParameter("@SPrice", txtSPrice.Text);
@@ -550,7 +550,7 @@ namespace TortaVo.RENRONIX.IXVELIN.BaseInfo
         /// Builds the stored picture: scales the image to fit within 300×270, keeping its aspect
         /// ratio, and returns the encoded bytes in the source image's RawFormat. The passed image
         /// is disposed in the finally block. Callers must not use it afterwards, which is why the
-        /// insert branch puts NoPic back into pbMenuPic once the row is written.
+        /// save passes a copy of the picture shown in pbMenuPic.
         /// </summary>
         private byte[] MakeThumbnailImage(System.Drawing.Image oldImg)
         {
