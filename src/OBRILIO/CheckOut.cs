@@ -189,6 +189,15 @@ namespace TortaVo.RENRONIX.OBRILIO
                     return;
                 }
                 string cardBusiness = "0"; string msg = "";
+                // The stored-value charge (txt1 in single mode, txt2 in combined mode) must not
+                // exceed the member's balance. It is checked before any points or balance are
+                // written, so a refused payment changes nothing.
+                if (rdo2.Checked ? Convert.ToDecimal(txt1.Text) - Convert.ToDecimal(dtMem.Rows[0]["Amount"]) > 0
+                    : rdo5.Checked && txt2.Enabled && Convert.ToDecimal(txt2.Text) > 0 && Convert.ToDecimal(txt2.Text) - Convert.ToDecimal(dtMem.Rows[0]["Amount"]) > 0)
+                {
+                    MessageBox.Show("会员储值卡余额不足！");
+                    return;
+                }
                 //'积分
                 if (dtMem.Rows[0]["IsPoint"].ToString() != "0")
                 {
@@ -219,12 +228,7 @@ namespace TortaVo.RENRONIX.OBRILIO
                 if (rdo2.Checked)
                 {
                     // In single stored-value mode the whole received amount in txt1 is charged to
-                    // the card. It must not exceed the member's balance.
-                    if (Convert.ToDecimal(txt1.Text) - Convert.ToDecimal(dtMem.Rows[0]["Amount"]) > 0)
-                    {
-                        MessageBox.Show("会员储值卡余额不足！");
-                        return;
-                    }
+                    // the card; the balance was checked above.
                     cardBusiness = "3";
                     if (ParamInfo.PING_YN == "1")
                     {
@@ -252,11 +256,6 @@ namespace TortaVo.RENRONIX.OBRILIO
                     {
                         if (Convert.ToDecimal(txt2.Text) > 0)
                         {
-                            if (Convert.ToDecimal(txt2.Text) - Convert.ToDecimal(dtMem.Rows[0]["Amount"]) > 0)
-                            {
-                                MessageBox.Show("会员储值卡余额不足！");
-                                return;
-                            }
                             cardBusiness = "3";
                             if (ParamInfo.PING_YN == "1")
                             {

@@ -345,7 +345,7 @@ namespace RENRONIX.Tests
             Sql("insert into TBDiscountType (DiscountID,DiscountName0,DiscountName1,DiscountValue,DiscountFlag,OrderID,IsDefault,UseYn) values (2,'会员价','会员价',0.5,0,1,0,0)");
             Sql("insert into TBDiscountRange (DiscountID,ClassID,DiscountValue) values (2,3,0.5)");
             Sql("insert into TBMenberType (MenberTypeID,MenberTypeName0,MenberTypeName1,IsPoint,DefaultPoint,IsDiscount,IsDeposit) values (1,'金卡','金卡',1,0,2,1)");
-            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',10,500,'0','00000000','N')");
+            Sql("insert into TBMenberInfo (MenberID,MenberName0,MenberName1,CardID,MenberTypeID,PassWord,Sex,Birthday,phone,Point,Amount,IsUse,EndDate,States) values ('10000001','张三','张三','8888',1,'000000','0','1990-01-01','13800000001',10,30,'0','00000000','N')");
             Sql("update TBMenuList set Stock=20 where MenuID=101");
             Main main = new Main();
             List<string> boxes = Ui.Answering(() => When<AddConsumS>(f =>
@@ -372,12 +372,16 @@ namespace RENRONIX.Tests
                 Assert.Equal("88.0|44.0", Ui.Get<Control>(f, "txtPrice").Text + "|" + Ui.Get<Control>(f, "txtPriceY").Text);
                 Assert.Equal(1, When<CheckOut>(pay =>
                 {
+                    // The card's 30 does not cover 44: refused, with no points given.
+                    Ui.Get<RadioButton>(pay, "rdo2").Checked = true;
+                    Click(pay, "btnOK_Click");
+                    Ui.Get<RadioButton>(pay, "rdo1").Checked = true;
                     Set(pay, "txt2", "100");
                     Click(pay, "btnOK_Click");
                 }, () => Key(f, Keys.Space)));
                 f.Close();
             }, () => Click(main, "Sale_Click")));
-            Assert.Equal(new[] { "因当前计算机的网络不通，只能进行本地消费！" }, boxes);
+            Assert.Equal(new[] { "会员储值卡余额不足！", "因当前计算机的网络不通，只能进行本地消费！" }, boxes);
             DataRow bill = Row("select * from TBCheckIn");
             Assert.Equal("0000|1|88|44|44", string.Join("|", bill["TableID"], bill["IsSettle"], bill["ConsumPrice"], bill["SumShould"], bill["ReceivedCash"]));
             Assert.Equal("101|3|14", string.Join("|", Row("select MenuID,Counts,ZPrice from TBEndConsumList where MenuID=101").ItemArray));
