@@ -869,14 +869,14 @@ namespace RENRONIX.Tests
             Assert.Contains("服务铃打印(A2)\nMsg: 内容：加水", Assert.Single(slips));
             Assert.Equal("1", Ui.Get<Control>(main, "txtUse").Text);
 
-            // A request that fails (its table's type is not set up yet) is kept, with the ones
-            // after it, and handled on a later poll.
+            // A request that fails (its table's type is not set up) is reported once, and the
+            // ones after it are handled on the next poll.
             Sql("insert into TBTableList (TableID,TableName0,TableName1,AreaID,TableType,TableState,InputID,BookingID,Amount,Deposit,OrderID,UserID) values ('B1','B1','B1',1,9,1,'','',0,0,4,'')");
             Sql("insert into TBTouch (MainID,TableID,TableIDOld,Counts,Flag,Message) values ('m4','B1','',2,0,''),('m5','A1','',2,0,'')");
             new TouchInfo().CheckState();
-            Sql("insert into TBTableType (TypeID,TypeName0,TypeName1,OpenType,BaseConsume,Service) values (9,'包间','包间',1,0,0)");
+            Assert.Equal(1L, Scalar("select count(*) from TBTouch"));
             new TouchInfo().CheckState();
-            Assert.Equal("2|2|0", Scalar("select TableState from TBTableList where TableID='A1'") + "|" + Scalar("select TableState from TBTableList where TableID='B1'") + "|" + Scalar("select count(*) from TBTouch"));
+            Assert.Equal("2|1|0", Scalar("select TableState from TBTableList where TableID='A1'") + "|" + Scalar("select TableState from TBTableList where TableID='B1'") + "|" + Scalar("select count(*) from TBTouch"));
         }
 
         [Fact]

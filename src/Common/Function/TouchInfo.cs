@@ -33,6 +33,11 @@ namespace TortaVo.RENRONIX.Common.Function
                 DataTable dt = SqlHelper.ExecuteTables(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@PlaceID", ParamInfo.PLACE_ID) });
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
+                    // A request is deleted as it is taken up: one whose handling throws is
+                    // reported on the error slip below, and the ones after it stay for the next
+                    // poll.
+                    strSql = "DELETE FROM TBTouch WHERE MainID=@MainID";
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@MainID", dt.Rows[i]["MainID"].ToString()) });
                     // The Flag codes handled here are: 0 opens a table for Counts guests, 1 moves
                     // guests from TableIDOld to TableID, 2 only clears the pending add-dish rows
                     // of this request, and 3 prints a service-bell call. Any other value is
@@ -62,16 +67,12 @@ namespace TortaVo.RENRONIX.Common.Function
                         }
                         PrintMessageTag("服务铃打印(" + dt.Rows[i]["TableID"].ToString() + ")", "内容：" + obj.ToString(),"");
                     }
-                    // A request is deleted only once it has been handled, so one whose handling
-                    // throws stays, with the ones after it, for the next poll.
-                    strSql = "DELETE FROM TBTouch WHERE MainID=@MainID";
-                    SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, new SQLiteParameter[] { new SQLiteParameter("@MainID", dt.Rows[i]["MainID"].ToString()) });
                 }
             }
             catch (Exception ex)
             {
                 // Requests after the one that failed are not handled in this pass; they are still
-                // in TBTouch and are tried again on the next poll.
+                // in TBTouch and are handled on the next poll.
                 PrintMessageTag("发生错误", "内容：" + ex.Message,"");
             }
         }
