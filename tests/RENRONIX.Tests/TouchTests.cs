@@ -545,6 +545,16 @@ namespace RENRONIX.Tests
             Ui.Call(f, "txtNum_KeyDown", null, new KeyEventArgs(Keys.Enter));
         }
 
+        /// <summary>Orders two of dish 101 in AddConsumAT and opens the bill's checkout from its 结账 cell.</summary>
+        static void OrderAndOpenTheBill(Form f)
+        {
+            Type(f, "101", "2");
+            Click(f, "btnAddConsum_Click");
+            DataGridView bills = Ui.Get<DataGridView>(f, "gvMain");
+            Ui.Call(f, "gvMain_CellMouseClick", bills, new DataGridViewCellMouseEventArgs(bills.Columns["IsSettle"].Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            f.Close();
+        }
+
         [Fact]
         public void AQuickSaleTablePaysItsBillsInCheckOutAT()
         {
@@ -589,14 +599,7 @@ namespace RENRONIX.Tests
             new GlovalFunction().SetSystemConfig();
             MainT main = Floor();
             Steps(() => Touch(main, "M1"),
-                f =>
-                {
-                    Type(f, "101", "2");
-                    Click(f, "btnAddConsum_Click");
-                    DataGridView bills = Ui.Get<DataGridView>(f, "gvMain");
-                    Ui.Call(f, "gvMain_CellMouseClick", bills, new DataGridViewCellMouseEventArgs(bills.Columns["IsSettle"].Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
-                    f.Close();
-                },
+                OrderAndOpenTheBill,
                 f =>
                 {
                     Ui.Call(f, "CheckOutAT_Activated", null, EventArgs.Empty);
@@ -1002,14 +1005,7 @@ namespace RENRONIX.Tests
             new GlovalFunction().SetSystemConfig();
             main.LoadFloor();
             Assert.Equal(new[] { "请输入免单结账的备注信息！" }, Steps(() => Touch(main, "M2"),
-                f =>
-                {
-                    Type(f, "101", "2");
-                    Click(f, "btnAddConsum_Click");
-                    DataGridView bills = Ui.Get<DataGridView>(f, "gvMain");
-                    Ui.Call(f, "gvMain_CellMouseClick", bills, new DataGridViewCellMouseEventArgs(bills.Columns["IsSettle"].Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
-                    f.Close();
-                },
+                OrderAndOpenTheBill,
                 f =>
                 {
                     Ui.Call(f, "CheckOutAT_Activated", null, EventArgs.Empty);
